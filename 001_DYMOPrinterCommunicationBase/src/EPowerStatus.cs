@@ -1,0 +1,13 @@
+namespace DYMO.Printer.Communication.Base
+{
+    /// <summary>
+    /// NoPowerToPrint is distinct from CriticalError.
+    /// </summary>
+    public enum EPowerStatus
+    {
+        NoError,
+        CriticalError,
+        NoPowerToPrint,
+        Unknown
+    }
+}

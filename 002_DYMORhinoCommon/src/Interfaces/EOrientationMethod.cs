@@ -1,0 +1,12 @@
+namespace DYMO.Rhino.Common.Interfaces
+{
+    /// <summary>
+    /// EditorState takes the orientation from the current editor state, not a fixed choice.
+    /// </summary>
+    public enum EOrientationMethod
+    {
+        EditorState,
+        Portrait,
+        Landscape,
+    }
+}

@@ -1,5 +1,6 @@
 // Stand-in for the maker's DYMO.CrossPlatform.Common service locator: it hands on to MEF
-// (System.ComponentModel.Composition), one container over the assemblies added to it.
+// (System.ComponentModel.Composition), one container over the assemblies added to it. It is also the
+// IServiceLocator that Microsoft.Practices.ServiceLocation's provider can hand out.
 using System;
 using System.Collections.Generic;
 using System.ComponentModel.Composition;
@@ -19,7 +20,25 @@ namespace DYMO.CrossPlatform.Common.ServiceLocator
         }
     }
 
-    public class ServiceLocator
+    /// <summary>
+    /// Exports a plug-in part under the contract of its interface; several parts may export the
+    /// same contract.
+    /// </summary>
+    [AttributeUsage(AttributeTargets.Class, AllowMultiple = false)]
+    public class DYMOExportAttribute : ExportAttribute
+    {
+        public DYMOExportAttribute(Type contractType, bool isMultiMEF = false, bool canBeReassigned = false) : base(contractType)
+        {
+            IsMultiMEF = isMultiMEF;
+            CanBeReassigned = canBeReassigned;
+        }
+
+        public bool IsMultiMEF { get; }
+
+        public bool CanBeReassigned { get; }
+    }
+
+    public class ServiceLocator : Microsoft.Practices.ServiceLocation.IServiceLocator
     {
         private readonly AggregateCatalog _catalog = new AggregateCatalog();
         private readonly HashSet<Assembly> _assemblies = new HashSet<Assembly>();
@@ -78,6 +97,11 @@ namespace DYMO.CrossPlatform.Common.ServiceLocator
         public IEnumerable<Lazy<T>> CreateMany<T>()
         {
             return Container.GetExports<T>();
+        }
+
+        public T GetInstance<T>()
+        {
+            return Container.GetExportedValue<T>();
         }
     }
 }

@@ -1,0 +1,312 @@
+// Stand-in for the maker's DYMO.DLS.Runtime label engine: printers and print jobs. A printer keeps the jobs it is handed; nothing is sent to a device.
+using System;
+using System.Collections.Generic;
+using System.Collections.ObjectModel;
+using System.Linq;
+using System.Windows;
+using DYMO.Common.PrinterSupport;
+using DYMO.Common.PrinterSupport.Interfaces;
+using DYMO.DLS.Runtime.PrinterSupport;
+
+namespace DYMO.DLS.Runtime
+{
+    public interface IDYMOPrinter
+    {
+        string Name { get; }
+
+        string DriverName { get; }
+
+        bool IsConnected { get; }
+
+        /// <summary>
+        /// True for a placeholder that stands for no installed printer.
+        /// </summary>
+        bool IsDummy { get; }
+
+        bool IsAutoCutSupported { get; }
+
+        /// <summary>
+        /// Takes a print job; PrintJob.Print hands itself here.
+        /// </summary>
+        void Print(PrintJob job);
+    }
+
+    public interface IDYMODZPrinter : IDYMOPrinter
+    {
+        PrinterPapers<DZConsumable> CompatiblePapers { get; }
+    }
+
+    public interface IDYMOTapePrinter : IDYMOPrinter
+    {
+    }
+
+    public interface ISheetPrinter : IDYMOPrinter
+    {
+    }
+
+    /// <summary>
+    /// The papers a printer takes.
+    /// </summary>
+    public class PrinterPapers<T> : ObservableCollection<T>
+    {
+        public PrinterPapers()
+        {
+        }
+
+        public PrinterPapers(IEnumerable<T> papers)
+            : base(papers)
+        {
+        }
+    }
+
+    /// <summary>
+    /// Base of the printer stand-ins: it keeps every job it is handed, in order.
+    /// </summary>
+    public abstract class PrinterBase : IDYMOPrinter
+    {
+        private readonly List<PrintJob> _printedJobs = new List<PrintJob>();
+
+        protected PrinterBase(string name, string driverName, bool isDummy)
+        {
+            Name = name;
+            DriverName = driverName;
+            IsDummy = isDummy;
+        }
+
+        public string Name { get; }
+
+        public string DriverName { get; }
+
+        public bool IsConnected
+        {
+            get { return !IsDummy; }
+        }
+
+        public bool IsDummy { get; }
+
+        public bool IsAutoCutSupported { get; set; }
+
+        public IReadOnlyList<PrintJob> PrintedJobs
+        {
+            get { return _printedJobs; }
+        }
+
+        public void Print(PrintJob job)
+        {
+            _printedJobs.Add(job);
+        }
+    }
+
+    /// <summary>
+    /// A label printer of the XTL kind.
+    /// </summary>
+    public class DZPrinter : PrinterBase, IDYMODZPrinter
+    {
+        private DZPrinter(string name, string driverName, bool isDummy)
+            : base(name, driverName, isDummy)
+        {
+        }
+
+        /// <summary>
+        /// Starts empty; holds the papers put in it.
+        /// </summary>
+        public PrinterPapers<DZConsumable> CompatiblePapers { get; } = new PrinterPapers<DZConsumable>();
+
+        public static DZPrinter CreateDummyPrinter(string name, string driverName)
+        {
+            return new DZPrinter(name, driverName, true);
+        }
+    }
+
+    /// <summary>
+    /// A tape printer.
+    /// </summary>
+    public class TapePrinter : PrinterBase, IDYMOTapePrinter
+    {
+        private TapePrinter(string name, string driverName, bool isDummy)
+            : base(name, driverName, isDummy)
+        {
+        }
+
+        public static TapePrinter CreateDummyPrinter(string name, string driverName)
+        {
+            return new TapePrinter(name, driverName, true);
+        }
+    }
+
+    /// <summary>
+    /// A text record of a print job's data set.
+    /// </summary>
+    public interface ITextRecord
+    {
+    }
+
+    /// <summary>
+    /// Settings of one print of a label on a label printer.
+    /// </summary>
+    public class DZPrintParams
+    {
+        /// <param name="tapeCutMode">The cut mode, a TapeCutMode value of the printer communication library.</param>
+        public DZPrintParams(string fileName, int copies, IEnumerable<ITextRecord> textSet, string jobDescription,
+            FlowDirection flowDirection, TapeAlignment tapeAlignment, object tapeCutMode, TapeCasetteColor tapeCasetteColor,
+            bool isLeaderMatchTrailer, bool isContentMirrored)
+        {
+            FileName = fileName;
+            Copies = copies;
+            TextSet = textSet;
+            JobDescription = jobDescription;
+            FlowDirection = flowDirection;
+            TapeAlignment = tapeAlignment;
+            TapeCutMode = tapeCutMode;
+            TapeCasetteColor = tapeCasetteColor;
+            IsLeaderMatchTrailer = isLeaderMatchTrailer;
+            IsContentMirrored = isContentMirrored;
+        }
+
+        public string FileName { get; }
+
+        public int Copies { get; }
+
+        public IEnumerable<ITextRecord> TextSet { get; }
+
+        public string JobDescription { get; }
+
+        public FlowDirection FlowDirection { get; }
+
+        public TapeAlignment TapeAlignment { get; }
+
+        public object TapeCutMode { get; }
+
+        public TapeCasetteColor TapeCasetteColor { get; }
+
+        public bool IsLeaderMatchTrailer { get; }
+
+        public bool IsContentMirrored { get; }
+    }
+
+    /// <summary>
+    /// Labels to print, each with its settings, handed to the printer by Print.
+    /// </summary>
+    public class PrintJob
+    {
+        private readonly List<KeyValuePair<Label, DZPrintParams>> _pages = new List<KeyValuePair<Label, DZPrintParams>>();
+
+        public PrintJob(IDYMOPrinter printer)
+        {
+            Printer = printer;
+        }
+
+        public IDYMOPrinter Printer { get; }
+
+        public IReadOnlyList<KeyValuePair<Label, DZPrintParams>> Pages
+        {
+            get { return _pages; }
+        }
+
+        public void Add(Label label, DZPrintParams printParams)
+        {
+            _pages.Add(new KeyValuePair<Label, DZPrintParams>(label, printParams));
+        }
+
+        public void Print()
+        {
+            Printer.Print(this);
+        }
+    }
+
+    /// <summary>
+    /// The label printers known to the engine, as seen among the host's printers.
+    /// </summary>
+    public class DZPrinters
+    {
+        public ISpoolerMonitorGateway CreateSpoolerMonitor()
+        {
+            return new SpoolerMonitor();
+        }
+
+        /// <summary>
+        /// True when the printer's driver is one of the label printer drivers.
+        /// </summary>
+        public bool DoesPrinterMatchCategories(InstalledPrinter printer)
+        {
+            string driver = printer.DriverName ?? string.Empty;
+            return PrinterInfoDictionary.Instance.ContainsKey(driver)
+                || PrinterInfoDictionary.Instance.Keys.Any(k => driver.IndexOf(k, StringComparison.OrdinalIgnoreCase) >= 0);
+        }
+    }
+}
+
+namespace DYMO.DLS.Runtime.PrinterSupport
+{
+    /// <summary>
+    /// Driver names of the label printers the suite supports, with their printer family.
+    /// </summary>
+    public sealed class PrinterInfoDictionary : Dictionary<string, string>
+    {
+        private PrinterInfoDictionary()
+            : base(StringComparer.OrdinalIgnoreCase)
+        {
+            Add("DYMO XTL 500", "XTL");
+            Add("DYMO XTL 300", "XTL");
+            Add("DYMO LabelWriter 4XL", "LabelWriter");
+            Add("RHINO 6000", "Rhino");
+            Add("RHINO 6000+", "Rhino");
+        }
+
+        public static PrinterInfoDictionary Instance { get; } = new PrinterInfoDictionary();
+    }
+}
+
+namespace DYMO.DLS.Common
+{
+    using DYMO.DLS.Runtime;
+
+    public interface IDYMOLabelWriterPrinter : IDYMOPrinter
+    {
+    }
+
+    /// <summary>
+    /// A roll label printer.
+    /// </summary>
+    public class LabelWriterPrinter : PrinterBase, IDYMOLabelWriterPrinter
+    {
+        private LabelWriterPrinter(string name, string driverName, bool isDummy)
+            : base(name, driverName, isDummy)
+        {
+        }
+
+        public static LabelWriterPrinter CreateDummyPrinter(string name, string driverName)
+        {
+            return new LabelWriterPrinter(name, driverName, true);
+        }
+    }
+}
+
+namespace DYMO.DLS
+{
+    /// <summary>
+    /// Keeps the namespace present for callers that import it; it holds nothing they use.
+    /// </summary>
+    internal static class NamespaceMarker
+    {
+    }
+}
+
+namespace DYMO.DLS.Runtime
+{
+    /// <summary>
+    /// Print resolution, in dots per inch.
+    /// </summary>
+    public class Resolution
+    {
+        public Resolution(double horizontalDpi, double verticalDpi)
+        {
+            HorizontalDpi = horizontalDpi;
+            VerticalDpi = verticalDpi;
+        }
+
+        public double HorizontalDpi { get; }
+
+        public double VerticalDpi { get; }
+    }
+}

@@ -9,6 +9,7 @@ namespace DYMO.Rhino.Common
     using System.Windows.Media;
     using DYMO.Common;
     using DYMO.DLS.Runtime;
+    using Label = DYMO.DLS.Runtime.Label;
     using DYMO.Rhino.Common.EditorBaseClasses;
     using DYMO.Rhino.Common.Enums;
     using DYMO.Rhino.Common.Interfaces;

@@ -230,3 +230,14 @@ namespace DYMO.Common
         }
     }
 }
+
+namespace DYMO.Common
+{
+    /// <summary>
+    /// Names for the sort directions that grid comparers are given.
+    /// </summary>
+    public static class SortDirection
+    {
+        public const System.ComponentModel.ListSortDirection DESC = System.ComponentModel.ListSortDirection.Descending;
+    }
+}

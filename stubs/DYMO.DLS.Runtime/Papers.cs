@@ -273,11 +273,12 @@ namespace DYMO.DLS.Runtime
         }
 
         /// <summary>
-        /// A resource of the running application, by relative pack path.
+        /// A resource of the label engine (such as Resources/LabelFile.xsd, the schema of its
+        /// label files), by relative pack path.
         /// </summary>
         public static StreamResourceInfo GetResourceStream(string relativePath)
         {
-            return Application.GetResourceStream(new Uri(relativePath, UriKind.Relative));
+            return Application.GetResourceStream(new Uri("/DYMO.DLS.Runtime;component/" + relativePath, UriKind.Relative));
         }
     }
 }

@@ -11,7 +11,6 @@ using DYMO.Common;
 using DYMO.Rhino.Common.Events;
 using DYMO.Rhino.Common.HelperClasses;
 using DYMO.Rhino.Common.Interfaces.Services;
-using DYMO.Rhino.Common.Services;
 using DYMO.Rhino.Common.Settings;
 using DYMO.WPFCommon.Controls;
 using DYMO.WPFCommon.MVVM;

@@ -10,17 +10,12 @@ using System.Windows.Media;
 using DYMO.Common;
 using DYMO.DLS.Runtime;
 using DYMO.Prism.Common.Interfaces;
-using DYMO.Rhino.Common.Drivers;
-using DYMO.Rhino.Common.EditorStates;
 using DYMO.Rhino.Common.Events;
 using DYMO.Rhino.Common.HelperClasses;
-using DYMO.Rhino.Common.Helpers;
 using DYMO.Rhino.Common.Interfaces;
 using DYMO.Rhino.Common.Interfaces.Services;
-using DYMO.Rhino.Common.Printers.BasePrinter;
 using DYMO.Rhino.Common.Settings;
 using DYMO.Rhino.Common.Templates;
-using DYMO.Rhino.Common.Utils;
 using DYMO.WPFCommon.Balloons;
 using DYMO.WPFCommon.Controls;
 using DYMO.WPFCommon.DataSourceClasses;
@@ -259,7 +254,7 @@ namespace DYMO.Rhino.Common.EditorBaseClasses
             try
             {
                 //get the current label template
-                LabelTemplate lt = TemplateService.SaveAsDefaultItem;
+                EditorState lt = TemplateService.SaveAsDefaultItem;
 
                 //apply it
                 TemplateService.ApplySetAsDefaultTemplate(lt);

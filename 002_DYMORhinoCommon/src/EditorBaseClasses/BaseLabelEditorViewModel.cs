@@ -13,6 +13,7 @@ namespace DYMO.Rhino.Common.EditorBaseClasses
     using System.Windows.Media;
     using DYMO.Common;
     using DYMO.DLS.Runtime;
+    using Label = DYMO.DLS.Runtime.Label;
     using DYMO.Prism.Common;
     using DYMO.Prism.Common.Commands;
     using DYMO.Prism.Common.Interfaces;
@@ -1373,8 +1374,8 @@ namespace DYMO.Rhino.Common.EditorBaseClasses
         /// </summary>
         private void _currentPopup_Closed(object sender, EventArgs e)
         {
-            ((this._currentPopup.PlacementTarget as ToggleButton).IsChecked = false);
-            ((this._currentPopup.PlacementTarget as ToggleButton).IsHitTestVisible = true);
+            (this._currentPopup.PlacementTarget as ToggleButton).IsChecked = false;
+            (this._currentPopup.PlacementTarget as ToggleButton).IsHitTestVisible = true;
 
             // Detaching here keeps one handler per opened popup. The toggle has already been
             // unchecked and made clickable again above.

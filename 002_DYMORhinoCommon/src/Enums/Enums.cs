@@ -80,6 +80,24 @@ namespace DYMO.Rhino.Common.Enums
         Auto
     }
 
+    /// <summary>
+    /// The groups the printers are listed in, each with its localized name.
+    /// </summary>
+    public enum EPrintingGroup
+    {
+        [LocalizedDescription(typeof(PrintOptionsLoc), "XlsPrinter")]
+        XlsPrinter,
+
+        [LocalizedDescription(typeof(PrintOptionsLoc), "LabelWriter4XL")]
+        LabelWriter4XL,
+
+        [LocalizedDescription(typeof(PrintOptionsLoc), "RhinoPrinter")]
+        RhinoPrinter,
+
+        [LocalizedDescription(typeof(PrintOptionsLoc), "OfficePrinter")]
+        OfficePrinter
+    }
+
     public enum EPrinterMismatchType
     {
         Sheet,

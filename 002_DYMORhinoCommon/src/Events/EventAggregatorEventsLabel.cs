@@ -6,6 +6,8 @@ namespace DYMO.Rhino.Common.Events
     using DYMO.Common;
     using DYMO.DLS.Runtime;
     using DYMO.Printer.Communication.Base;
+    using DYMO.Printer.Communication.Base.Enums;
+    using DYMO.Printer.Communication.Base.Events;
     using DYMO.Rhino.Common.Interfaces;
     using DYMO.Rhino.Common.Templates;
 

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Linq;
 using DYMO.Printer.Communication.Base;
+using DYMO.Printer.Communication.Base.Enums;
 
 namespace DYMO.Rhino.Common.HelperClasses
 {

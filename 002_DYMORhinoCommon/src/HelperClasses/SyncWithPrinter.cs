@@ -7,6 +7,8 @@ using System.Linq;
 using System.Threading;
 using DYMO.Common;
 using DYMO.Printer.Communication.Base;
+using DYMO.Printer.Communication.Base.Interfaces;
+using DYMO.Printer.Communication.Base.FileSystem;
 using DYMO.Prism.Common.Interfaces;
 using DYMO.Rhino.Common.Events;
 using DYMO.Rhino.Common.Interfaces;
@@ -145,7 +147,7 @@ namespace DYMO.Rhino.Common.HelperClasses
             // is created or deleted.
             try
             {
-                deviceID = commLibrary.GetDeviceID();
+                deviceID = commLibrary.GetDeviceId();
                 deviceID = deviceID.Replace("\n", "");
                 templatePath = commLibrary.GetTemplateLibraryPath();
                 imagePath = commLibrary.GetImageLibraryPath();
@@ -397,7 +399,7 @@ namespace DYMO.Rhino.Common.HelperClasses
                     Directory.CreateDirectory(TempPath);
                 }
 
-                int BatteryLevel = comm.CommunicationLibrary.BatteryStatus;
+                var BatteryLevel = comm.CommunicationLibrary.BatteryStatus;
             }
             catch { }
         }

@@ -135,7 +135,7 @@ namespace DYMO.Rhino.Common.Labels
             }
         }
 
-        protected virtual Point Offset
+        protected virtual double Offset
         {
             get
             {

@@ -1,5 +1,6 @@
 using DYMO.DLS.Runtime;
 using DYMO.Printer.Communication.Base;
+using DYMO.Printer.Communication.Base.Enums;
 using DYMO.Rhino.Common.Events;
 using DYMO.Rhino.Common.Interfaces;
 using System.Reflection;
@@ -71,7 +72,7 @@ namespace DYMO.Rhino.Common.Printers
     {
       get
       {
-        EChargingStatus status = EChargingStatus.NOT_CHARGING_NO_BODY_PRESENT;
+        EChargingStatus status = EChargingStatus.NA;
         IPrinterCommunication commPrinter = Printer as IPrinterCommunication;
         if (commPrinter != null && commPrinter.CommunicationLibrary != null)
           status = commPrinter.CommunicationLibrary.ChargingStatus;
@@ -90,7 +91,7 @@ namespace DYMO.Rhino.Common.Printers
       {
         bool charging = false;
         if (IsConnected)
-          charging = ChargingStatus == EChargingStatus.CHARGING;
+          charging = ChargingStatus == EChargingStatus.Charging;
 
         return charging;
       }

@@ -6,7 +6,7 @@ using System.Windows.Media.Imaging;
 using DYMO.Common;
 using DYMO.DLS.Runtime;
 using DYMO.Printer.Communication.Base;
-using DYMO.Rhino.Common.BaseClasses;
+using DYMO.Printer.Communication.Base.Enums;
 using DYMO.Rhino.Common.Events;
 using DYMO.Rhino.Common.Interfaces;
 using DYMO.Rhino.Common.Printers.PrinterCommunication;
@@ -178,14 +178,14 @@ namespace DYMO.Rhino.Common.Printers
         }
 
         /// <summary>
-        /// This falls back to eNotUsed when there is no library, and HasBatteryError treats that
+        /// This falls back to NA when there is no library, and HasBatteryError treats that
         /// value as an error.
         /// </summary>
         private EChargingStatus ChargingStatus
         {
             get
             {
-                EChargingStatus status = EChargingStatus.eNotUsed;
+                EChargingStatus status = EChargingStatus.NA;
                 IPrinterCommunication commEnabledPrinter = Printer as IPrinterCommunication;
                 if (commEnabledPrinter != null && commEnabledPrinter.CommunicationLibrary != null)
                 {
@@ -199,7 +199,7 @@ namespace DYMO.Rhino.Common.Printers
         {
             get
             {
-                EBatteryStatus status = EBatteryStatus.eUnknown;
+                EBatteryStatus status = EBatteryStatus.Unknown;
                 IPrinterCommunication commEnabledPrinter = Printer as IPrinterCommunication;
                 if (commEnabledPrinter != null && commEnabledPrinter.CommunicationLibrary != null)
                 {
@@ -227,7 +227,7 @@ namespace DYMO.Rhino.Common.Printers
         {
             get
             {
-                EExternalPowerSupplyStatus status = EExternalPowerSupplyStatus.eNotUsed;
+                EExternalPowerSupplyStatus status = EExternalPowerSupplyStatus.Unknown;
                 IPrinterCommunication commEnabledPrinter = Printer as IPrinterCommunication;
                 if (commEnabledPrinter != null && commEnabledPrinter.CommunicationLibrary != null)
                 {
@@ -239,7 +239,7 @@ namespace DYMO.Rhino.Common.Printers
 
         /// <summary>
         /// This is always false while disconnected, so the disconnected icon wins over the error
-        /// icon. A connected printer with charging status eNotUsed reports an error.
+        /// icon. A connected printer with charging status NA reports an error.
         /// </summary>
         public bool HasBatteryError
         {
@@ -250,10 +250,10 @@ namespace DYMO.Rhino.Common.Printers
                 {
                     EChargingStatus chargingStatus = ChargingStatus;
                     EBatteryStatus battStatus = BatteryStatus;
-                    hasError = (chargingStatus == EChargingStatus.eChargingStopped ||
-                                  battStatus == EBatteryStatus.eBatteryDisconnected ||
-                                  battStatus == EBatteryStatus.eBatteryChargeFault ||
-                                  chargingStatus == EChargingStatus.eNotUsed);
+                    hasError = (chargingStatus == EChargingStatus.Error ||
+                                  battStatus == EBatteryStatus.NoBattery ||
+                                  battStatus == EBatteryStatus.Error ||
+                                  chargingStatus == EChargingStatus.NA);
                 }
                 return hasError;
             }
@@ -266,7 +266,7 @@ namespace DYMO.Rhino.Common.Printers
                 bool isCharging = false;
                 if (IsConnected)
                 {
-                    isCharging = ChargingStatus == EChargingStatus.eCharging;
+                    isCharging = ChargingStatus == EChargingStatus.Charging;
                 }
                 return isCharging;
             }
@@ -405,7 +405,7 @@ namespace DYMO.Rhino.Common.Printers
                     break;
             }
             // The charging variant follows external power being enabled, not ChargingStatus.
-            if (ExternalPowerSupplyStatus.Equals(EExternalPowerSupplyStatus.eEnabled))
+            if (ExternalPowerSupplyStatus.Equals(EExternalPowerSupplyStatus.Power))
             {
                 iconFileName.Append(STATUS_CHARGING);
             }

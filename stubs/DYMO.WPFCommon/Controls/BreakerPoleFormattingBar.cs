@@ -14,6 +14,11 @@ namespace DYMO.WPFCommon.Controls
     {
         private double _numberOfPoles = 1;
 
+        /// <summary>
+        /// The breaker's position on the label, counted from 1.
+        /// </summary>
+        public int BreakerNumber { get; set; }
+
         public double NumberOfPoles
         {
             get { return _numberOfPoles; }

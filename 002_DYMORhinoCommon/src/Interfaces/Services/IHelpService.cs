@@ -1,6 +1,5 @@
 using System.Windows;
 
-using DYMO.Rhino.Common.Services;
 
 namespace DYMO.Rhino.Common.Interfaces.Services
 {

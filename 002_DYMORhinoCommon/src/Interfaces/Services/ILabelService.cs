@@ -1,7 +1,7 @@
 using System.Collections.Generic;
 
 using DYMO.DLS.Runtime;
-using DYMO.DLS.Runtime.DieCutLabel;
+using static DYMO.DLS.Runtime.DieCutLabel;
 using DYMO.WPFCommon.Controls;
 using DYMO.WPFCommon.HelperClasses.ClipboardHelpers;
 

@@ -48,7 +48,7 @@ namespace DYMO.Rhino.Common.Interfaces.Services
         /// <summary>
         /// Checks reported printer statuses against the job's cassette.
         /// </summary>
-        bool CheckCassetteMismatch(System.Collections.Generic.List<Printer.Communication.Base.PrinterStatusItem> lstPrintStatus);
+        bool CheckCassetteMismatch(System.Collections.Generic.List<Printer.Communication.Base.Events.PrinterStatusItem> lstPrintStatus);
         bool IsPrintButtonEnabled { get; set; }
 
         bool CheckPrintJobCassetteCompatibility();

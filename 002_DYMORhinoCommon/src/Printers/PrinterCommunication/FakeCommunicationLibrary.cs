@@ -5,6 +5,10 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
     using DYMO.Rhino.Common.Events;
     using DYMO.Rhino.Common.Interfaces;
     using DYMO.Printer.Communication.Base;
+    using DYMO.Printer.Communication.Base.Enums;
+    using DYMO.Printer.Communication.Base.Events;
+    using DYMO.Printer.Communication.Base.Interfaces;
+    using DYMO.Printer.Communication.Base.FileSystem;
     using Microsoft.Practices.Prism.Events;
     using Microsoft.Practices.ServiceLocation;
     using System;
@@ -49,7 +53,7 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
         /// <summary>
         /// Occurs when the USB printer is disconnected.
         /// </summary>
-        public event EventHandler OnUSBPrinterDisconnect;
+        public event EventHandler OnUsbPrinterDisconnect;
 
         #endregion Events
 
@@ -124,7 +128,7 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
 
             if (Model.SendCassettePresenceStatus)
             {
-                statusItems.Add(new PrinterStatusItem(EPrintStatusItem.CassettePresenceStatus, Model.CassettePresenceStatus));
+                statusItems.Add(new PrinterStatusItem(EPrintStatusItem.CassettePresence, Model.CassettePresenceStatus));
             }
 
             if (Model.SendChargingStatus)
@@ -139,7 +143,7 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
 
             if (Model.SendExtPowerSupplyStatus)
             {
-                statusItems.Add(new PrinterStatusItem(EPrintStatusItem.ExtPowerSupplyStatus, Model.ExtPowerSupplyStatus));
+                statusItems.Add(new PrinterStatusItem(EPrintStatusItem.ExternalPowerSupplyStatus, Model.ExtPowerSupplyStatus));
             }
 
             if (Model.SendLabelStatus)
@@ -154,7 +158,7 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
 
             if (Model.SendPrintHeadTempStatus)
             {
-                statusItems.Add(new PrinterStatusItem(EPrintStatusItem.PrintHeadTempStatus, Model.PrintHeadTempStatus));
+                statusItems.Add(new PrinterStatusItem(EPrintStatusItem.PrintHeadTemperature, Model.PrintHeadTempStatus));
             }
 
             if (Model.SendPrintStatus)
@@ -173,7 +177,7 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
         {
             if (OnPrintInterrupt != null)
             {
-                OnPrintInterrupt(this, new PrintInterruptEventArgs(Model.PrintInterruptIssue));
+                OnPrintInterrupt(this, new PrintInterruptEventArgs(Model.PrintInterruptIssue, Model.PageNumberToResume));
             }
 
         }
@@ -197,6 +201,9 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
         /// </summary>
         private void OnPrinterChanged(IGenericPrinter<IConsumable> printer)
         {
+            // the simulated printer reports the type of the printer the application selected
+            Model.PrinterType = printer.PrinterModel;
+
             // populate the cassette list
             Model.Cassettes = new PrinterPapers<DZConsumable>(printer.CompatibleConsumables.Cast<DZConsumable>());
         }
@@ -234,13 +241,13 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
             {
                 new PrinterStatusItem(EPrintStatusItem.PowerStatus, Model.PowerStatus),
                 new PrinterStatusItem(EPrintStatusItem.CassetteDoorStatus, Model.CassetteDoorStatus),
-                new PrinterStatusItem(EPrintStatusItem.CassettePresenceStatus, Model.CassettePresenceStatus),
-                new PrinterStatusItem(EPrintStatusItem.PrintHeadTempStatus, Model.PrintHeadTempStatus),
+                new PrinterStatusItem(EPrintStatusItem.CassettePresence, Model.CassettePresenceStatus),
+                new PrinterStatusItem(EPrintStatusItem.PrintHeadTemperature, Model.PrintHeadTempStatus),
                 new PrinterStatusItem(EPrintStatusItem.LabelStatus, Model.LabelStatus),
                 new PrinterStatusItem(EPrintStatusItem.CutterStatus, Model.CutterStatus),
                 new PrinterStatusItem(EPrintStatusItem.CassetteMemoryStatus, Model.CassetteMemoryStatus),
                 new PrinterStatusItem(EPrintStatusItem.PrintStatus, Model.PrintStatus),
-                new PrinterStatusItem(EPrintStatusItem.ExtPowerSupplyStatus, Model.ExtPowerSupplyStatus),
+                new PrinterStatusItem(EPrintStatusItem.ExternalPowerSupplyStatus, Model.ExtPowerSupplyStatus),
                 new PrinterStatusItem(EPrintStatusItem.BatteryStatus, Model.BatteryStatus),
                 new PrinterStatusItem(EPrintStatusItem.ChargingStatus, Model.ChargingStatus)
             };
@@ -284,7 +291,24 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
             // do nothing
         }
 
-        public string GetDeviceID()
+        /// <summary>
+        /// The simulated printer keeps the name of the last update file it was given.
+        /// </summary>
+        public void ApplyUpdate(string updateSourcePath)
+        {
+            if (!File.Exists(updateSourcePath))
+            {
+                throw new DYMO.Printer.Communication.Base.Exceptions.FileNotFoundException(updateSourcePath);
+            }
+            Model.AppliedUpdate = Path.GetFileName(updateSourcePath);
+        }
+
+        public string GetPrinterType()
+        {
+            return Model.PrinterType;
+        }
+
+        public string GetDeviceId()
         {
             return "FakePrinter";
         }
@@ -338,7 +362,7 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
         /// </summary>
         public EExternalPowerSupplyStatus GetExternalPowerStatus()
         {
-            return EExternalPowerSupplyStatus.NotConnected;
+            return EExternalPowerSupplyStatus.NoPower;
         }
 
         /// <summary>
@@ -406,6 +430,14 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
         }
 
         /// <summary>
+        /// Renames on the local disk, like DeleteFile.
+        /// </summary>
+        public void RenameFile(string oldFileName, string newFileName)
+        {
+            File.Move(oldFileName, newFileName);
+        }
+
+        /// <summary>
         /// Returns null, not an empty listing, when access to the folder is denied. Other
         /// exceptions propagate to the caller.
         /// </summary>
@@ -456,7 +488,7 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
         /// divided by 1024 with integer division. For example, 10,485,760 bytes free gives 10,240
         /// KB. Used space is total KB minus free KB.
         /// </summary>
-        public void GetDiskSpaceKB(out ulong freeSpace, out ulong usedSpace)
+        public void GetDiskSpaceKb(out ulong freeSpace, out ulong usedSpace)
         {
             // First() throws if no drives are listed. Querying a drive that is not ready, such as
             // an empty optical drive, throws IOException.
@@ -526,10 +558,10 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
                         item = new PrinterStatusItem(EPrintStatusItem.CassetteDoorStatus, Model.CassetteDoorStatus);
                         break;
                     case "CassettePresenceStatus":
-                        item = new PrinterStatusItem(EPrintStatusItem.CassettePresenceStatus, Model.CassettePresenceStatus);
+                        item = new PrinterStatusItem(EPrintStatusItem.CassettePresence, Model.CassettePresenceStatus);
                         break;
                     case "PrintHeadTempStatus":
-                        item = new PrinterStatusItem(EPrintStatusItem.PrintHeadTempStatus, Model.PrintHeadTempStatus);
+                        item = new PrinterStatusItem(EPrintStatusItem.PrintHeadTemperature, Model.PrintHeadTempStatus);
                         break;
                     case "CutterStatus":
                         item = new PrinterStatusItem(EPrintStatusItem.CutterStatus, Model.CutterStatus);
@@ -544,7 +576,7 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
                         item = new PrinterStatusItem(EPrintStatusItem.PrintStatus, Model.PrintStatus);
                         break;
                     case "ExtPowerSupplyStatus":
-                        item = new PrinterStatusItem(EPrintStatusItem.ExtPowerSupplyStatus, Model.ExtPowerSupplyStatus);
+                        item = new PrinterStatusItem(EPrintStatusItem.ExternalPowerSupplyStatus, Model.ExtPowerSupplyStatus);
                         break;
                     case "BatteryStatus":
                         item = new PrinterStatusItem(EPrintStatusItem.BatteryStatus, Model.BatteryStatus);
@@ -570,15 +602,15 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
         {
             if (OnPrintInterrupt != null)
             {
-                OnPrintInterrupt(this, new PrintInterruptEventArgs(Model.PrintInterruptIssue));
+                OnPrintInterrupt(this, new PrintInterruptEventArgs(Model.PrintInterruptIssue, Model.PageNumberToResume));
             }
         }
 
         private void FireUSBPrinterDisconnectChanged()
         {
-            if (OnUSBPrinterDisconnect != null)
+            if (OnUsbPrinterDisconnect != null)
             {
-                OnUSBPrinterDisconnect(this, EventArgs.Empty);
+                OnUsbPrinterDisconnect(this, EventArgs.Empty);
             }
         }
 
@@ -682,10 +714,10 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
         /// </summary>
         public EBatteryStatus BatteryStatus
         {
-            // Invalid, while the charged percentage is 0 and the charged level is High. These
+            // Unknown, while the charged percentage is 0 and the charged level is eHigh. These
             // defaults are not consistent with one another, so callers should not derive one from
             // another.
-            get { return EBatteryStatus.Invalid; }
+            get { return EBatteryStatus.Unknown; }
         }
 
         /// <summary>
@@ -693,7 +725,7 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
         /// </summary>
         public EChargingStatus ChargingStatus
         {
-            get { return EChargingStatus.NotCharging; }
+            get { return EChargingStatus.Idle; }
         }
 
         /// <summary>
@@ -701,7 +733,7 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
         /// </summary>
         public EExternalPowerSupplyStatus ExternalPowerStatus
         {
-            get { return EExternalPowerSupplyStatus.NotConnected; }
+            get { return EExternalPowerSupplyStatus.NoPower; }
         }
 
         /// <summary>
@@ -709,7 +741,7 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
         /// </summary>
         public virtual EBatteryChargedLevel BatteryChargedLevel
         {
-            get { return EBatteryChargedLevel.High; }
+            get { return EBatteryChargedLevel.eHigh; }
         }
 
 

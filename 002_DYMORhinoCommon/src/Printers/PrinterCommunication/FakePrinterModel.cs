@@ -1,6 +1,8 @@
 using System;
+using System.IO;
 using DYMO.DLS.Runtime;
 using DYMO.Printer.Communication.Base;
+using DYMO.Printer.Communication.Base.Enums;
 using DYMO.Prism.Common.Interfaces;
 using DYMO.Rhino.Common.Interfaces.Services;
 using DYMO.WPFCommon.MVVM.Models;
@@ -22,10 +24,10 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
         private int _batteryPercentage = 100;
 
         private bool _sendBatteryStatus;
-        private EBatteryStatus _batteryStatus = EBatteryStatus.BatteryNotConnected;
+        private EBatteryStatus _batteryStatus = EBatteryStatus.NoBattery;
 
         private bool _sendChargingStatus;
-        private EChargingStatus _chargingStatus = EChargingStatus.NotCharging;
+        private EChargingStatus _chargingStatus = EChargingStatus.Idle;
 
         private bool _sendPowerStatus;
         /// <summary>
@@ -37,7 +39,7 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
         private ECassetteDoorStatus _cassetteDoorStatus;
 
         private bool _sendCassettePresenceStatus;
-        private ECassettePresence _cassettePresenceStatus = ECassettePresence.Present;
+        private ECassettePresence _cassettePresenceStatus = ECassettePresence.Yes;
         
         private bool _sendPrintHeadTempStatus;
         private EPrintHeadTemperature _printHeadTempStatus;
@@ -55,7 +57,7 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
         private EPrintStatus _printStatus;
 
         private bool _sendExtPowerSupplyStatus;
-        private EExternalPowerSupplyStatus _extPowerSupplyStatus = EExternalPowerSupplyStatus.ExternalAdapterConnected;
+        private EExternalPowerSupplyStatus _extPowerSupplyStatus = EExternalPowerSupplyStatus.Power;
 
         private EPrintInterruptIssue _printInterruptIssue;
         
@@ -139,7 +141,7 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
         /// </summary>
         public string ImageLibraryPath
         {
-            get { return ApplicationSettings.GetStringValue("FakePrinterImageLibraryPath"); }
+            get { return LibraryPath("FakePrinterImageLibraryPath", "Images"); }
             set
             {
                 ApplicationSettings.SetStringValue("FakePrinterImageLibraryPath", value);
@@ -149,7 +151,7 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
 
         public string JobFileLibraryPath
         {
-            get { return ApplicationSettings.GetStringValue("FakePrinterJobFileLibraryPath"); }
+            get { return LibraryPath("FakePrinterJobFileLibraryPath", "JobFiles"); }
             set
             {
                 ApplicationSettings.SetStringValue("FakePrinterJobFileLibraryPath", value);
@@ -159,7 +161,7 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
 
         public string TemplateLibraryPath
         {
-            get { return ApplicationSettings.GetStringValue("FakePrinterTemplateLibraryPath"); }
+            get { return LibraryPath("FakePrinterTemplateLibraryPath", "Templates"); }
             set
             {
                 ApplicationSettings.SetStringValue("FakePrinterTemplateLibraryPath", value);
@@ -167,6 +169,36 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
             }
         }
         
+        /// <summary>
+        /// An unset library path falls back to a folder of the simulated printer under local
+        /// application data, e.g. ...\DYMO\FakePrinter\Templates, created on first use.
+        /// </summary>
+        private string LibraryPath(string settingKey, string folderName)
+        {
+            string path = ApplicationSettings.GetStringValue(settingKey);
+            if (string.IsNullOrEmpty(path))
+            {
+                path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "DYMO", "FakePrinter", folderName);
+                Directory.CreateDirectory(path);
+            }
+            return path;
+        }
+
+        /// <summary>
+        /// The printer type the simulated printer reports; the model of the printer selected last.
+        /// </summary>
+        public string PrinterType { get; set; }
+
+        /// <summary>
+        /// File name of the last update applied to the simulated printer.
+        /// </summary>
+        public string AppliedUpdate { get; set; }
+
+        /// <summary>
+        /// The page a print interrupt asks to resume from.
+        /// </summary>
+        public int PageNumberToResume { get; set; } = 1;
+
         /// <summary>
         /// Unlike the status properties, this one notifies on every assignment, even when the value
         /// is unchanged.

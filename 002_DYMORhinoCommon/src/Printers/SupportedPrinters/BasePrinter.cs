@@ -3,14 +3,12 @@ using System.Windows;
 using DYMO.DLS.Runtime;
 using DYMO.Printer.Communication.Base;
 using DYMO.Rhino.Common.Cassettes;
-using DYMO.Rhino.Common.Constants;
 using DYMO.Rhino.Common.Interfaces;
 using DYMO.Rhino.Common.Interfaces.Services;
 using DYMO.Rhino.Common.Printers.PrinterCommunication;
 using DYMO.Rhino.Common.Resources.Localization;
 using DYMO.Rhino.Common.Settings;
 using Microsoft.Practices.ServiceLocation;
-using DYMO.Rhino.Common.Utils;
 using DYMO.DLS.Common;
 
 namespace DYMO.Rhino.Common.Printers.SupportedPrinters

@@ -1,8 +1,6 @@
 using DYMO.Common;
 using DYMO.DLS.Runtime;
-using DYMO.Rhino.Common.BaseClasses;
 using DYMO.Rhino.Common.Cassettes;
-using DYMO.Rhino.Common.Constants;
 using DYMO.Rhino.Common.Interfaces;
 using DYMO.Rhino.Common.Printers.PrinterCommunication;
 using Microsoft.Practices.ServiceLocation;

@@ -1,9 +1,7 @@
 using DYMO.Common;
 using DYMO.DLS.Common;
 using DYMO.DLS.Runtime;
-using DYMO.Rhino.Common.BaseClasses;
 using DYMO.Rhino.Common.Cassettes;
-using DYMO.Rhino.Common.Constants;
 using DYMO.Rhino.Common.Interfaces;
 using DYMO.Rhino.Common.Settings;
 using Microsoft.Practices.ServiceLocation;

@@ -2,7 +2,6 @@ using System.Linq;
 using DYMO.Common;
 using DYMO.DLS.Runtime;
 using DYMO.Printer.Communication.Base;
-using DYMO.Rhino.Common.Helpers;
 using DYMO.Rhino.Common.Interfaces;
 using DYMO.Rhino.Common.Printers.PrinterCommunication;
 using DYMO.Rhino.Common.Settings;

@@ -2,8 +2,6 @@ using System;
 using System.ComponentModel.Composition;
 using DYMO.Common;
 using DYMO.DLS.Runtime;
-using DYMO.Rhino.Common.BaseClasses;
-using DYMO.Rhino.Common.Constants;
 using DYMO.Rhino.Common.Interfaces;
 using DYMO.Rhino.Common.Resources.Localization;
 

@@ -180,7 +180,7 @@ namespace DYMO.Rhino.Services
 		{
 			get
 			{
-				string filter = Resources.JobFiles;
+				string filter = Properties.Resources.JobFiles;
 				string extensions = "(";
 				string values = "";
 

@@ -27,7 +27,7 @@ namespace DYMO.Rhino.Services
 		{
 			get
 			{
-				return Path.Combine(LibraryPathRoot, Resources.ImageFiles);
+				return Path.Combine(LibraryPathRoot, Properties.Resources.ImageFiles);
 			}
 		}
 
@@ -38,7 +38,7 @@ namespace DYMO.Rhino.Services
 				// The path is rebuilt on every access and the folder is not created here, so
 				// callers must not assume it exists.
 				string appdataPath = Environment.GetFolderPath(Environment.SpecialFolder.ApplicationData);
-				string libPath = Path.Combine(appdataPath, Resources.DYMO, Resources.Rhino, Resources.Library);
+				string libPath = Path.Combine(appdataPath, Properties.Resources.DYMO, Properties.Resources.Rhino, Properties.Resources.Library);
 
 				return libPath;
 			}

@@ -4,6 +4,15 @@ using System;
 namespace DYMO.Common
 {
     /// <summary>
+    /// Whether the printer cuts the tape after each label of a job.
+    /// </summary>
+    public enum TapeCutMode
+    {
+        Cut,
+        NoCut
+    }
+
+    /// <summary>
     /// Paper orientation; the upper-case names are aliases of the same values.
     /// </summary>
     public enum PaperOrientation

@@ -133,4 +133,15 @@ namespace DYMO.Common
             return (value & (ELabelLayoutType.Continuous | ELabelLayoutType.ContinuousSelfLamination)) != 0;
         }
     }
+
+    public static class ExceptionUtils
+    {
+        /// <summary>
+        /// The exception's type, message and stack trace, with those of its inner exceptions.
+        /// </summary>
+        public static string GetExceptionTraceInfo(Exception exception)
+        {
+            return exception == null ? string.Empty : exception.ToString();
+        }
+    }
 }

@@ -124,6 +124,16 @@ namespace DYMO.DLS.Runtime
         public abstract Label Clone();
 
         /// <summary>
+        /// Prints this label alone, as a job of one page.
+        /// </summary>
+        public void Print(IDYMOPrinter printer, DZPrintParams printParams)
+        {
+            var job = new PrintJob(printer);
+            job.Add(this, printParams);
+            job.Print();
+        }
+
+        /// <summary>
         /// Writes the label to an XML file, as XmlSerializer writes it.
         /// </summary>
         public void Save(string fileName)

@@ -4,6 +4,7 @@ using System.Collections.Generic;
 using System.Collections.ObjectModel;
 using System.Linq;
 using System.Windows;
+using DYMO.Common;
 using DYMO.Common.PrinterSupport;
 using DYMO.Common.PrinterSupport.Interfaces;
 using DYMO.DLS.Runtime.PrinterSupport;
@@ -146,9 +147,9 @@ namespace DYMO.DLS.Runtime
     /// </summary>
     public class DZPrintParams
     {
-        /// <param name="tapeCutMode">The cut mode, a TapeCutMode value of the printer communication library.</param>
+        /// <param name="tapeCutMode">Whether the tape is cut after each label.</param>
         public DZPrintParams(string fileName, int copies, IEnumerable<ITextRecord> textSet, string jobDescription,
-            FlowDirection flowDirection, TapeAlignment tapeAlignment, object tapeCutMode, TapeCasetteColor tapeCasetteColor,
+            FlowDirection flowDirection, TapeAlignment tapeAlignment, TapeCutMode tapeCutMode, TapeCasetteColor tapeCasetteColor,
             bool isLeaderMatchTrailer, bool isContentMirrored)
         {
             FileName = fileName;
@@ -175,7 +176,7 @@ namespace DYMO.DLS.Runtime
 
         public TapeAlignment TapeAlignment { get; }
 
-        public object TapeCutMode { get; }
+        public TapeCutMode TapeCutMode { get; }
 
         public TapeCasetteColor TapeCasetteColor { get; }
 

@@ -98,6 +98,14 @@ namespace DYMO.Rhino.Common.Enums
         OfficePrinter
     }
 
+    /// <summary>
+    /// The kinds of printer that a printing strategy serves.
+    /// </summary>
+    public enum EPrintingStrategyMethod
+    {
+        XTL
+    }
+
     public enum EPrinterMismatchType
     {
         Sheet,

@@ -4,7 +4,6 @@ using DYMO.Rhino.Common.Enums;
 using DYMO.Rhino.Common.Events;
 using DYMO.Rhino.Common.Interfaces;
 using DYMO.Rhino.Common.Interfaces.Services;
-using DYMO.Rhino.Common.ProductFamilies;
 using Microsoft.Practices.Prism.Events;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;

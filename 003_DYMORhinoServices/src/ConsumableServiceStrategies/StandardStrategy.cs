@@ -5,7 +5,6 @@ using DYMO.Rhino.Common.Enums;
 using DYMO.Rhino.Common.Events;
 using DYMO.Rhino.Common.Interfaces;
 using DYMO.Rhino.Common.Interfaces.Services;
-using DYMO.Rhino.Common.ProductFamilies;
 using DYMO.Rhino.Common.Settings;
 using Microsoft.Practices.Prism.Events;
 using System.Collections.Generic;

@@ -21,6 +21,7 @@ using DYMO.Rhino.Services.Resources.LocalizationResources;
 using DYMO.WPFCommon.DataSourceClasses;
 using Microsoft.Practices.Prism.Events;
 using DYMO.Rhino.Common.Enums;
+using TapeCutMode = DYMO.Common.TapeCutMode;
 
 namespace DYMO.Rhino.Services.PrinterServiceStrategies
 {
@@ -269,8 +270,8 @@ namespace DYMO.Rhino.Services.PrinterServiceStrategies
             // job is not held behind it.
             foreach (var psi in CommEnabledPrinter.CommunicationLibrary.GetPrinterStatus())
             {
-                if (psi.StatusItem == EPrintStatusItem.Cutter &&
-                    (ECutterStatus)psi.EnumValue == ECutterStatus.CutStopped)
+                if (psi.StatusItem == EPrintStatusItem.CutterStatus &&
+                    (ECutterStatus)psi.EnumValue == ECutterStatus.Jam)
                 {
                     CommEnabledPrinter.CommunicationLibrary.CutLabel();
                     break;
@@ -603,7 +604,7 @@ namespace DYMO.Rhino.Services.PrinterServiceStrategies
                         result = InteractionService.ShowDialogWindow(PrintInterruptVM, false);
 
                         // Resume Printing by unsubscribing to the current interrupt event
-                        if (ProcessInterruptResult(result, PrintInterruptVM.InterruptsPrinting, PrintInterruptVM.NeedsFormFeed, (errors.PrintIssue == EPrintInterruptIssue.CutErrorPauseForCutting)))
+                        if (ProcessInterruptResult(result, PrintInterruptVM.InterruptsPrinting, PrintInterruptVM.NeedsFormFeed, (errors.PrintIssue == EPrintInterruptIssue.PausedToCut)))
                         {
                             ResumePrinting(PrintInterruptVM.LabelToResumeFrom);
                         }
@@ -689,7 +690,7 @@ namespace DYMO.Rhino.Services.PrinterServiceStrategies
         /// </summary>
         private void HandlePrintStatusChangedEvent(EPrintStatus status)
         {
-            if (status == EPrintStatus.Start)
+            if (status == EPrintStatus.Printing)
             {
                 Logger.Info("HandlePrintStatusChangedEvent: Printing Started");
             }
@@ -713,7 +714,7 @@ namespace DYMO.Rhino.Services.PrinterServiceStrategies
                     Logger.Info("HandlePrintStatusChangedEvent: Print Error Encountered with listener present");
                 }
             }
-            else if (status == EPrintStatus.End && !InPrintErrorState)
+            else if (status == EPrintStatus.Finished && !InPrintErrorState)
             {
                 // If there are subsequent queued print jobs, 
                 // connect to the event for the subsequent pages
@@ -724,7 +725,7 @@ namespace DYMO.Rhino.Services.PrinterServiceStrategies
                     if (PrintJobCacheQueue.First().Labels.Count() > 1 && !PrintJobCacheQueue.First().IsAutoCutSupported && PrintJobCacheQueue.First().PrintOptions.IsLabelCutRequired)
                     {
                         Logger.Info("HandlePrintStatusChangedEvent: Printing Finished, Pause to Cut");
-                        var interruptArgs = new PrintInterruptEventArgs(EPrintInterruptIssue.CutErrorPauseForCutting, 2);
+                        var interruptArgs = new PrintInterruptEventArgs(EPrintInterruptIssue.PausedToCut, 2);
                         PrintingInterruptEvent.Publish(interruptArgs);
                     }
                     else
@@ -740,7 +741,7 @@ namespace DYMO.Rhino.Services.PrinterServiceStrategies
                     PrintingInterruptEvent.Unsubscribe(HandlePrintingInterrupt);
                 }
             }
-            else if (status == EPrintStatus.Canceled)
+            else if (status == EPrintStatus.Cancelled)
             {
                 Logger.Info("HandlePrintStatusChangedEvent: Printing Canceled, DEQUEUE");
                 if (PrintJobCacheQueue.Count > 0)

@@ -117,7 +117,7 @@ namespace DYMO.Rhino.Services.TemplateService
     private static string SaveAsDefaultPath()
     {
       string dataFolderPath = Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData);
-      string folderPath = string.Format("{0}\\{1}\\", Resources.DYMO, Resources.Rhino);
+      string folderPath = string.Format("{0}\\{1}\\", Properties.Resources.DYMO, Properties.Resources.Rhino);
       return Path.Combine(Path.Combine(dataFolderPath, folderPath), FILENAME);
     }
   }

@@ -358,7 +358,7 @@ namespace DYMO.Rhino.Services.TemplateService
 				template.Version = "1.0.0.0";
 				template.GUID = Guid.NewGuid();
 				template.EditorState = EditorStateService.CurrentEditorState;
-				if (template.TemplateType == ETemplateType.Local)
+				if (template.TemplateType == ETemplateType.Layout)
 				{
 					template.Labels.Add(LabelService.CurrentLabel);
 				}
@@ -481,7 +481,7 @@ namespace DYMO.Rhino.Services.TemplateService
 
 		private void ApplyTemplate()
 		{
-			if (CurrentTemplate.TemplateType == ETemplateType.Global)
+			if (CurrentTemplate.TemplateType == ETemplateType.EditorState)
 			{
 				EditorState editorState = LabelTypeService.CurrentLabelType.StateConverter(CurrentTemplate.EditorState);
 

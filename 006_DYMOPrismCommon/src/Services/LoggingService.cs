@@ -4,6 +4,8 @@ using System.IO;
 using DYMO.Prism.Common.Properties;
 using DYMO.Prism.Common.Interfaces;
 using DYMO.CrossPlatform.Common.ServiceLocator;
+using System.ComponentModel.Composition;
+using Microsoft.Practices.Prism.Logging;
 
 namespace DYMO.Prism.Common.Services{
 /// <summary>
@@ -11,7 +13,8 @@ namespace DYMO.Prism.Common.Services{
 /// receives these messages, not only the XML file added here.
 /// </summary>
 [DYMOServiceExport(typeof(IDYMOLogging))]
-    public class LoggingService : IDYMOLogging
+[Export(typeof(ILoggerFacade))]
+    public class LoggingService : IDYMOLogging, ILoggerFacade
     {
         /// <summary>
         /// The parameterless constructor fixes company and product names, and with them the log
@@ -67,6 +70,14 @@ namespace DYMO.Prism.Common.Services{
                 }
             }
             catch { }
+        }
+
+        /// <summary>
+        /// Prism's logging reaches the same log; its categories and priorities match these.
+        /// </summary>
+        void ILoggerFacade.Log(string message, Microsoft.Practices.Prism.Logging.Category category, Microsoft.Practices.Prism.Logging.Priority priority)
+        {
+            Log(message, (Category)category, (Priority)priority);
         }
 
         public void Info(string message)

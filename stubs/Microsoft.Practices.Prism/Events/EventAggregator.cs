@@ -95,5 +95,11 @@ namespace Microsoft.Practices.Prism.Events
             lock (_subscriptions)
                 return _subscriptions.Any(s => s.Token == token);
         }
+
+        public bool Contains(Action<TPayload> action)
+        {
+            lock (_subscriptions)
+                return _subscriptions.Any(s => s.Action == action);
+        }
     }
 }

@@ -6,6 +6,7 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
     using DYMO.Rhino.Common.Interfaces;
     using DYMO.Printer.Communication.Base;
     using DYMO.Printer.Communication.Base.Enums;
+    using TapeCutMode = DYMO.Printer.Communication.Base.Enums.TapeCutMode;
     using DYMO.Printer.Communication.Base.Events;
     using DYMO.Printer.Communication.Base.Interfaces;
     using DYMO.Printer.Communication.Base.FileSystem;

@@ -3,7 +3,7 @@ using DYMO.Prism.Common.Interfaces;
 using DYMO.Rhino.Common.Resources.Localization;
 using DYMO.WPFCommon.MVVM;
 
-namespace DYMO.Rhino.Common.ViewModels
+namespace DYMO.Rhino.Common.Printing
 {
     /// <summary>
     /// Tells the user why the printer stopped and asks whether to resume from the page it stopped

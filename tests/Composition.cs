@@ -4,6 +4,9 @@ using System.Runtime.CompilerServices;
 using Microsoft.Practices.Prism.Events;
 using Locator = DYMO.CrossPlatform.Common.ServiceLocator.ServiceLocator;
 
+// The services are one shared composition, as in the program, so tests run one after another.
+[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
+
 namespace DYMO.Tests;
 
 /// <summary>

@@ -10,14 +10,17 @@ using DYMO.Prism.Common.Properties;
 namespace DYMO.Prism.Common.Services
 {
     /// <summary>
-    /// The application's settings, kept per user in the application's user.config. A setting is
-    /// known by its name; the first use of a name adds it, and each change is saved at once. Values
-    /// are stored as invariant text and converted to the type asked for; an unknown setting reads
-    /// as the type's default.
+    /// The application's settings, kept per user in the application's user.config: the typed
+    /// settings of Properties.Settings with their defaults, and any other name as text, added on
+    /// its first use. Each change is saved at once and announced through PropertyChanged with the
+    /// setting's name. A value is converted to the type asked for; an unknown setting reads as the
+    /// type's default.
     /// </summary>
     [DYMOServiceExport(typeof(IApplicationSettings))]
-    public class ApplicationSettings : IApplicationSettings
+    public class ApplicationSettings : IApplicationSettings, INotifyPropertyChanged
     {
+        public event PropertyChangedEventHandler PropertyChanged;
+
         private static readonly object _sync = new object();
 
         private static Settings Store
@@ -51,7 +54,12 @@ namespace DYMO.Prism.Common.Services
 
         public T GetValue<T>(string property)
         {
-            string text = GetValue(property) as string;
+            object value = GetValue(property);
+            if (value is T typed)
+            {
+                return typed;
+            }
+            string text = value as string;
             if (string.IsNullOrEmpty(text))
             {
                 return default(T);
@@ -64,9 +72,17 @@ namespace DYMO.Prism.Common.Services
             lock (_sync)
             {
                 EnsureProperty(property);
-                Store[property] = value == null ? null : TypeDescriptor.GetConverter(value.GetType()).ConvertToInvariantString(value);
+                Type type = Store.Properties[property].PropertyType;
+                if (value != null && !type.IsInstanceOfType(value))
+                {
+                    value = type == typeof(string)
+                        ? TypeDescriptor.GetConverter(value.GetType()).ConvertToInvariantString(value)
+                        : TypeDescriptor.GetConverter(type).ConvertFromInvariantString(value.ToString());
+                }
+                Store[property] = value;
                 Store.Save();
             }
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(property));
         }
 
         public void SetStringValue(string property, string value)
@@ -88,8 +104,8 @@ namespace DYMO.Prism.Common.Services
         }
 
         /// <summary>
-        /// Adds a user-scoped text setting of that name, then reloads so that a value saved by an
-        /// earlier run is read.
+        /// Adds a user-scoped text setting of a name that Properties.Settings doesn't declare, then
+        /// reloads so that a value saved by an earlier run is read.
         /// </summary>
         private static void EnsureProperty(string name)
         {

@@ -57,6 +57,7 @@ namespace TelnoTia
             InitializeComponent();
             // From here on, Console output from any thread appears in txtOutput.
             Console.SetOut(new OutputWriter(txtOutput));
+            Console.SetOut(new OutputWriter(txtOutput));
         }
 
         private void button_Click(object sender, RoutedEventArgs e)
@@ -190,6 +191,50 @@ namespace TelnoTia
                 Console.WriteLine("Exception getting event logs");
             }
             Console.WriteLine("Event logs complete");
+        }
+
+        /// <summary>
+        /// For each installed printer, opens the XTL communication library on it, writes its
+        /// versions and fetches its log files into a temporary folder, and adds those files to the
+        /// zip, named after the printer. A printer the library can't open is skipped.
+        /// </summary>
+        private void AddPrinterLogs(ZipArchive zipFile)
+        {
+            Console.WriteLine("Adding printer logs to zip file");
+            foreach (string printerName in System.Drawing.Printing.PrinterSettings.InstalledPrinters)
+            {
+                try
+                {
+                    IRhinoCommunication gateway = PrinterCommunicationLoader.LoadLibrary<IRhinoCommunication>("XTLCommunicationLibrary");
+                    gateway.Open(printerName, false);
+                    try
+                    {
+                        Console.WriteLine("Printer found:");
+                        Console.WriteLine(printerName);
+                        string tempDir = GetTemporaryDirectory();
+                        GetPrinterVersions(gateway, tempDir, printerName);
+                        foreach (string logFile in gateway.GetLogFiles())
+                        {
+                            gateway.GetFile(logFile, Path.Combine(tempDir, Path.GetFileName(logFile)));
+                        }
+                        foreach (string file in Directory.GetFiles(tempDir))
+                        {
+                            string entryName = Path.GetFileName(file);
+                            zipFile.CreateEntryFromFile(file, entryName.StartsWith(printerName) ? entryName : printerName + "-" + entryName);
+                        }
+                        Console.WriteLine("Printer logs added");
+                    }
+                    finally
+                    {
+                        gateway.Close();
+                    }
+                }
+                catch
+                {
+                    Console.WriteLine("Exception getting printer logs for " + printerName);
+                }
+            }
+            Console.WriteLine("Printer logs complete");
         }
 
         private string GetTemporaryDirectory()

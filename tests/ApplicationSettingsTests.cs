@@ -22,17 +22,18 @@ public class ApplicationSettingsTests
         var recent = new StringCollection { "VinylBlkOnWht19mm", "DieCut12x12mm" };
         settings.SetValue(SettingsKeys.RECENTLY_USED_CASSETTES, recent);
         settings.SetValue(SettingsKeys.MEASURE_UNIT, MeasureUnits.Millimeter);
-        settings.SetStringValue("FakePrinterJobFileLibraryPath", "/jobs");
+        string jobs = Directory.CreateDirectory(Path.Combine(Composition.DataHome, "jobs")).FullName;
+        settings.SetStringValue("FakePrinterJobFileLibraryPath", jobs);
 
         string userConfig = ConfigurationManager.OpenExeConfiguration(ConfigurationUserLevel.PerUserRoamingAndLocal).FilePath;
         string saved = File.ReadAllText(userConfig);
         Assert.Contains("VinylBlkOnWht19mm", saved);
-        Assert.Contains("/jobs", saved);
+        Assert.Contains(jobs, saved);
 
         var again = new ApplicationSettings();
         Assert.Equal(recent.Cast<string>(), ((StringCollection)again.GetValue(SettingsKeys.RECENTLY_USED_CASSETTES)).Cast<string>());
         Assert.Equal(MeasureUnits.Metric, again.GetValue<MeasureUnits>(SettingsKeys.MEASURE_UNIT));
-        Assert.Equal("/jobs", again.GetStringValue("FakePrinterJobFileLibraryPath"));
+        Assert.Equal(jobs, again.GetStringValue("FakePrinterJobFileLibraryPath"));
         Assert.Contains(SettingsKeys.MEASURE_UNIT, changed);
     }
 

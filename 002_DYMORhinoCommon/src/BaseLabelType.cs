@@ -69,6 +69,14 @@ namespace DYMO.Rhino.Common
                 return _skuService;
             }
         }
+        /// <summary>
+        /// The SKU service, under the name the label types read it by.
+        /// </summary>
+        protected ISKUService ConsumableService
+        {
+            get { return SKUService; }
+        }
+
         protected IEditorStateService EditorStateService
         {
             get

@@ -108,6 +108,14 @@ namespace DYMO.Rhino.Common.EditorBaseClasses
             set;
         }
 
+        /// <summary>
+        /// The cassette service, under the name the editors read it by.
+        /// </summary>
+        public ISKUService ConsumableService
+        {
+            get { return CassetteService; }
+        }
+
 
         public IDataMappingService DataMappingService
         {

@@ -21,6 +21,14 @@ namespace DYMO.Rhino.Common.EditorBaseClasses
         [Import]
         ITemplateService TemplateService { get; set; }
 
+        /// <summary>
+        /// The template pack of the current label type, for the template views.
+        /// </summary>
+        protected TemplatePack AvailableTemplates
+        {
+            get { return TemplateService.AvailableTemplates; }
+        }
+
         private IEnumerable<string> _previewIgnoreList;
         public IEnumerable<string> PreviewIgnoreList
         {

@@ -592,7 +592,7 @@ namespace AlreRex
         public void ClearAllLogs()
         {
         }
-        public void PasteDataFromExcel(TextBox txtObj)
+        public void PasteDataFromExcel(object txtObj)
         {
         }
         public bool CloneWorthy(DataTable table)

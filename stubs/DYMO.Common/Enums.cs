@@ -68,47 +68,53 @@ namespace DYMO.Common
     }
 
     /// <summary>
-    /// Layout kinds a label type or a consumable supports, combined as flags.
+    /// Layouts, combined as flags. A consumable has one kind (Continuous, DieCut,
+    /// ELL_RollDieCut, the heat-shrink kinds, ContinuousSelfLamination, SheetLabel, Card...); a
+    /// label type's layout is the set of consumable kinds it prints on, so a consumable fits a
+    /// type when its kind is among the type's (HasFlag) or shares one with it (ValueInCommon).
     /// </summary>
     [Flags]
     public enum ELabelLayoutType : long
     {
-        AutoLayout = 1L << 0,
-        AutoLayoutWithAutoLength = 1L << 1,
-        MultiRow = 1L << 2,
-        ObjectLayout = 1L << 3,
-        LabelLayoutTypeObjectLayout = ObjectLayout,
+        // Consumable kinds
         Continuous = 1L << 4,
         DieCut = 1L << 5,
         ELL_RollDieCut = 1L << 6,
-        Cable = 1L << 7,
-        CableWrap = 1L << 8,
         FixedLengthCable = 1L << 9,
         HEAT_SHRINK_LABEL = 1L << 10,
         HEAT_SHRINK_ROLLS = 1L << 11,
-        Horizontal = 1L << 12,
-        Vertical = 1L << 13,
-        VerticalStrip = 1L << 14,
-        Flag = 1L << 15,
-        PaperSplit = 1L << 16,
-        PatchPanel = 1L << 17,
-        DistributionPanel = 1L << 18,
         ContinuousSelfLamination = 1L << 19,
         SheetLabel = 1L << 20,
-        HazmatLabels = 1L << 21,
-        CommonLabels = 1L << 22,
-        GenericLabels = 1L << 23,
-        WIFIQRCode = 1L << 24,
-        QUICK = 1L << 25,
-        Rhino = 1L << 26,
         RhinoNewAddress = 1L << 27,
         LabelWriterRhinoScriptAddress = 1L << 28,
-        LabelFlowDocument = 1L << 29,
         Card = 1L << 30,
         DPD = 1L << 31,
         ARRF5 = 1L << 32,
         BadgeARRF5 = 1L << 33,
-        BadgeARRF5NametagPlusSpacing = 1L << 34
+        BadgeARRF5NametagPlusSpacing = 1L << 34,
+
+        // Label type layouts: the kinds each prints on
+        AutoLayout = Continuous,
+        AutoLayoutWithAutoLength = Continuous,
+        MultiRow = Continuous,
+        ObjectLayout = Continuous | DieCut | ELL_RollDieCut,
+        LabelLayoutTypeObjectLayout = ObjectLayout,
+        Cable = HEAT_SHRINK_LABEL | HEAT_SHRINK_ROLLS,
+        CableWrap = Continuous,
+        Horizontal = Continuous,
+        Vertical = Continuous,
+        VerticalStrip = Continuous,
+        Flag = Continuous,
+        PaperSplit = Continuous,
+        PatchPanel = Continuous,
+        DistributionPanel = Continuous,
+        HazmatLabels = Continuous,
+        CommonLabels = Continuous,
+        GenericLabels = ObjectLayout,
+        WIFIQRCode = ObjectLayout,
+        QUICK = Continuous,
+        Rhino = Continuous,
+        LabelFlowDocument = Continuous | ELL_RollDieCut
     }
 
     /// <summary>

@@ -15,27 +15,53 @@ namespace DYMO.DLS.Runtime
     }
 
     /// <summary>
-    /// A die-cut paper: its size and printable area in DIPs, and the feed offset.
+    /// A die-cut paper: its size and printable area in DIPs, and the feed offset. The sizes are
+    /// kept as numbers and made into WPF values when they are read.
     /// </summary>
     public class DieCutPaperInfo : IPaperInfo
     {
+        private readonly double _width;
+        private readonly double _height;
+        private readonly double _printableWidth;
+        private readonly double _printableHeight;
+        private readonly double _printableX;
+        private readonly double _printableY;
+
         public DieCutPaperInfo(string name, Size size, Size printableSize, Point printableOrigin, double offset, bool isDriverDefined)
+            : this(name, size.Width, size.Height, printableSize.Width, printableSize.Height, printableOrigin.X, printableOrigin.Y, offset, isDriverDefined)
+        {
+        }
+
+        internal DieCutPaperInfo(string name, double width, double height, double printableWidth, double printableHeight,
+            double printableX, double printableY, double offset, bool isDriverDefined)
         {
             Name = name;
-            Size = size;
-            PrintableSize = printableSize;
-            PrintableOrigin = printableOrigin;
+            _width = width;
+            _height = height;
+            _printableWidth = printableWidth;
+            _printableHeight = printableHeight;
+            _printableX = printableX;
+            _printableY = printableY;
             Offset = offset;
             IsDriverDefined = isDriverDefined;
         }
 
         public string Name { get; }
 
-        public Size Size { get; }
+        public Size Size
+        {
+            get { return new Size(_width, _height); }
+        }
 
-        public Size PrintableSize { get; }
+        public Size PrintableSize
+        {
+            get { return new Size(_printableWidth, _printableHeight); }
+        }
 
-        public Point PrintableOrigin { get; }
+        public Point PrintableOrigin
+        {
+            get { return new Point(_printableX, _printableY); }
+        }
 
         public double Offset { get; }
 
@@ -46,7 +72,7 @@ namespace DYMO.DLS.Runtime
         /// </summary>
         public Rect Dimensions
         {
-            get { return new Rect(new Point(0, 0), Size); }
+            get { return new Rect(0, 0, _width, _height); }
         }
 
         /// <summary>
@@ -56,21 +82,21 @@ namespace DYMO.DLS.Runtime
         {
             if (orientation == PaperOrientation.Landscape)
             {
-                return new Rect(PrintableOrigin.Y, PrintableOrigin.X, PrintableSize.Height, PrintableSize.Width);
+                return new Rect(_printableY, _printableX, _printableHeight, _printableWidth);
             }
-            return new Rect(PrintableOrigin, PrintableSize);
+            return new Rect(_printableX, _printableY, _printableWidth, _printableHeight);
         }
 
         internal XElement ToXml(string name)
         {
             return new XElement(name,
                 new XAttribute("Name", Name ?? string.Empty),
-                new XAttribute("Width", LabelXml.Format(Size.Width)),
-                new XAttribute("Height", LabelXml.Format(Size.Height)),
-                new XAttribute("PrintableWidth", LabelXml.Format(PrintableSize.Width)),
-                new XAttribute("PrintableHeight", LabelXml.Format(PrintableSize.Height)),
-                new XAttribute("PrintableX", LabelXml.Format(PrintableOrigin.X)),
-                new XAttribute("PrintableY", LabelXml.Format(PrintableOrigin.Y)),
+                new XAttribute("Width", LabelXml.Format(_width)),
+                new XAttribute("Height", LabelXml.Format(_height)),
+                new XAttribute("PrintableWidth", LabelXml.Format(_printableWidth)),
+                new XAttribute("PrintableHeight", LabelXml.Format(_printableHeight)),
+                new XAttribute("PrintableX", LabelXml.Format(_printableX)),
+                new XAttribute("PrintableY", LabelXml.Format(_printableY)),
                 new XAttribute("Offset", LabelXml.Format(Offset)),
                 new XAttribute("IsDriverDefined", IsDriverDefined));
         }
@@ -78,9 +104,9 @@ namespace DYMO.DLS.Runtime
         internal static DieCutPaperInfo FromXml(XElement e)
         {
             return new DieCutPaperInfo((string)e.Attribute("Name"),
-                new Size(LabelXml.ParseDouble(e.Attribute("Width")), LabelXml.ParseDouble(e.Attribute("Height"))),
-                new Size(LabelXml.ParseDouble(e.Attribute("PrintableWidth")), LabelXml.ParseDouble(e.Attribute("PrintableHeight"))),
-                new Point(LabelXml.ParseDouble(e.Attribute("PrintableX")), LabelXml.ParseDouble(e.Attribute("PrintableY"))),
+                LabelXml.ParseDouble(e.Attribute("Width")), LabelXml.ParseDouble(e.Attribute("Height")),
+                LabelXml.ParseDouble(e.Attribute("PrintableWidth")), LabelXml.ParseDouble(e.Attribute("PrintableHeight")),
+                LabelXml.ParseDouble(e.Attribute("PrintableX")), LabelXml.ParseDouble(e.Attribute("PrintableY")),
                 LabelXml.ParseDouble(e.Attribute("Offset")),
                 (bool)e.Attribute("IsDriverDefined"));
         }
@@ -174,12 +200,24 @@ namespace DYMO.DLS.Runtime
     }
 
     /// <summary>
-    /// The paper tables of the printers. They start empty and hold what is registered in them.
+    /// The paper tables of the printers, filled with the die-cut papers of the paper catalogue;
+    /// they hold what is registered in them as well.
     /// </summary>
     public sealed class VirtualPapers
     {
         private VirtualPapers()
         {
+            foreach (DZConsumable consumable in PaperCatalog.Consumables)
+            {
+                var paper = consumable.InternalPaperInfo as DieCutPaperInfo;
+                if (paper != null)
+                {
+                    foreach (string driverName in PaperCatalog.DriversOf(consumable))
+                    {
+                        DieCutPapers[driverName, paper.Name] = paper;
+                    }
+                }
+            }
         }
 
         public static VirtualPapers Instance { get; } = new VirtualPapers();
@@ -230,14 +268,25 @@ namespace DYMO.DLS.Runtime
     /// </summary>
     public class RoundRectangleDrawCommand : IDrawCommand
     {
+        private readonly double _x;
+        private readonly double _y;
+        private readonly double _width;
+        private readonly double _height;
+
         public RoundRectangleDrawCommand(double x, double y, double width, double height, double radiusX, double radiusY)
         {
-            Bounds = new Rect(x, y, Math.Max(0, width), Math.Max(0, height));
+            _x = x;
+            _y = y;
+            _width = Math.Max(0, width);
+            _height = Math.Max(0, height);
             RadiusX = radiusX;
             RadiusY = radiusY;
         }
 
-        public Rect Bounds { get; }
+        public Rect Bounds
+        {
+            get { return new Rect(_x, _y, _width, _height); }
+        }
 
         public double RadiusX { get; }
 

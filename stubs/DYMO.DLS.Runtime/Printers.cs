@@ -1,4 +1,4 @@
-// Stand-in for the maker's DYMO.DLS.Runtime label engine: printers and print jobs. A printer keeps the jobs it is handed; nothing is sent to a device.
+// Stand-in for the maker's DYMO.DLS.Runtime label engine: printers and print jobs. A printer keeps the jobs it is handed; nothing is sent to a device. A label printer takes the papers the paper catalogue lists for its driver.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -25,6 +25,11 @@ namespace DYMO.DLS.Runtime
         bool IsDummy { get; }
 
         bool IsAutoCutSupported { get; }
+
+        /// <summary>
+        /// The print head's resolution.
+        /// </summary>
+        Resolution Resolution { get; }
 
         /// <summary>
         /// Takes a print job; PrintJob.Print hands itself here.
@@ -67,11 +72,12 @@ namespace DYMO.DLS.Runtime
     {
         private readonly List<PrintJob> _printedJobs = new List<PrintJob>();
 
-        protected PrinterBase(string name, string driverName, bool isDummy)
+        protected PrinterBase(string name, string driverName, bool isDummy, Resolution resolution)
         {
             Name = name;
             DriverName = driverName;
             IsDummy = isDummy;
+            Resolution = resolution;
         }
 
         public string Name { get; }
@@ -87,6 +93,8 @@ namespace DYMO.DLS.Runtime
 
         public bool IsAutoCutSupported { get; set; }
 
+        public Resolution Resolution { get; }
+
         public IReadOnlyList<PrintJob> PrintedJobs
         {
             get { return _printedJobs; }
@@ -99,19 +107,20 @@ namespace DYMO.DLS.Runtime
     }
 
     /// <summary>
-    /// A label printer of the XTL kind.
+    /// A label printer of the XTL kind, printing at 300 dpi.
     /// </summary>
     public class DZPrinter : PrinterBase, IDYMODZPrinter
     {
-        private DZPrinter(string name, string driverName, bool isDummy)
-            : base(name, driverName, isDummy)
+        internal DZPrinter(string name, string driverName, bool isDummy)
+            : base(name, driverName, isDummy, new Resolution(300, 300))
         {
+            CompatiblePapers = new PrinterPapers<DZConsumable>(PaperCatalog.PapersOf(driverName));
         }
 
         /// <summary>
-        /// Starts empty; holds the papers put in it.
+        /// The papers of the catalogue that the printer's driver takes, and any put in it.
         /// </summary>
-        public PrinterPapers<DZConsumable> CompatiblePapers { get; } = new PrinterPapers<DZConsumable>();
+        public PrinterPapers<DZConsumable> CompatiblePapers { get; }
 
         public static DZPrinter CreateDummyPrinter(string name, string driverName)
         {
@@ -120,12 +129,12 @@ namespace DYMO.DLS.Runtime
     }
 
     /// <summary>
-    /// A tape printer.
+    /// A tape printer, printing at 180 dpi.
     /// </summary>
     public class TapePrinter : PrinterBase, IDYMOTapePrinter
     {
-        private TapePrinter(string name, string driverName, bool isDummy)
-            : base(name, driverName, isDummy)
+        internal TapePrinter(string name, string driverName, bool isDummy)
+            : base(name, driverName, isDummy, new Resolution(180, 180))
         {
         }
 
@@ -143,10 +152,13 @@ namespace DYMO.DLS.Runtime
     }
 
     /// <summary>
-    /// Settings of one print of a label on a label printer.
+    /// Settings of one print of a label on a label printer. The flow direction is kept as its
+    /// number, so print settings can be held without the desktop runtime.
     /// </summary>
     public class DZPrintParams
     {
+        private readonly int _flowDirection;
+
         /// <param name="tapeCutMode">Whether the tape is cut after each label.</param>
         public DZPrintParams(string fileName, int copies, IEnumerable<ITextRecord> textSet, string jobDescription,
             FlowDirection flowDirection, TapeAlignment tapeAlignment, TapeCutMode tapeCutMode, TapeCasetteColor tapeCasetteColor,
@@ -156,7 +168,7 @@ namespace DYMO.DLS.Runtime
             Copies = copies;
             TextSet = textSet;
             JobDescription = jobDescription;
-            FlowDirection = flowDirection;
+            _flowDirection = (int)flowDirection;
             TapeAlignment = tapeAlignment;
             TapeCutMode = tapeCutMode;
             TapeCasetteColor = tapeCasetteColor;
@@ -172,7 +184,10 @@ namespace DYMO.DLS.Runtime
 
         public string JobDescription { get; }
 
-        public FlowDirection FlowDirection { get; }
+        public FlowDirection FlowDirection
+        {
+            get { return (FlowDirection)_flowDirection; }
+        }
 
         public TapeAlignment TapeAlignment { get; }
 
@@ -230,9 +245,40 @@ namespace DYMO.DLS.Runtime
         /// </summary>
         public bool DoesPrinterMatchCategories(InstalledPrinter printer)
         {
+            return Family(printer) != null;
+        }
+
+        /// <summary>
+        /// The engine's printer for an installed label printer, of its driver's family; null for
+        /// any other printer.
+        /// </summary>
+        public IDYMOPrinter GetPrinter(InstalledPrinter printer)
+        {
+            switch (Family(printer))
+            {
+                case "XTL":
+                    return new DZPrinter(printer.Name, printer.DriverName, false);
+                case "LabelWriter":
+                    return new DYMO.DLS.Common.LabelWriterPrinter(printer.Name, printer.DriverName, false);
+                case "Rhino":
+                    return new TapePrinter(printer.Name, printer.DriverName, false);
+                default:
+                    return null;
+            }
+        }
+
+        private static string Family(InstalledPrinter printer)
+        {
             string driver = printer.DriverName ?? string.Empty;
-            return PrinterInfoDictionary.Instance.ContainsKey(driver)
-                || PrinterInfoDictionary.Instance.Keys.Any(k => driver.IndexOf(k, StringComparison.OrdinalIgnoreCase) >= 0);
+            string family;
+            if (PrinterInfoDictionary.Instance.TryGetValue(driver, out family))
+            {
+                return family;
+            }
+            return PrinterInfoDictionary.Instance
+                .Where(entry => driver.IndexOf(entry.Key, StringComparison.OrdinalIgnoreCase) >= 0)
+                .Select(entry => entry.Value)
+                .FirstOrDefault();
         }
     }
 }
@@ -267,12 +313,12 @@ namespace DYMO.DLS.Common
     }
 
     /// <summary>
-    /// A roll label printer.
+    /// A roll label printer, printing at 300 by 600 dpi.
     /// </summary>
     public class LabelWriterPrinter : PrinterBase, IDYMOLabelWriterPrinter
     {
-        private LabelWriterPrinter(string name, string driverName, bool isDummy)
-            : base(name, driverName, isDummy)
+        internal LabelWriterPrinter(string name, string driverName, bool isDummy)
+            : base(name, driverName, isDummy, new Resolution(300, 600))
         {
         }
 

@@ -42,7 +42,11 @@ namespace DYMO.Rhino.Common.Interfaces.Services
         
         void ClearAllLogs();
 
-        void PasteDataFromExcel(System.Windows.Controls.TextBox txtObj);
+        /// <summary>
+        /// txtObj is the System.Windows.Controls.TextBox of the cell being edited; typed object so
+        /// that implementations load where WPF is absent.
+        /// </summary>
+        void PasteDataFromExcel(object txtObj);
 
         /// <summary>
         /// Tells whether a table holds enough to be worth cloning and keeping.

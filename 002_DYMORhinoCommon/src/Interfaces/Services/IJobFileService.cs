@@ -32,7 +32,7 @@ namespace DYMO.Rhino.Common.Interfaces.Services
         bool IsJobFileLoading();
         void UpdateDirtyFlagCount();
 
-        EPrinterMismatchType JobfileOpenType { get; set; }
+        EPrinterMismatchType JobFileOpenType { get; set; }
 
         bool SaveJobFile();
 
@@ -54,7 +54,7 @@ namespace DYMO.Rhino.Common.Interfaces.Services
 
         string DataFileFullPath {get; set;}
 
-        string CurrrentCassette { get; set; }
+        string CurrentCassette { get; set; }
 
         DymoOleDataSource LinkSource { get; set; }
         Label LabelFromJobFile(JobFileNs.JobFile jobFile);

@@ -183,14 +183,22 @@ namespace DYMO.Rhino.Common.Labels.LabelFactories
                 }
                 else if (pi is DieCutPaperInfo)
                 {
-                    var dcpr = pi as DieCutPaperInfo;
-                    // Die-cut margins mirror the printable origin on opposite sides.
-                    result = new DYMO.DLS.Runtime.Thickness(dcpr.PrintableOrigin.X , dcpr.PrintableOrigin.Y ,
-                        dcpr.PrintableOrigin.X, dcpr.PrintableOrigin.Y);
+                    result = GetDieCutMargin(pi as DieCutPaperInfo);
                 }
             }
 
             return result;
+        }
+
+        /// <summary>
+        /// Die-cut margins mirror the printable origin on opposite sides. Kept apart so that the
+        /// margin of a continuous cassette needs no WPF type (Point).
+        /// </summary>
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static DYMO.DLS.Runtime.Thickness GetDieCutMargin(DieCutPaperInfo dcpr)
+        {
+            return new DYMO.DLS.Runtime.Thickness(dcpr.PrintableOrigin.X , dcpr.PrintableOrigin.Y ,
+                dcpr.PrintableOrigin.X, dcpr.PrintableOrigin.Y);
         }
     }
 }

@@ -672,6 +672,12 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
             return "FakePrinter";
         }
 
+        public void GetVersions(out string overallVersion, out string firmwareVersion)
+        {
+            overallVersion = string.Empty;
+            firmwareVersion = string.Empty;
+        }
+
         /// <summary>
         /// Null means no cassette is inserted; with cassette detection reported as unsupported,
         /// callers should not expect this to change.

@@ -29,6 +29,8 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
 
         string GetDeviceID();
 
+        void GetVersions(out string overallVersion, out string firmwareVersion);
+
         /// <summary>
         /// The cassette the device reports, among the printer's compatible papers; null when none.
         /// </summary>

@@ -152,6 +152,20 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
             return _isOpen ? _library.GetDeviceId() : string.Empty;
         }
 
+        /// <summary>
+        /// The overall and firmware versions of the open device; empty without one.
+        /// </summary>
+        public void GetVersions(out string overallVersion, out string firmwareVersion)
+        {
+            overallVersion = string.Empty;
+            firmwareVersion = string.Empty;
+            if (_isOpen)
+            {
+                string osVersion, appVersion, mwVersion;
+                _library.GetVersions(out osVersion, out firmwareVersion, out appVersion, out mwVersion, out overallVersion);
+            }
+        }
+
         public DZConsumable InsertedCassette
         {
             get { return _insertedCassette; }
@@ -173,6 +187,20 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
                 return printer == null ? string.Empty : printer.PrinterName;
             };
 
+            try
+            {
+                return ReadOnUIThread(readName);
+            }
+            catch (FileNotFoundException)
+            {
+                // Without the desktop runtime there is no WPF application, so no UI thread either.
+                return readName();
+            }
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        private static string ReadOnUIThread(Func<string> readName)
+        {
             Application application = Application.Current;
             if (application == null || application.Dispatcher.CheckAccess())
             {

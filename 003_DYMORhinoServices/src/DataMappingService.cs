@@ -7,6 +7,7 @@ using DYMO.Rhino.Common.Interfaces.Services;
 using DYMO.WPFCommon.DataSourceClasses;
 using DYMO.WPFCommon.HelperClasses;
 using System;
+using System.Collections.Generic;
 using System.ComponentModel.Composition;
 using System.Data;
 using System.Linq;
@@ -23,13 +24,12 @@ namespace DYMO.Rhino.Services
     public class DataMappingService : IDataMappingService
     {
         /// <summary>
-        /// Created on first read of CurrentDataMapping and replaced by its setter. The setter does
-        /// not move _mappingChangedHandler onto the new collection, so only the lazily created one
-        /// is wired.
+        /// Created on first read of CurrentDataMapping and replaced by its setter, which moves
+        /// _mappingChangedHandler onto the new collection.
         /// </summary>
         protected DataMappingListCollection _mappings;
         private NotifyCollectionChangedEventHandler _mappingChangedHandler;
-        private DataMappingListCollection _cachedMappings;
+        private readonly Stack<DataMappingListCollection> _cachedMappings = new Stack<DataMappingListCollection>();
         private IEventAggregator _aggregator;
         private bool _isImportedData;
         private bool _isMapdataRemoved;
@@ -150,10 +150,11 @@ namespace DYMO.Rhino.Services
                     try
                     {
                         BeginBulkChange(false);
-                        // The newly assigned collection is not subscribed to
-                        // _mappingChangedHandler here, so item edits on it raise no
-                        // DataMappingChangedEvent through this handler.
+                        // The handler follows the collection, so item edits on the new one are
+                        // published and edits on the old one no longer are.
+                        _mappings.CollectionChanged -= _mappingChangedHandler;
                         _mappings = value;
+                        _mappings.CollectionChanged += _mappingChangedHandler;
                         PublishChangedEvent(changes);
                         if (changes.AutoMappingChanged)
                         {
@@ -258,7 +259,7 @@ namespace DYMO.Rhino.Services
             // In a bulk change scenario we are suppressing all of the actual DataMappingListCollection changes. So they
             // are only sent if there is actually a change. To implement that we save the original mapping state at the
             // beginning of the change. 
-            _cachedMappings = (DataMappingListCollection)CurrentDataMapping.Clone();
+            _cachedMappings.Push((DataMappingListCollection)CurrentDataMapping.Clone());
 
             // With suppression on, per-item collection events are detached so the handler never
             // runs during the batch; EndBulkChange(true) must be paired or the handler stays off.
@@ -285,9 +286,9 @@ namespace DYMO.Rhino.Services
             }
 
             MappingChanges changes;
-            // A nested Begin overwrites _cachedMappings, so an outer End compares only against the
-            // inner snapshot.
-            if (!_mappings.EqualWithDetails(_cachedMappings, out changes))
+            // Each End compares against the snapshot of its own Begin, so an outer End still sees
+            // what a nested change replaced.
+            if (!_mappings.EqualWithDetails(_cachedMappings.Pop(), out changes))
             {
                 // We use the _Mappings because they are the VALUE that we are tracking. Even if the _Mappings object is NEW
                 // we still want to know out what all the values were in case the latest mapping has changed from with the

@@ -253,12 +253,14 @@ namespace DYMO.Rhino.Services
 					_labelType = value;
 
 					//ensure we don't stay on an excluded printer
+					// When no other printer takes the layout, the printer stays (a null printer is
+					// ignored) and the change is still announced.
 					if (PrinterService.CurrentPrinter != null
 						&& _labelType.ExcludedPrinters.Contains(PrinterService.CurrentPrinter.DriverName))
 					{
 						PrinterService.CurrentPrinter =
 							PrinterService.Printers.Where(p => p.CompatibleConsumables.LabelLayoutTypesSupported.HasFlag(_labelType.LabelLayout)
-								&& !_labelType.ExcludedPrinters.Contains(p.DriverName)).First();
+								&& !_labelType.ExcludedPrinters.Contains(p.DriverName)).FirstOrDefault();
 					}
 
 					LabelTypeChangedEvent.Publish(value);

@@ -29,10 +29,10 @@ namespace DYMO.Rhino.HeatShrink
             // factory below.
             SetCurrentLabelFactory(CurrentSKU.IsDieCut);
             this.DefaultDataSerializationDirection = ESerializationDirection.Down;
-            this.TemplateType = ETemplateType.Cust;
+            this.TemplateType = ETemplateType.EditorState;
             this.ToolBoxItemList = DYMO.Common.ToolBoxItems.Text | DYMO.Common.ToolBoxItems.Date | DYMO.Common.ToolBoxItems.Graphics | DYMO.Common.ToolBoxItems.Barcode;
             this.EditorIcon = new BitmapImage(new Uri("pack://application:,,,/DYMO.Rhino.HeatShrink;component/Resources/Images/heat-shrink-tube.png"));
-            this.GroupType = ELabelTypeGroup.Plan;
+            this.GroupType = ELabelTypeGroup.Wraps;
             this.ToolBoxPosition.Add(55);
             this.ToolBoxPosition.Add(175);
             this.DataRecallType = DYMO.Common.DataRecallLauout.FIXED;

@@ -32,8 +32,8 @@ namespace DYMO.Rhino.SelfLam
 			EditorIcon = new BitmapImage(new Uri("pack://application:,,,/DYMO.Rhino.SelfLam;component/Resources/Images/self-laminating-cable-wrap.png"));
 			// Both variants must stay in the same group and template type for a job to swap
 			// between label and sheet layouts.
-			GroupType = ELabelTypeGroup.RheingoldWireless;
-			TemplateType = ETemplateType.SelfLam;
+			GroupType = ELabelTypeGroup.Wraps;
+			TemplateType = ETemplateType.EditorState;
 			DataRecallType = DataRecallLauout.Doc;
 			// The two toolbox position values are added in order, and the sheet variant adds the
 			// same pair.
@@ -61,8 +61,8 @@ namespace DYMO.Rhino.SelfLam
 			LabelFactory = new SelfLamLabelFactory();
 			DefaultDataSerializationDirection = ESerializationDirection.ObjectToXml;
 			EditorIcon = new BitmapImage(new Uri("pack://application:,,,/DYMO.Rhino.SelfLam;component/Resources/Images/self-laminating-cable-wrap.png"));
-			GroupType = ELabelTypeGroup.RheingoldWireless;
-			TemplateType = ETemplateType.SelfLam;
+			GroupType = ELabelTypeGroup.Wraps;
+			TemplateType = ETemplateType.EditorState;
 			DataRecallType = DataRecallLauout.Doc;
 			ToolBoxPosition.Add(44);
 			ToolBoxPosition.Add(356);

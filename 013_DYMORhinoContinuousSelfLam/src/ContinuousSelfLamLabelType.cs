@@ -39,8 +39,8 @@ namespace DYMO.Rhino.ContinuousSelfLam
             // The pack URI names this assembly, so renaming the assembly or moving the image
             // breaks the icon.
             EditorIcon = new BitmapImage(new Uri("pack://application:,,,/DYMO.Rhino.ContinuousSelfLam;component/Resources/Images/contselflam.png"));
-            GroupType = ELabelTypeGroup.IDLabel;
-            TemplateType = ETemplateType.Rectangle;
+            GroupType = ELabelTypeGroup.Wraps;
+            TemplateType = ETemplateType.EditorState;
             // Two toolbox position values are added in this order.
             ToolBoxPosition.Add(44);
             ToolBoxPosition.Add(246);

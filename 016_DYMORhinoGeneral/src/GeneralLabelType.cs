@@ -48,7 +48,7 @@ namespace DYMO.Rhino.General
 
             GroupType = ELabelTypeGroup.Generic;
 
-            TemplateType = ETemplateType.DierctPrint;
+            TemplateType = ETemplateType.EditorState;
 
             //Set Order of Labeltype in Toolbox
             ToolBoxPosition.Add(44); //Position for portrait LabelLayouts

@@ -25,7 +25,7 @@ namespace DYMO.Rhino.Flag
         {
             get
             {
-                return this.EditorStateService.CurrentEditorState as FlagEditorState;
+                return this.EditorState as FlagEditorState;
             }
         }
 

@@ -21,19 +21,19 @@ namespace DYMO.Rhino.Flag
 		public FlagLabelType()
 		{
 			this.MetadataName      = "Flag";
-			this.DisplayName       = LocalizationResources.FlagLabelLoc.LabelType;
+			this.DisplayName       = Resources.LocalizationResources.FlagLabelLoc.LabelType;
 			this.LabelLayout       = ELabelLayoutType.PaperSplit;
 			this.Editor            = "FlagEditor";
 			this.FileExtension     = ".FlagJob";
 			this.LabelFactory      = new FlagLabelFactory();
 			this.DefaultDataSerializationDirection    = ESerializationDirection.FromObject;
-			this.TemplateType      = ETemplateType.Normal;
+			this.TemplateType      = ETemplateType.EditorState;
 			this.DataRecallType    = DataRecallLauout.Auto;
 			// Pack URI loads the icon from this assembly's embedded resources.
 			this.EditorIcon        = new BitmapImage(new Uri("pack://application:,,,/DYMO.Rhino.Flag;component/Resources/Images/flag.png"));
-			this.GroupType         = ELabelTypeGroup.Specialty;
-            // This later assignment overrides the earlier Normal template type.
-            this.TemplateType      = ETemplateType.Example;
+			this.GroupType         = ELabelTypeGroup.Wraps;
+            // Set a second time; the later assignment is the one that counts.
+            this.TemplateType      = ETemplateType.EditorState;
 			this.ToolBoxPosition.Add(60);
 			this.ToolBoxPosition.Add(235);
 		}

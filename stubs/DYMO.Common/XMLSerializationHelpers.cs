@@ -54,14 +54,18 @@ namespace DYMO.Common
             }
         }
 
+        /// <summary>
+        /// The XML text, declared as UTF-8, the encoding it is saved in.
+        /// </summary>
         public static string SerializeToString<T>(T value)
         {
-            var builder = new StringBuilder();
-            using (XmlWriter writer = XmlWriter.Create(builder, new XmlWriterSettings { Indent = true }))
+            var stream = new MemoryStream();
+            var settings = new XmlWriterSettings { Indent = true, Encoding = new UTF8Encoding(false) };
+            using (XmlWriter writer = XmlWriter.Create(stream, settings))
             {
                 Serialize(writer, value);
             }
-            return builder.ToString();
+            return Encoding.UTF8.GetString(stream.ToArray());
         }
 
         private static XmlSerializerNamespaces EmptyNamespaces()

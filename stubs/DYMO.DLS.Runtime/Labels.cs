@@ -235,6 +235,22 @@ namespace DYMO.DLS.Runtime
             public Rect Bounds { get; internal set; }
 
             /// <summary>
+            /// Places the object at new bounds (in DIPs).
+            /// </summary>
+            public void SetNewBounds(Rect bounds)
+            {
+                Bounds = bounds;
+            }
+
+            /// <summary>
+            /// Lays the object out again after its properties changed; nothing is rendered here, so
+            /// there is nothing to redo.
+            /// </summary>
+            public void UpdateLabelObject()
+            {
+            }
+
+            /// <summary>
             /// This stand-in does not follow an object's own changes, so there is nothing to detach.
             /// </summary>
             public void UnsubscribeFromLabelObject()

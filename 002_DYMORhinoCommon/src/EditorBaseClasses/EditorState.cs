@@ -86,7 +86,8 @@ namespace DYMO.Rhino.Common.EditorBaseClasses
                 {
                     return false;
                 }
-                return _comparer(TypedValue, other == null ? default(T) : (T)other);
+                // Comparers take the new value first, then the current one.
+                return _comparer(other == null ? default(T) : (T)other, TypedValue);
             }
         }
 
@@ -324,6 +325,14 @@ namespace DYMO.Rhino.Common.EditorBaseClasses
         protected void OnPropertyChanged(string propertyName)
         {
             _propertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        /// <summary>
+        /// Announces, before it is made, a change of a value derived from the stored properties.
+        /// </summary>
+        protected void OnPreviewPropertyChanged(string propertyName)
+        {
+            _previewPropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
 
         #endregion Property Bag

@@ -7,7 +7,6 @@ using DYMO.CrossPlatform.Services.ServiceImplementations.EventService;
 using DYMO.DLS.Runtime;
 using DYMO.Rhino.Common.EditorBaseClasses;
 using DYMO.Rhino.Common.Events;
-using DYMO.Rhino.Common.SystemClasses;
 using DYMO.Rhino.HeatShrink.Resources.LocalizationResources;
 
 namespace DYMO.Rhino.HeatShrink.Models

@@ -1,7 +1,6 @@
 using DYMO.CrossPlatform.Common.ServiceLocator;
 using DYMO.CrossPlatform.Services;
 using DYMO.Rhino.Common;
-using DYMO.Rhino.Common.CanvasClasses;
 using DYMO.Rhino.Common.Interfaces;
 using DYMO.Rhino.Common.MetadataHelpers;
 using DYMO.WPFCommon.MVVM;

@@ -14,7 +14,7 @@ namespace DYMO.Rhino.SelfLam.JobFileConverters
         public void Transform(JobFile jf, EJobFileConversionType parameters)
         {
             // Does nothing unless Swap is among the requested flags.
-            if (!parameters.HasFlag(EJobFileConversionType.Swap))
+            if (!parameters.HasFlag(EJobFileConversionType.SwapToSheet))
                 return;
 
             Swap(jf);

@@ -13,7 +13,7 @@ namespace DYMO.Rhino.SelfLam.JobFileConverters
     {
         public void Transform(JobFile jf, EJobFileConversionType parameters)
         {
-            if (!parameters.HasFlag(EJobFileConversionType.Consumables))
+            if (!parameters.HasFlag(EJobFileConversionType.SwapToCassette))
                 return;
 
             Swap(jf);

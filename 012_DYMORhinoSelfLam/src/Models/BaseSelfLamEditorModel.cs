@@ -45,6 +45,13 @@ namespace DYMO.Rhino.SelfLam.Models
             UpdateCabelType(ConsumableService.CurrentSKU.LabelID, ConsumableService.RelatedDZSKU.LabelImageSource);
         }
 
+        protected override void SubscribeToEvents()
+        {
+            base.SubscribeToEvents();
+            EditorStatePropertyChangedEvent = EventAggregator.GetEvent<EditorStatePropertyChangedEvent>();
+            _editorStatePropertyChangedEventTicket = EditorStatePropertyChangedEvent.Subscribe(HandleStatePropertyChanged);
+        }
+
         protected override void UnSubscribeToEvents()
         {
             base.UnSubscribeToEvents();

@@ -136,8 +136,8 @@ namespace DYMO.Rhino.SelfLam.ViewModels
             // The die-cut editor opens the result as a sheet and the sheet editor as a label; the
             // open type is restored afterwards so later opens are unaffected.
             JobFileService.JobFileOpenType = this is SelfLamEditorViewModel
-                ? EPrinterMismatchType.OpenAsSheet
-                : EPrinterMismatchType.OpenAsLabel;
+                ? EPrinterMismatchType.SwapToSheet
+                : EPrinterMismatchType.SwapToCartridge;
             JobFileService.OpenJobFile(fileName, true);
             JobFileService.JobFileOpenType = origJobFileOpenType;
         }

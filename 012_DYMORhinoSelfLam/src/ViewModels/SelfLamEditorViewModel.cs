@@ -51,7 +51,7 @@ namespace DYMO.Rhino.SelfLam.ViewModels
         {
             get
             {
-                return EJobFileConversionType.SwapLabelToSheet;
+                return EJobFileConversionType.SwapToSheet;
             }
         }
         #endregion

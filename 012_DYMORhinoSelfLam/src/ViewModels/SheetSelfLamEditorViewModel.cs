@@ -90,9 +90,9 @@ namespace DYMO.Rhino.SelfLam.ViewModels
 
         protected override EJobFileConversionType JobFileConversionParameters
         {
-            // Asks the job file converters for a Swap, which turns a saved single-label job into a
-            // sheet job.
-            get { return EJobFileConversionType.Swap; }
+            // Asks the job file converters to swap back to the cassette, which turns the sheet job
+            // into a single-label job.
+            get { return EJobFileConversionType.SwapToCassette; }
         }
 
         protected EditorStatePropertyChangedEvent EditorStatePropertyChangedEvent { get; set; }

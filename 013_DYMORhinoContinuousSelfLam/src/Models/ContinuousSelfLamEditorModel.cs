@@ -1,6 +1,7 @@
 using System;
 
 using DYMO.CrossPlatform.Common.ServiceLocator;
+using DYMO.CrossPlatform.Services.ServiceImplementations.EventService;
 using DYMO.Rhino.Common.Events;
 using DYMO.Rhino.Common.EditorBaseClasses;
 using DYMO.DLS.Runtime;

@@ -165,6 +165,14 @@ namespace DYMO.Rhino.Flag.Models
 
         #region Private methods
 
+        protected override void SubscribeToEvents()
+        {
+            base.SubscribeToEvents();
+            _labelChangingEventTicket = LabelChangingEvent.Subscribe(HandleLabelChanging, EDYMOEventType.PublisherThread);
+            EditorStatePropertyChangedEvent = EventAggregator.GetEvent<EditorStatePropertyChangedEvent>();
+            _editorStatePropertyChangedEventTicket = EditorStatePropertyChangedEvent.Subscribe(HandleStatePropertyChanged, EDYMOEventType.PublisherThread);
+        }
+
         protected override void UnSubscribeToEvents()
         {
             base.UnSubscribeToEvents();

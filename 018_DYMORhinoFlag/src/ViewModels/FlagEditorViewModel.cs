@@ -16,6 +16,7 @@ using DYMO.Rhino.Flag.Models;
 using DYMO.WPFCommon.Controls;
 using DYMO.WPFCommon.HelperClasses;
 using DYMO.WPFCommon.MVVM;
+using Thickness = System.Windows.Thickness;
 
 namespace DYMO.Rhino.Flag.ViewModels
 {

@@ -19,5 +19,17 @@ namespace DYMO.WPFCommon.Controls.FormattingBarControls
 
         /// <summary>When true the bar offers no font family or size change.</summary>
         public bool DisableFontChange { get; set; }
+
+        private double? _objectFontSize;
+
+        /// <summary>
+        /// Size in DIPs of the text of the object the bar shows (auto-fit may have changed it); the
+        /// font's own size until the bar reports one.
+        /// </summary>
+        public double ObjectFontSize
+        {
+            get { return _objectFontSize ?? DYMO.DLS.Runtime.Utils.PointsToDip(fontInfor.Size); }
+            set { _objectFontSize = value; }
+        }
     }
 }

@@ -84,7 +84,7 @@ namespace DYMO.Rhino.PatchPanel
             // Spacing is compared with a tolerance of under 1 TWIP, so rounding from unit
             // conversions does not count as a change.
             AddProperty("CenterToCenterDistance", 877.5, CompareForC2C);
-            AddProperty("GroupGap", 720, LengthConverters.CompareTWIPS);
+            AddProperty("GroupGap", 720d, LengthConverters.CompareTWIPS);
             AddProperty("SingleLabel", false);
         }
 

@@ -44,8 +44,8 @@ namespace DYMO.Rhino.PatchPanel
             DefaultDataSerializationDirection   = ESerializationDirection.topToBottom;
 
             this.EditorIcon = new BitmapImage(new Uri(@"pack://application:,,,/DYMO.Rhino.PatchPanel;component/Resources/Images/patch-panel.png"));
-            this.GroupType = ELabelTypeGroup.LingPatchPanels;
-            this.TemplateType = ETemplateType.Wire;
+            this.GroupType = ELabelTypeGroup.Panels;
+            this.TemplateType = ETemplateType.EditorState;
             this.PatchPanelTemplateAdapter = new PatchPanelTemplateAdapter();
             this.SupportsMultiLabel = true;
         }

@@ -30,7 +30,7 @@ namespace DYMO.Rhino.PipeMarking
             LabelFactory = new PipeMarkingLabelFactory();
             SupportsDataGrid = false;
             EditorIcon = new BitmapImage(new Uri("pack://application:,,,/DYMO.Rhino.PipeMarking;component/Resources/Images/pipe-marking.png"));
-            GroupType = ELabelTypeGroup.Infrastructure;
+            GroupType = ELabelTypeGroup.Safety;
             DataRecallType = DataRecallLauout.Single;
             SupportsAutomapping = false;
             SupportsMultiLabel = true;

@@ -62,12 +62,12 @@ namespace DYMO.Rhino.VerticalBreaker
             SupportsAutomapping = true;
             FileExtension = ".VBreakerJob";
             LabelFactory = new VerticalBreakerLabelFactory();
-            TemplateType = ETemplateType.Product;
+            TemplateType = ETemplateType.EditorState;
             ToolBoxItemList = ToolBoxItems.None;
             DataRecallType = DataRecallLauout.ByFields;
             DefaultDataSerializationDirection = ESerializationDirection.RowByRow;
             EditorIcon = new BitmapImage(new Uri("pack://application:,,,/DYMO.Rhino.VerticalBreaker;component/Resources/Images/vbreaker.png"));
-            GroupType = ELabelTypeGroup.LargeFormat;
+            GroupType = ELabelTypeGroup.Breakers;
         }
 
         public override DataValidationResult ValidateDataTable(DataTable dataTable, EditorState editorState)

@@ -3,11 +3,13 @@ using System.Linq;
 using System.Windows.Media;
 using DYMO.DLS.Runtime;
 using DYMO.Rhino.Common;
+using DYMO.Rhino.Common.EditorBaseClasses;
 using DYMO.Rhino.Common.Labels;
 using DYMO.Rhino.Common.Labels.LabelFactories;
 using DYMO.Rhino.Common.Interfaces;
 using DYMO.WPFCommon.Controls;
 using DYMO.WPFCommon.HelperClasses;
+using CellLayoutManager = DYMO.DLS.Runtime.CellLayoutManager;
 using StyleFontInfo = DYMO.DLS.Runtime.FontInfo;
 
 namespace DYMO.Rhino.RhinoQuickLabel

@@ -1,5 +1,6 @@
 using System;
 using System.Windows.Media.Imaging;
+using DYMO.Common;
 using DYMO.CrossPlatform.Common.ServiceLocator;
 using DYMO.Rhino.Common;
 using DYMO.Rhino.Common.Enums;
@@ -25,12 +26,12 @@ namespace DYMO.Rhino.RhinoQuickLabel
             LabelLayout = DYMO.Common.ELabelLayoutType.QUICK;
             Editor = "RhinQuickLabelEditor";
             FileExtension = ".RQuickJob";
-            TemplateType = ETemplateType.Sample;
+            TemplateType = ETemplateType.EditorState;
             //factory to create new label label 
             LabelFactory = new RhinoQuickLabelFactory();
             SupportsDataGrid = false;
             EditorIcon = new BitmapImage(new Uri("pack://application:,,,/DYMO.Rhino.RhinoQuickLabel;component/Resources/Images/quick-label.png"));
-            GroupType = ELabelTypeGroup.GenericLabels;
+            GroupType = ELabelTypeGroup.Generic;
             // Automatic layout is turned off for this type even though it uses the auto-layout
             // editor state and model.
             IsAutoLayout = false;//using the utility in rhino and this label doesn't support it 

@@ -38,11 +38,11 @@ namespace DYMO.Rhino.ArcFlash
             LabelFactory = new FixedLengthLabelFactory();
 
             DefaultDataSerializationDirection = ESerializationDirection.Download;                  // default serialize direction if none is specified
-            TemplateType = ETemplateType.TrackingPrice;                                             // tracking/quantity templates
+            TemplateType = ETemplateType.Layout;                                                     // templates carry their labels
             DataRecallType = DataRecallLauout.Tab;                                                  // main label layout is in tab control
 
             EditorIcon = new BitmapImage(new System.Uri("pack://application:,,,/DYMO.Rhino.ArcFlash;component/Resources/Images/arc-flash.png"));
-            GroupType = ELabelTypeGroup.Hazard;
+            GroupType = ELabelTypeGroup.Safety;
             // These SKUs and the printer below are excluded for this label type.
             this.ExcludedSKUs.Add("RTKCaution");
             this.ExcludedSKUs.Add("RTKNotice");

@@ -34,10 +34,10 @@ namespace DYMO.Rhino.AssetTracking
             TemplateExtension = ".ATTemplate";
             LabelFactory = new ObjectLayoutLabelFactory();
             DefaultDataSerializationDirection = DYMO.WPFCommon.DataSerialization.ESerializationDirection.ManyLabelToSingleSeries;
-            TemplateType = ETemplateType.PreDesignLayout;
+            TemplateType = ETemplateType.Layout;
             DataRecallType = DYMO.Common.DataRecallLauout.MultiSeries;
             EditorIcon = new BitmapImage(new Uri("pack://application:,,,/DYMO.Rhino.AssetTracking;component/Resources/Images/asset-tracking.png"));
-            GroupType = ELabelTypeGroup.Other;
+            GroupType = ELabelTypeGroup.Management;
             // Two toolbox positions are registered for this label type.
             ToolBoxPosition.Add(44);
             ToolBoxPosition.Add(246);

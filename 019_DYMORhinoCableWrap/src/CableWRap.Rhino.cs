@@ -42,9 +42,9 @@ namespace DYMO.Rhino.CableWrap
 
          // The icon is loaded from a pack URI inside this assembly's resources.
          EditorIcon = new BitmapImage(new Uri("pack://application:,,,/DYMO.Rhino.CableWrap;component/Resources/Images/cable-wrap.png"));
-         GroupType = ELabelTypeGroup.Specialty;
+         GroupType = ELabelTypeGroup.Wraps;
 
-         TemplateType = ETemplateType.Custom;
+         TemplateType = ETemplateType.EditorState;
          // Data can be recalled either as a list or as single-line text, which fits the one-column
          // limit checked below.
          DataRecallType = DataRecallLauout.List | DataRecallLauout.SingleLineText;

@@ -26,12 +26,12 @@ namespace DYMO.Rhino.QuickLabel
             ToolBoxItemList = ToolBoxItems.None;
             // QL Specific LabelType
             IsAutoLayout = true;
-            TemplateType = ETemplateType.QuickLabel;
+            TemplateType = ETemplateType.EditorState;
 
             LabelFactory = new QuickLabelFactory();
             SupportsDataGrid = false;
             EditorIcon = new BitmapImage(new Uri("pack://application:,,,/DYMO.Rhino.QuickLabel;component/Resources/Images/quick-label.png"));
-            GroupType = ELabelTypeGroup.ConsumableLabel;
+            GroupType = ELabelTypeGroup.Generic;
 
             // This label type is not offered for the printer with this name.
             ExcludedPrinters.Add("RHINO 6000");

@@ -34,10 +34,10 @@ namespace DYMO.Rhino.RightToKnow
             TemplateExtension = ".RTKTemplate";
             LabelFactory = new FixedLengthLabelFactory();
             DefaultDataSerializationDirection = DYMO.WPFCommon.DataSerialization.ESerializationDirection.ObjectToLabel;
-            TemplateType = ETemplateType.Pack;
+            TemplateType = ETemplateType.Layout;
             DataRecallType = DYMO.Common.DataRecallLauout.ObjectLayout;
             EditorIcon = new BitmapImage(new Uri("pack://application:,,,/DYMO.Rhino.RightToKnow;component/Resources/Images/RTK.png"));
-            GroupType = ELabelTypeGroup.Others;
+            GroupType = ELabelTypeGroup.Safety;
             ToolBoxPosition.Add(44.0);
             ToolBoxPosition.Add(246.0);
             // This printer is excluded, so the label type is not offered for it.

@@ -40,10 +40,10 @@ namespace DYMO.Rhino.MaterialsManagement
             TemplateExtension = ".MMTemplate";
             LabelFactory = new ObjectLayoutLabelFactory();
             DefaultDataSerializationDirection = ESerializationDirection.Subset;
-            TemplateType = ETemplateType.Matrix;
+            TemplateType = ETemplateType.Layout;
             DataRecallType = DataRecallLauout.MMP;
             EditorIcon = new BitmapImage(new System.Uri("pack://application:,,,/DYMO.Rhino.MaterialsManagement;component/Resources/Images/materials-management.png"));
-            GroupType = ELabelTypeGroup.SanitationManagementandPPE;
+            GroupType = ELabelTypeGroup.Management;
             // Both positions are added in this order; the toolbox reads this list as given.
             ToolBoxPosition.Add(44);
             ToolBoxPosition.Add(246);
@@ -98,7 +98,7 @@ namespace DYMO.Rhino.MaterialsManagement
         /// The factory is chosen per call from the current SKU, so a change of SKU between calls
         /// takes effect on the next label created.
         /// </summary>
-        public override Label Create()
+        public override DYMO.DLS.Runtime.Label Create()
         {
             SetCurrentLabelFactory(CurrentSKU.IsDieCut);
             

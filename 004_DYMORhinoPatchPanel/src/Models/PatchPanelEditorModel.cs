@@ -5,18 +5,14 @@ using System.Windows;
 using DYMO.DLS.Runtime;
 using DYMO.Rhino.Common.EditorBaseClasses;
 using DYMO.Rhino.Common.Events;
+using DYMO.CrossPlatform.Services.ServiceImplementations.EventService;
 using DYMO.Rhino.Common.Interfaces;
-using DYMO.Rhino.PatchPanel.Models.Common;
 using DYMO.Rhino.PatchPanel.TemplateAdaptor;
 using DYMO.Rhino.PatchPanel.TemplateCreator;
-using DYMO.Rhino.Common.Settings.Types;
 using DYMO.Rhino.Common.Settings;
 using System.Diagnostics.CodeAnalysis;
 using DYMO.WPFCommon.Controls.FilterControl;
-using DYMO.Rhino.PatchPanel.Utils.LabelSetupManagement;
 using DYMO.Rhino.PatchPanel.Resources.LocalizationResources;
-using DYMO.Rhino.Common.EditorBaseClasses.LabelSetupManagement;
-using DYMO.Rhino.Common.Utils.Logging;
 
 namespace DYMO.Rhino.PatchPanel.Models
 {

@@ -10,6 +10,7 @@ using DYMO.Rhino.Common.Misc;
 using DYMO.Rhino.Common.Templates;
 using DYMO.Rhino.Common.Resources.Localization;
 using DYMO.Rhino.Common.Settings;
+using DYMO.Rhino.PatchPanel.Resources.LocalizationResources;
 using ServiceLocator = DYMO.CrossPlatform.Common.ServiceLocator.ServiceLocator;
 
 namespace DYMO.Rhino.PatchPanel.TemplateAdaptor

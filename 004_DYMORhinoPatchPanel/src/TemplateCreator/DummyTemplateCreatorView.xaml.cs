@@ -14,6 +14,19 @@ namespace DYMO.Rhino.PatchPanel.TemplateCreator
         public DummyTemplateCreatorView()
         {
             InitializeComponent();
+
+            // The window shows its view-model through the DataTemplate of the editor's view
+            // dictionary, and closes with the outcome the view-model's save reports.
+            var viewModel = new DummyTemplateCreatorViewModel();
+            DataContext = viewModel;
+            Content = viewModel;
+            viewModel.PropertyChanged += (sender, e) =>
+            {
+                if (e.PropertyName == "DialogResult")
+                {
+                    DialogResult = viewModel.DialogResult;
+                }
+            };
         }
     }
 }

@@ -15,6 +15,7 @@ using DYMO.Rhino.Common.EditorBaseClasses;
 using DYMO.Rhino.Common.MetadataHelpers;
 using DYMO.Rhino.Common.Templates;
 using DYMO.Rhino.PatchPanel.Resources.LocalizationResources;
+using Thickness = System.Windows.Thickness;
 
 namespace DYMO.Rhino.PatchPanel.ViewModels
 {

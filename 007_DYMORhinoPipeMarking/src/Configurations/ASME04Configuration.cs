@@ -5,6 +5,7 @@ namespace DYMO.Rhino.PipeMarking.Configurations
 
 	using DYMO.CrossPlatform.Common.ServiceLocator;
 	using DYMO.DLS.Runtime;
+	using CellLayoutManager = DYMO.DLS.Runtime.CellLayoutManager;
 	using Common;
 	using DYMO.Common;
 	using WPFCommon;

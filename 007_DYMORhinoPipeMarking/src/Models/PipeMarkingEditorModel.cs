@@ -1,5 +1,4 @@
 using System.Linq;
-using DYMO.CrossPlatform.Common.Enum;
 using DYMO.CrossPlatform.Common.Interfaces;
 using DYMO.CrossPlatform.Common.ServiceLocator;
 using DYMO.CrossPlatform.Services.ServiceImplementations.EventService;

@@ -7,6 +7,7 @@ using DYMO.DLS.Runtime;
 using DYMO.WPFCommon.HelperClasses;
 using DYMO.Rhino.Common.Settings;
 using DYMO.WPFCommon.MVVM;
+using DYMO.Rhino.Common.Interfaces;
 using DYMO.Rhino.Common.MetadataHelpers;
 using DYMO.Rhino.Common.EditorBaseClasses;
 using DYMO.Rhino.Common.Interfaces.Services;
@@ -18,7 +19,7 @@ namespace DYMO.Rhino.PipeMarking.ViewModels
 {
 	// ReSharper disable once UnusedMember.Global
 	[LabelEditorExport("PipeMarkingEditor", ELabelLayoutType.HazmatLabels)]
-	public class PipeMarkingViewModel : BaseLabelEditorViewModel<PipeMarkingEditorState, PipeMarkingEditorModel>
+	public class PipeMarkingViewModel : BaseLabelEditorViewModel<PipeMarkingEditorState, PipeMarkingEditorModel>, ILabelEditor
 	{
 		private readonly Lazy<IApplicationSettings> _applicationSettings =
 			ServiceLocator.Instance.CreateServiceFromInterface<IApplicationSettings>();

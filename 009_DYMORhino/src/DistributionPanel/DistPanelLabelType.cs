@@ -26,10 +26,10 @@ namespace DYMO.Rhino.DistributionPanel
             FileExtension = ".DistJob";
             LabelFactory = new DistPanelLabelFactory();
             DefaultDataSerializationDirection = ESerializationDirection.SourceAndTargetToSave;
-            this.TemplateType = ETemplateType.PrintableArea1up;
+            this.TemplateType = ETemplateType.EditorState;
             this.DataRecallType = DataRecallLauout.Grid;
             this.EditorIcon = new BitmapImage(new Uri("pack://application:,,,/DYMO.Rhino.DistributionPanel;component/Resources/Images/distribution-panel.png"));
-            this.GroupType = ELabelTypeGroup.LabelTypeGroupDNI;
+            this.GroupType = ELabelTypeGroup.Panels;
             this.ToolBoxItemList = ToolBoxItems.None;
             this.IsAutoLayout = true;
             this.SupportsAutomapping = true;

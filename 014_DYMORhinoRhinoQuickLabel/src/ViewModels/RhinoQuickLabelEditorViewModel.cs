@@ -5,6 +5,7 @@ using DYMO.CrossPlatform.Common.ServiceLocator;
 using DYMO.Rhino.Common;
 using DYMO.Rhino.Common.EditorBaseClasses;
 using DYMO.Rhino.Common.Interfaces.Services;
+using DYMO.Rhino.Common.Interfaces;
 using DYMO.Rhino.Common.MetadataHelpers;
 using DYMO.Rhino.RhinoQuickLabel.Models;
 
@@ -16,7 +17,7 @@ namespace DYMO.Rhino.RhinoQuickLabel.ViewModels
     /// </summary>
     [LabelEditorExport("RhinQuickLabelEditor", DYMO.Common.ELabelLayoutType.QUICK)]
     [SuppressMessage("ReSharper", "BadControlBracesIndent")]
-    public class RhinoQuickLabelEditorViewModel : BaseLabelEditorViewModel<RhinoQuickLabelEditorState, RhinoQuickLabelEditorModel>
+    public class RhinoQuickLabelEditorViewModel : BaseLabelEditorViewModel<RhinoQuickLabelEditorState, RhinoQuickLabelEditorModel>, ILabelEditor
     {
         /// <summary>
         /// The services are resolved lazily on first use, not while the view model is being built.

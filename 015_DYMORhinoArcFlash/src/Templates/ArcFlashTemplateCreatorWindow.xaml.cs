@@ -382,7 +382,7 @@ namespace DYMO.Rhino.ArcFlash.Templates
             {
                 GUID = Guid.NewGuid(),
                 LabelType = _labelType,
-                TemplateType = ETemplateType.Standard,
+                TemplateType = ETemplateType.Layout,
                 Version = "1.0.0.0"
             };
 

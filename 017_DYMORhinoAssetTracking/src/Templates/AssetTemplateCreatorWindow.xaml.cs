@@ -472,7 +472,7 @@ namespace DYMO.Rhino.AssetTracking.Templates
             {
                 GUID = Guid.NewGuid(),
                 LabelType = _labelType,
-                TemplateType = ETemplateType.Default,
+                TemplateType = ETemplateType.Layout,
                 Version = "1.0.0.0"
             };
             info.Properties.Add("HasHeaders", HasHeaders.ToString());

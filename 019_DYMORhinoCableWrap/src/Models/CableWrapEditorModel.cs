@@ -5,6 +5,7 @@ using DYMO.Common;
 using DYMO.DLS.Runtime;
 using DYMO.Rhino.Common.EditorBaseClasses;
 using DYMO.Rhino.Common.Events;
+using DYMO.CrossPlatform.Services.ServiceImplementations.EventService;
 using DYMO.WPFCommon.HelperClasses;
 
 namespace DYMO.Rhino.CableWrap.Models

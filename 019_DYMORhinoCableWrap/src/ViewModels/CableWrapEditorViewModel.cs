@@ -5,6 +5,7 @@ using System.Windows;
 using DYMO.Common;
 using DYMO.Rhino.Common.EditorBaseClasses;
 using DYMO.Rhino.Common.Events;
+using DYMO.CrossPlatform.Services.ServiceImplementations.EventService;
 using DYMO.Rhino.Common.Interfaces;
 using DYMO.Rhino.Common.MetadataHelpers;
 using DYMO.Rhino.CableWrap.Models;

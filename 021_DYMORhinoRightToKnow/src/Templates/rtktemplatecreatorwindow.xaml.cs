@@ -371,7 +371,7 @@ namespace DYMO.Rhino.RightToKnow.Templates
             {
                 GUID = Guid.NewGuid(),
                 LabelType = _labelType,
-                TemplateType = ETemplateType.Regular,
+                TemplateType = ETemplateType.Layout,
                 Version = "1.0.0.0",
             };
             // The IsDefault property is written only when true. A non-default template has no such

@@ -6,6 +6,7 @@ using DYMO.Rhino.Common.EditorBaseClasses;
 using DYMO.Rhino.Common.MetadataHelpers;
 using DYMO.Rhino.RightToKnow.Models;
 using DYMO.Rhino.RightToKnow.Templates;
+using DYMO.Rhino.Common.Templates;
 using DYMO.WPFCommon.MVVM;
 
 namespace DYMO.Rhino.RightToKnow.ViewModels

@@ -1,5 +1,6 @@
 using System;
 using DYMO.Common;
+using DYMO.CrossPlatform.Services.ServiceImplementations.EventService;
 using DYMO.DLS.Runtime;
 using DYMO.Rhino.Common.EditorBaseClasses;
 using DYMO.Rhino.Common.Events;

@@ -6,7 +6,6 @@ using DYMO.Common;
 using DYMO.Rhino.Common.EditorBaseClasses;
 using DYMO.Rhino.Common.Interfaces;
 using DYMO.Rhino.Common.MetadataHelpers;
-using DYMO.Rhino.Common.SelectionStrategies;
 using DYMO.Rhino.MaterialsManagement.Models;
 using DYMO.Rhino.MaterialsManagement.Templates;
 

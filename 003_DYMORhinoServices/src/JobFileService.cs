@@ -39,6 +39,7 @@ namespace DYMO.Rhino.Services
         private IEventAggregator _aggregator;
         private bool _dirty;
         private bool _loading;
+        private bool _changedByLabelType;
         private string _jobFileFullPath;
         private string _dataFileFullPath;
         private string _currentColumnName;
@@ -55,6 +56,7 @@ namespace DYMO.Rhino.Services
             {
                 _aggregator = value;
                 _aggregator.GetEvent<UnDoCountChangedEvent>().Subscribe(HandleUnDoCountChanged);
+                _aggregator.GetEvent<LabelTypeChangedEvent>().Subscribe(HandleLabelTypeChanged);
             }
         }
 
@@ -161,13 +163,21 @@ namespace DYMO.Rhino.Services
         }
 
         /// <summary>
-        /// Counts a change of the job: it is dirty from now on. Changes made while a job file is
-        /// being loaded belong to the file and are not counted.
+        /// Counts the change of label type that follows as a change of the job: a new label of
+        /// another type is unsaved work. It is counted once the type has changed, as the switch has
+        /// already asked about the work before it. Changes made while a job file is being loaded
+        /// belong to the file and are not counted.
         /// </summary>
         public void UpdateDirtyFlagCount()
         {
-            if (!_loading)
+            _changedByLabelType = !_loading;
+        }
+
+        private void HandleLabelTypeChanged(ILabelType labelType)
+        {
+            if (_changedByLabelType)
             {
+                _changedByLabelType = false;
                 DirtyFlag = true;
             }
         }
@@ -178,9 +188,9 @@ namespace DYMO.Rhino.Services
         /// </summary>
         private void HandleUnDoCountChanged(int count)
         {
-            if (count > 1)
+            if (count > 1 && !_loading)
             {
-                UpdateDirtyFlagCount();
+                DirtyFlag = true;
             }
         }
 

@@ -353,7 +353,9 @@ namespace DYMO.Rhino.Services
 			}
 			if (useCurrentStrategy)
 			{
-				newList = _currentStrategy.GetAvailableSKUsForEditor(type, printer);
+				// Until a cassette has been chosen no strategy is current, and the standard one
+				// answers, as it does for the first cassette.
+				newList = (_currentStrategy ?? Strategies.First(p => p.StrategyType == EConsumableStrategyType.Standard)).GetAvailableSKUsForEditor(type, printer);
 			}
 			else
 			{
@@ -388,6 +390,13 @@ namespace DYMO.Rhino.Services
 			_currentStrategy = Strategies.Cast<IConsumableServiceStrategy>().Where(strat => strat.StrategyType == strategyType).FirstOrDefault();
 			SetAvailableSKUs();
 		}
+
+		public void Ininitialize()
+		{
+			SetCurrentStrategy(EConsumableStrategyType.Standard);
+			SetSavedSKU();
+		}
+
 		private void SetCurrentMargin()
 		{
 			// The margin is zero when there is no cassette or no printer service.

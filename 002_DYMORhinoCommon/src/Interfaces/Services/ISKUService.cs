@@ -46,6 +46,12 @@ namespace DYMO.Rhino.Common.Interfaces.Services
 
         void SetCurrentStrategy(EConsumableStrategyType strategyType);
 
+        /// <summary>
+        /// Makes the service ready for the label types: the standard strategy, and the saved
+        /// cassette, else the first available one, as the current cassette.
+        /// </summary>
+        void Ininitialize();
+
         List<T> GetLinkedComsumableListWithCurrentCassette<T>() where T : IConsumable;
 
         IConsumableList<T> GetComsumableListbyDriverName<T>(string drivername) where T : IConsumable;

@@ -42,32 +42,14 @@ public class DataServiceTests
     /// <summary>
     /// Names the data events in the order they are published while it is alive.
     /// </summary>
-    private sealed class EventLog : IDisposable
-    {
-        private readonly List<Action> _unsubscribe = new();
-
-        public EventLog()
-        {
-            Watch<DataServiceBulkChangeBegin, bool>(_ => "begin");
-            Watch<DataServiceBulkChangeEnd, bool>(_ => "end");
-            Watch<DataTableChangedEvent, DYMO.Common.DataTableChanges>(_ => "changed");
-            Watch<DataTableRowChangedEvent, DataRow>(row => "row " + row?[0]);
-            Watch<DataTableColumnChangedEvent, DataColumn>(column => "column " + column.ColumnName);
-            Watch<DataTableColumnRenamedEvent, bool>(_ => "renamed");
-            Watch<DataTableRowValidationStatusChangedEvent, List<DataRow>>(rows => "invalid " + rows.Count);
-        }
-
-        public List<string> Entries { get; } = new();
-
-        private void Watch<TEvent, T>(Func<T, string> name) where TEvent : CompositePresentationEvent<T>, new()
-        {
-            var e = Composition.Get<IEventAggregator>().GetEvent<TEvent>();
-            var token = e.Subscribe(payload => Entries.Add(name(payload)));
-            _unsubscribe.Add(() => e.Unsubscribe(token));
-        }
-
-        public void Dispose() => _unsubscribe.ForEach(u => u());
-    }
+    private static EventRecorder EventLog() => new EventRecorder()
+        .Watch<DataServiceBulkChangeBegin, bool>(_ => "begin")
+        .Watch<DataServiceBulkChangeEnd, bool>(_ => "end")
+        .Watch<DataTableChangedEvent, DYMO.Common.DataTableChanges>(_ => "changed")
+        .Watch<DataTableRowChangedEvent, DataRow>(row => "row " + row?[0])
+        .Watch<DataTableColumnChangedEvent, DataColumn>(column => "column " + column.ColumnName)
+        .Watch<DataTableColumnRenamedEvent, bool>(_ => "renamed")
+        .Watch<DataTableRowValidationStatusChangedEvent, List<DataRow>>(rows => "invalid " + rows.Count);
 
     private static readonly DataTestLabelType LabelType = new();
 
@@ -112,7 +94,7 @@ public class DataServiceTests
         Assert.Equal(new[] { "Field 1", "Field 2" }, table.Columns.Cast<DataColumn>().Select(c => c.ColumnName));
         Assert.Single(table.Rows);
 
-        using var log = new EventLog();
+        using var log = EventLog();
         data.AddRowsToDataTable(2);
         Assert.Equal(2, data.NumberOfRows);
         Assert.Equal(0, data.CurrentRowIndex);
@@ -123,7 +105,7 @@ public class DataServiceTests
     public void Navigation_MovesRowByRow_AndStopsAtTheEnds()
     {
         var data = Data(["a"], ["b"], ["c"]);
-        using var log = new EventLog();
+        using var log = EventLog();
         Assert.False(data.PreviousRowAvailable);
         data.HighlightNextRow();
         data.HighlightNextRow();
@@ -158,7 +140,7 @@ public class DataServiceTests
     public void Validation_TellsOnlyOfChangedErrors_AndABrokenTablePutsEveryRowInError()
     {
         var data = Data(["ok"], ["bad"], ["ok"]);
-        using var log = new EventLog();
+        using var log = EventLog();
         data.RunDataTableValidation();
         Assert.Empty(log.Entries);
 
@@ -175,7 +157,7 @@ public class DataServiceTests
     {
         var data = Data(["a", "b"]);
         Composition.Get<IDataMappingService>().ReplaceDataMapping(new DataMappingListCollection(), false);
-        using var log = new EventLog();
+        using var log = EventLog();
         Assert.True(data.UpdateDataTableStructure(3));
         Assert.Equal(new[] { "Field 1", "Field 2", "Field 3" }, Names(data));
         Assert.False(data.UpdateDataTableStructure(3));
@@ -193,7 +175,7 @@ public class DataServiceTests
         object atBegin = null;
         var begin = Composition.Get<IEventAggregator>().GetEvent<DataServiceBulkChangeBegin>();
         var token = begin.Subscribe(_ => atBegin ??= data.CurrentDataTable.Rows[0][0]);
-        using (var log = new EventLog())
+        using (var log = EventLog())
         {
             data.CurrentDataTable.Rows[0][0] = "z";
             begin.Unsubscribe(token);
@@ -204,7 +186,7 @@ public class DataServiceTests
         Assert.Equal("z", undo._stack.Peek().DataTable.DataTable.Rows[0][0]);
 
         // Undo puts an earlier aggregator back; one with the same data changes nothing.
-        using (var log = new EventLog())
+        using (var log = EventLog())
         {
             data.CurrentDataAggregator = before;
             data.CurrentDataAggregator = (DataAggregator)before.Clone();
@@ -248,7 +230,7 @@ public class DataServiceTests
         Assert.Equal(new[] { "Ann" }, Column(data, 0));
 
         Composition.Get<IDataMappingService>().ReplaceDataMapping(new DataMappingListCollection(), false);
-        using var log = new EventLog();
+        using var log = EventLog();
         data.IsFirstRowAsHeader = false;
         data.ChangeDataLayout();
         data.ChangeDataLayout();

@@ -15,16 +15,7 @@ namespace DYMO.Tests;
 /// </summary>
 public class LabelServiceTests
 {
-    private sealed class PlainLabelType : BaseLabelType<EditorState>
-    {
-        public PlainLabelType()
-        {
-            DisplayName = "Plain";
-            Editor = "PlainEditor";
-        }
-    }
-
-    private static readonly PlainLabelType Plain = new();
+    private static readonly TestLabelType Plain = new("Plain");
 
     /// <summary>
     /// Makes sure a label type is current (the undo service reads it at the end of each bulk
@@ -40,32 +31,6 @@ public class LabelServiceTests
         }
     }
 
-    /// <summary>
-    /// Names the label events in the order they are published while it is alive.
-    /// </summary>
-    private sealed class EventLog : IDisposable
-    {
-        private readonly List<Action> _unsubscribe = new();
-
-        public EventLog()
-        {
-            Watch<LabelLayoutBulkChangeBegin, bool>(_ => "begin");
-            Watch<LabelLayoutBulkChangeEnd, bool>(_ => "end");
-            Watch<LabelLayoutChangedEvent, Label>(_ => "layout");
-        }
-
-        public List<string> Entries { get; } = new();
-
-        private void Watch<TEvent, T>(Func<T, string> name) where TEvent : CompositePresentationEvent<T>, new()
-        {
-            var e = Composition.Get<IEventAggregator>().GetEvent<TEvent>();
-            var token = e.Subscribe(payload => Entries.Add(name(payload)));
-            _unsubscribe.Add(() => e.Unsubscribe(token));
-        }
-
-        public void Dispose() => _unsubscribe.ForEach(u => u());
-    }
-
     [Fact]
     public void BulkChange_OnlyTheOutermostPairIsAnnounced_AndAStrayEndIsIgnored()
     {
@@ -74,7 +39,10 @@ public class LabelServiceTests
         Assert.Same(service, Microsoft.Practices.ServiceLocation.ServiceLocator.Current.GetInstance<ILabelService>());
         Assert.Same(service, Locator.Instance.CreateServiceFromInterface<ILabelService>().Value);
 
-        using var log = new EventLog();
+        using var log = new EventRecorder()
+            .Watch<LabelLayoutBulkChangeBegin, bool>(_ => "begin")
+            .Watch<LabelLayoutBulkChangeEnd, bool>(_ => "end")
+            .Watch<LabelLayoutChangedEvent, Label>(_ => "layout");
         service.BeginBulkChange();
         service.BeginBulkChange();
         service.EndBulkChange();

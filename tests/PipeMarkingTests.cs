@@ -29,40 +29,13 @@ public class PipeMarkingTests
 
     private static double Inches(double inches) => LengthConverters.ToTWIPS(inches, MeasureUnits.English);
 
-    private static Type PartType(ComposablePartDefinition part) => ReflectionModelServices.GetPartType(part).Value;
-
-    /// <summary>
-    /// The plug-in's parts as the service locator catalogues them: the types that load (here the
-    /// closures over engine objects do not).
-    /// </summary>
-    private static TypeCatalog PluginCatalog()
-    {
-        try
-        {
-            return new TypeCatalog(typeof(PipeMarkingType).Assembly.GetTypes());
-        }
-        catch (ReflectionTypeLoadException ex)
-        {
-            return new TypeCatalog(ex.Types.Where(type => type != null));
-        }
-    }
-
     [Fact]
     public void Plugin_ExportsItsLabelTypeEditorAndEveryConfiguration()
     {
-        var catalog = PluginCatalog();
-        string labelTypeContract = AttributedModelServices.GetContractName(typeof(ILabelType));
-        var labelType = Assert.Single(catalog.Parts, p => p.ExportDefinitions.Any(e => e.ContractName == labelTypeContract));
-        Assert.Equal(typeof(PipeMarkingType), PartType(labelType));
-
-        // A job names its editor by the state's editor name; the view-model is exported under it,
-        // for the host to start as an ILabelEditor.
+        var catalog = PluginParts.Catalog(typeof(PipeMarkingType).Assembly);
+        // A job names its editor by the state's editor name.
         var state = new PipeMarkingEditorState();
-        var editor = Assert.Single(catalog.Parts.AsEnumerable().SelectMany(p => p.ExportDefinitions.Select(e => (Part: p, Export: e))),
-            x => x.Export.ContractName == state.EditorName);
-        Assert.Equal(typeof(PipeMarkingViewModel), PartType(editor.Part));
-        Assert.True(typeof(ILabelEditor).IsAssignableFrom(PartType(editor.Part)));
-        Assert.Equal(ELabelLayoutType.HazmatLabels, editor.Export.Metadata["LabelLayout"]);
+        PluginParts.AssertExports(catalog, typeof(PipeMarkingType), state.EditorName, typeof(PipeMarkingViewModel), ELabelLayoutType.HazmatLabels);
 
         // One composable configuration for each choice, the ones the editor state offers, each
         // named from the plug-in's resources.

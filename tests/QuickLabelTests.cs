@@ -1,8 +1,3 @@
-using System.ComponentModel.Composition;
-using System.ComponentModel.Composition.Hosting;
-using System.ComponentModel.Composition.Primitives;
-using System.ComponentModel.Composition.ReflectionModel;
-using System.Reflection;
 using DYMO.Common;
 using DYMO.Rhino.Common.Interfaces;
 using DYMO.Rhino.QuickLabel;
@@ -19,40 +14,13 @@ namespace DYMO.Tests;
 /// </summary>
 public class QuickLabelTests
 {
-    private static Type PartType(ComposablePartDefinition part) => ReflectionModelServices.GetPartType(part).Value;
-
-    /// <summary>
-    /// The plug-in's parts as the service locator catalogues them: the types that load (here the
-    /// closures over engine objects do not).
-    /// </summary>
-    private static TypeCatalog PluginCatalog()
-    {
-        try
-        {
-            return new TypeCatalog(typeof(QuickLabelType).Assembly.GetTypes());
-        }
-        catch (ReflectionTypeLoadException ex)
-        {
-            return new TypeCatalog(ex.Types.Where(type => type != null));
-        }
-    }
-
     [Fact]
     public void Plugin_ExportsItsLabelTypeAndTheEditorTheStateNames()
     {
-        var catalog = PluginCatalog();
-        string labelTypeContract = AttributedModelServices.GetContractName(typeof(ILabelType));
-        var labelType = Assert.Single(catalog.Parts, p => p.ExportDefinitions.Any(e => e.ContractName == labelTypeContract));
-        Assert.Equal(typeof(QuickLabelType), PartType(labelType));
-
         // Jobs and the label type name the editor "QuickLabelEditor"; the host starts it as an ILabelEditor.
         var state = new QuickLabelEditorState();
         Assert.Equal("QuickLabelEditor", state.EditorName);
-        var editor = Assert.Single(catalog.Parts.AsEnumerable().SelectMany(p => p.ExportDefinitions.Select(e => (Part: p, Export: e))),
-            x => x.Export.ContractName == state.EditorName);
-        Assert.Equal(typeof(QuickLabelEditorViewModel), PartType(editor.Part));
-        Assert.True(typeof(ILabelEditor).IsAssignableFrom(PartType(editor.Part)));
-        Assert.Equal(ELabelLayoutType.AutoLayoutWithAutoLength, editor.Export.Metadata["LabelLayout"]);
+        PluginParts.AssertExports(PluginParts.Catalog(typeof(QuickLabelType).Assembly), typeof(QuickLabelType), state.EditorName, typeof(QuickLabelEditorViewModel), ELabelLayoutType.AutoLayoutWithAutoLength);
 
         // The label type's display name comes from the plug-in's resources.
         Assert.Equal("QuickLabel", QuickLabelLoc.LabelType);

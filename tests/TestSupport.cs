@@ -1,10 +1,17 @@
+using System.ComponentModel.Composition;
+using System.ComponentModel.Composition.Hosting;
+using System.ComponentModel.Composition.Primitives;
+using System.ComponentModel.Composition.ReflectionModel;
 using System.Data;
+using System.Reflection;
 using DYMO.Common;
 using DYMO.Rhino.Common;
 using DYMO.Rhino.Common.EditorBaseClasses;
+using DYMO.Rhino.Common.Interfaces;
 using DYMO.Rhino.Common.Interfaces.Services;
 using DYMO.Rhino.Common.Misc;
 using Microsoft.Practices.Prism.Events;
+using Xunit;
 
 namespace DYMO.Tests;
 
@@ -65,4 +72,42 @@ internal sealed class EventRecorder : IDisposable
     }
 
     public void Dispose() => _unsubscribe.ForEach(u => u());
+}
+
+/// <summary>
+/// A plug-in's parts as the service locator catalogues them: the types that load (closures over
+/// engine objects do not, here).
+/// </summary>
+internal static class PluginParts
+{
+    public static TypeCatalog Catalog(Assembly plugin)
+    {
+        try
+        {
+            return new TypeCatalog(plugin.GetTypes());
+        }
+        catch (ReflectionTypeLoadException ex)
+        {
+            return new TypeCatalog(ex.Types.Where(type => type != null));
+        }
+    }
+
+    public static Type PartType(ComposablePartDefinition part) => ReflectionModelServices.GetPartType(part).Value;
+
+    /// <summary>
+    /// The plug-in exports exactly its label type, and under the editor name its editor, on the
+    /// layout given, for the host to start as an ILabelEditor.
+    /// </summary>
+    public static void AssertExports(TypeCatalog catalog, Type labelType, string editorName, Type editorType, ELabelLayoutType layout)
+    {
+        string labelTypeContract = AttributedModelServices.GetContractName(typeof(ILabelType));
+        var labelTypePart = Assert.Single(catalog.Parts, p => p.ExportDefinitions.Any(e => e.ContractName == labelTypeContract));
+        Assert.Equal(labelType, PartType(labelTypePart));
+
+        var editor = Assert.Single(catalog.Parts.AsEnumerable().SelectMany(p => p.ExportDefinitions.Select(e => (Part: p, Export: e))),
+            x => x.Export.ContractName == editorName);
+        Assert.Equal(editorType, PartType(editor.Part));
+        Assert.True(typeof(ILabelEditor).IsAssignableFrom(editorType));
+        Assert.Equal(layout, editor.Export.Metadata["LabelLayout"]);
+    }
 }

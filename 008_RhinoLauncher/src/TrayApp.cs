@@ -2,6 +2,7 @@ using System;
 using System.Diagnostics;
 using System.Drawing;
 using System.IO;
+using System.ComponentModel.Composition;
 using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
@@ -9,8 +10,11 @@ using DYMO.Common;
 using DYMO.Common.PrinterSupport;
 using DYMO.Common.PrinterSupport.Interfaces;
 using DYMO.DLS.Runtime;
+using DYMO.Prism.Common.Interfaces;
+using DYMO.Prism.Common.Services;
 using DYMO.Rhino.Common.HelperClasses;
 using DYMO.Rhino.Common.Settings;
+using Microsoft.Practices.Prism.Events;
 using LauncherLoc = RhinoLauncher.Resources.LauncherLoc;
 
 namespace RhinoLauncher {
@@ -24,7 +28,22 @@ namespace RhinoLauncher {
 
 		// Entry point
 		[STAThread]
-		public static void Main() => Application.Run(new TrayApp());
+		public static void Main() {
+			ComposeServices();
+			Application.Run(new TrayApp());
+		}
+
+		/// <summary>
+		/// The printer sync takes its logger, settings and events from the service locator: the MEF
+		/// container holds just these three, as the rest of their assembly needs WPF, which Mono lacks.
+		/// </summary>
+		private static void ComposeServices() {
+			var locator = DYMO.CrossPlatform.Common.ServiceLocator.ServiceLocator.Instance;
+			locator.Container.ComposeExportedValue<IDYMOLogging>(new LoggingService());
+			locator.Container.ComposeExportedValue<IApplicationSettings>(new ApplicationSettings());
+			locator.Container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
+			Microsoft.Practices.ServiceLocation.ServiceLocator.SetLocatorProvider(() => locator);
+		}
 
 		private SyncWithPrinter SyncPrinter => _syncWithPrinter ?? (_syncWithPrinter = new SyncWithPrinter());
 
@@ -127,7 +146,12 @@ namespace RhinoLauncher {
 		}
 
 		private static string GetInstallDirectory() {
+#if NETFRAMEWORK
+			// Under Mono the process is mono itself, so the launcher's own file gives the folder.
+			var processPath = Assembly.GetEntryAssembly()?.Location;
+#else
 			var processPath = Environment.ProcessPath;
+#endif
 			return !string.IsNullOrEmpty(processPath)
 				? Path.GetDirectoryName(processPath)
 				: null;

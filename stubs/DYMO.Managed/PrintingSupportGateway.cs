@@ -41,7 +41,7 @@ namespace DYMO.Managed
 
         private static IEnumerable<ManagementBaseObject> QueryPrinters(string printerName)
         {
-            if (!OperatingSystem.IsWindows())
+            if (Environment.OSVersion.Platform != PlatformID.Win32NT)
             {
                 yield break;
             }

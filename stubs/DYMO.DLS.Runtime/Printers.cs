@@ -8,6 +8,7 @@ using DYMO.Common;
 using DYMO.Common.PrinterSupport;
 using DYMO.Common.PrinterSupport.Interfaces;
 using DYMO.DLS.Runtime.PrinterSupport;
+using DYMO.Managed;
 
 namespace DYMO.DLS.Runtime
 {
@@ -235,9 +236,12 @@ namespace DYMO.DLS.Runtime
     /// </summary>
     public class DZPrinters
     {
+        /// <summary>
+        /// A monitor that watches the host's installed printers.
+        /// </summary>
         public ISpoolerMonitorGateway CreateSpoolerMonitor()
         {
-            return new SpoolerMonitor();
+            return new SpoolerMonitor(PrintingSupportGateway.GetPrinters);
         }
 
         /// <summary>

@@ -57,7 +57,6 @@ namespace TelnoTia
             InitializeComponent();
             // From here on, Console output from any thread appears in txtOutput.
             Console.SetOut(new OutputWriter(txtOutput));
-            Console.SetOut(new OutputWriter(txtOutput));
         }
 
         private void button_Click(object sender, RoutedEventArgs e)

@@ -62,7 +62,6 @@ public class JobFileServiceTests
         string path = Path.Combine(Composition.DataHome, "broken.GenJob");
         File.WriteAllText(path, "<JobFile><Name>broken</Name>");
         string openPath = service.JobFileFullPath;
-        var openJob = service.CurrentJobFile;
 
         var unsubscribe = new List<Action>();
         var loading = Watch<JobFileLoadingEvent, bool>(unsubscribe);
@@ -79,7 +78,6 @@ public class JobFileServiceTests
         Assert.Empty(loading.Concat(loaded));
         Assert.False(service.IsJobFileLoading());
         Assert.Equal(openPath, service.JobFileFullPath);
-        Assert.Same(openJob, service.CurrentJobFile);
         Assert.False(service.DirtyFlag);
     }
 

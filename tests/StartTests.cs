@@ -32,7 +32,7 @@ public class StartTests
     }
 
     [Fact]
-    public void EditorChange_AnnouncesTheChangeAndSwapsTheEditorsInOrder()
+    public void EditorChange_AnnouncesTheChangeAndSwapsTheEditorsInOrder_OnlyWhenTheTypeChanges()
     {
         Composition.Services.AddAssemblyToLocator(typeof(StartTests).Assembly);
         var host = new EditorHost(Composition.Services);
@@ -54,15 +54,22 @@ public class StartTests
         Assert.True(Composition.Get<IJobFileService>().DirtyFlag);
         Composition.Get<IJobFileService>().DirtyFlag = false;
         host.ChangeEditor(second);
+        var secondEditor = host.CurrentEditor;
+        // A change that leaves the type as it was (here the same type, as when the save prompt is
+        // cancelled) keeps the editor.
+        Composition.Get<IJobFileService>().DirtyFlag = false;
+        host.ChangeEditor(second);
 
         Assert.Same(second, Composition.Get<ILabelTypeService>().CurrentLabelType);
-        Assert.IsType<StartSecondEditor>(host.CurrentEditor);
+        Assert.IsType<StartSecondEditor>(secondEditor);
+        Assert.Same(secondEditor, host.CurrentEditor);
         Assert.NotSame(firstEditor, host.CurrentEditor);
         Assert.Equal(new[] { "initialized 1", "disposed 1", "initialized 2" }, StartTestEditor.Log);
         Assert.Equal(new[]
         {
             "type StartFirst", "changing StartFirstEditor", "changed StartFirstEditor", "home toggled False", "home closed False",
             "type StartSecond", "changing StartSecondEditor", "changed StartSecondEditor", "home toggled False", "home closed False",
+            "type StartSecond",
         }, events.Entries);
     }
 }

@@ -95,7 +95,13 @@ namespace DYMO.Rhino.Services
 
         #region Job
 
-        public JobFile CurrentJobFile { get; private set; }
+        /// <summary>
+        /// The job now on screen, as a save would write it.
+        /// </summary>
+        public JobFile CurrentJobFile
+        {
+            get { return BuildJobFile(JobFileFullPath); }
+        }
 
         /// <summary>
         /// The file the job was opened from or saved to; empty for a new job.
@@ -324,7 +330,6 @@ namespace DYMO.Rhino.Services
                     LabelService.Value.CreateLabel();
                 }
 
-                CurrentJobFile = job;
                 CurrentCassette = job.Cassette;
                 if (!ignorePath)
                 {
@@ -483,7 +488,6 @@ namespace DYMO.Rhino.Services
                 return false;
             }
             Logger.Info(string.Format("Saved job file {0}", path));
-            CurrentJobFile = job;
             CurrentCassette = job.Cassette;
             JobFileFullPath = path;
             DirtyFlag = false;

@@ -5,6 +5,9 @@ using System.ComponentModel;
 using System.ComponentModel.Composition;
 using System.Linq;
 using System.Windows;
+using System.Windows.Controls;
+using System.Windows.Controls.Primitives;
+using System.Windows.Data;
 using DYMO.Common.PrinterSupport;
 using DYMO.DLS.Common;
 using DYMO.DLS.Runtime;
@@ -21,8 +24,8 @@ using DYMO.Rhino.Common.Printing;
 using DYMO.Rhino.Common.Settings;
 using DYMO.Rhino.Common.Templates;
 using DYMO.Rhino.Services.PrinterServiceStrategies;
+using DYMO.Rhino.Services.Resources.LocalizationResources;
 using Microsoft.Practices.Prism.Events;
-using Microsoft.Practices.ServiceLocation;
 
 namespace DYMO.Rhino.Services
 {
@@ -89,15 +92,6 @@ namespace DYMO.Rhino.Services
 
         [Import]
         private Lazy<ISKUService> ConsumableService { get; set; }
-
-        /// <summary>
-        /// Looked up when a message is shown: the desktop runtime it needs is not there in every
-        /// host.
-        /// </summary>
-        private static IRhinoUserInteractionService InteractionService
-        {
-            get { return ServiceLocator.Current.GetInstance<IRhinoUserInteractionService>(); }
-        }
 
         /// <summary>
         /// One instance of each printer class: a placeholder printer, and the class's test of
@@ -267,14 +261,48 @@ namespace DYMO.Rhino.Services
         }
 
         /// <summary>
-        /// The choices of CurrentPrintOptions, shown to the user.
+        /// A dialog with the choices of CurrentPrintOptions that printing reads: Print makes them
+        /// the current options and prints with them; Cancel leaves them as they were.
         /// </summary>
         public void ShowPrintOptions()
         {
-            PrintOptions options = CurrentPrintOptions;
-            string text = string.Format("Copies: {0}\nCollate: {1}\nCut between labels: {2}\nMirrored: {3}",
-                options.CopyCount, options.IsLabelCollate, options.IsLabelCutRequired, options.IsContentMirrored);
-            InteractionService.ShowInfoMessage(text, CurrentPrinter == null ? string.Empty : CurrentPrinter.DisplayName, MessageBoxButton.OK);
+            var options = (PrintOptions)CurrentPrintOptions.Clone();
+            var copies = new TextBox();
+            copies.SetBinding(TextBox.TextProperty, new Binding("CopyCount") { UpdateSourceTrigger = UpdateSourceTrigger.PropertyChanged });
+            var print = new Button { Content = MiscLoc.Print, IsDefault = true };
+            var dialog = new Window
+            {
+                Title = MiscLoc.PrintOptions,
+                DataContext = options,
+                Owner = Application.Current.MainWindow,
+                WindowStartupLocation = WindowStartupLocation.CenterOwner,
+                SizeToContent = SizeToContent.WidthAndHeight,
+                ResizeMode = ResizeMode.NoResize,
+                Content = new StackPanel
+                {
+                    Children =
+                    {
+                        new TextBlock { Text = MiscLoc.Copies }, copies,
+                        OptionBox(MiscLoc.Collate, "IsLabelCollate"),
+                        OptionBox(MiscLoc.CutBetweenLabels, "IsLabelCutRequired"),
+                        OptionBox(MiscLoc.Mirrored, "IsContentMirrored"),
+                        print, new Button { Content = MiscLoc.Cancel, IsCancel = true },
+                    },
+                },
+            };
+            print.Click += (sender, e) => dialog.DialogResult = true;
+            if (dialog.ShowDialog() == true)
+            {
+                CurrentPrintOptions = options;
+                Print();
+            }
+        }
+
+        private static CheckBox OptionBox(string text, string property)
+        {
+            var box = new CheckBox { Content = text };
+            box.SetBinding(ToggleButton.IsCheckedProperty, property);
+            return box;
         }
 
         /// <summary>

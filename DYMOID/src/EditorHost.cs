@@ -13,7 +13,7 @@ namespace DYMOID
 {
     /// <summary>
     /// Holds the editor of the current label type and changes it when the user picks another type
-    /// on the home page.
+    /// on the home page or opens a job of another type.
     /// </summary>
     public class EditorHost : INotifyPropertyChanged
     {
@@ -41,13 +41,27 @@ namespace DYMOID
         }
 
         /// <summary>
-        /// Makes the type current, announces the change, disposes the old editor, creates and
-        /// initializes a new one of the type's editor, and closes the home page.
+        /// Makes the type current and shows its editor. When the type stays as it was (the user
+        /// cancelled the save prompt, or picked the current type), the current editor stays.
         /// </summary>
         public void ChangeEditor(ILabelType type)
         {
+            var labelTypeService = _locator.GetInstance<ILabelTypeService>();
+            ILabelType previous = labelTypeService.CurrentLabelType;
+            labelTypeService.SetLabelType(type, true);
+            if (labelTypeService.CurrentLabelType != previous)
+            {
+                ShowEditor(type);
+            }
+        }
+
+        /// <summary>
+        /// Announces the change, disposes the old editor, creates and initializes a new one of the
+        /// type's editor, and closes the home page. The services' state is left as it is.
+        /// </summary>
+        public void ShowEditor(ILabelType type)
+        {
             var aggregator = _locator.GetInstance<IEventAggregator>();
-            _locator.GetInstance<ILabelTypeService>().SetLabelType(type, true);
             aggregator.GetEvent<LabelEditorChangeInitiatedEvent>().Publish(type.Editor);
 
             Call(CurrentEditor, "Dispose");

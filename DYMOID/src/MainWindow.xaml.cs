@@ -13,12 +13,13 @@ namespace DYMOID
 {
     /// <summary>
     /// The home page with the label types the current printer and cassette allow, the current
-    /// editor, and the jobs the services carry.
+    /// editor, the data panel, and the jobs the services carry.
     /// </summary>
     public partial class MainWindow : Window, INotifyPropertyChanged
     {
         private readonly IEventAggregator _aggregator;
         private bool _isHomePageOpen = true;
+        private bool _loadingOtherType;
 
         public MainWindow(Locator locator)
         {
@@ -27,6 +28,7 @@ namespace DYMOID
             LabelTypeService = locator.GetInstance<ILabelTypeService>();
             var jobFileService = locator.GetInstance<IJobFileService>();
             var dataService = locator.GetInstance<IDataService>();
+            DataService = dataService;
             var undoService = locator.GetInstance<IUndoService>();
             _aggregator = locator.GetInstance<IEventAggregator>();
             Host = new EditorHost(locator);
@@ -34,8 +36,10 @@ namespace DYMOID
             HomeCommand = new DelegateCommand(() => SetHomePage(!_isHomePageOpen));
             OpenCommand = new DelegateCommand(jobFileService.OpenJobFile);
             SaveCommand = new DelegateCommand(() => jobFileService.SaveJobFile());
-            UndoCommand = new DelegateCommand(undoService.UnDo, () => undoService.UnDoAvailable);
-            RedoCommand = new DelegateCommand(undoService.ReDo, () => undoService.ReDoAvailable);
+            var undoCommand = new DelegateCommand(undoService.UnDo, () => undoService.UnDoAvailable);
+            var redoCommand = new DelegateCommand(undoService.ReDo, () => undoService.ReDoAvailable);
+            UndoCommand = undoCommand;
+            RedoCommand = redoCommand;
             TemplateCreatorCommand = new DelegateCommand(
                 () => _aggregator.GetEvent<OpenTemplateCreatorEvent>().Publish(LabelTypeService.CurrentLabelType?.MetadataName));
             ChangeEditorCommand = new DelegateCommand<ILabelType>(type =>
@@ -43,6 +47,12 @@ namespace DYMOID
                 Host.ChangeEditor(type);
                 SetHomePage(false);
             });
+            PasteCommand = new DelegateCommand<object>(dataService.PasteDataFromExcel);
+            var recallCommand = new DelegateCommand(dataService.RecallLastDataTable, () => dataService.RecallDataTableAvailable);
+            RecallCommand = recallCommand;
+            ChangeDataLayoutCommand = new DelegateCommand(dataService.ChangeDataLayout);
+            ClearAllMappingCommand = new DelegateCommand(dataService.ClearAllMapping);
+            AddRowsCommand = new DelegateCommand<int>(dataService.AddRowsToDataTable);
 
             CommandBindings.Add(new CommandBinding(AppCommands.PrintCommand, (s, e) => PrinterService.Print()));
             CommandBindings.Add(new CommandBinding(AppCommands.PrintOptionCommand, (s, e) => PrinterService.ShowPrintOptions()));
@@ -52,6 +62,44 @@ namespace DYMOID
             CommandBindings.Add(new CommandBinding(AppCommands.NextLabelCommand, (s, e) => dataService.HighlightNextRow()));
             CommandBindings.Add(new CommandBinding(AppCommands.PreviousLabelCommand, (s, e) => dataService.HighlightPreviousRow()));
             CommandBindings.Add(new CommandBinding(AppCommands.FirstLabelWithErrorCommand, (s, e) => dataService.HighlightFirstRowWithError()));
+
+            _aggregator.GetEvent<UnDoCountChangedEvent>().Subscribe(count =>
+            {
+                undoCommand.RaiseCanExecuteChanged();
+                redoCommand.RaiseCanExecuteChanged();
+            });
+            _aggregator.GetEvent<DataTableChangedEvent>().Subscribe(changes =>
+            {
+                Changed(nameof(DataService));
+                recallCommand.RaiseCanExecuteChanged();
+            });
+
+            // A job of another label type brings its editor when its type becomes current, before
+            // the job's state, data and label are read in over what the new editor starts with.
+            _aggregator.GetEvent<JobFileLoadingEvent>().Subscribe(changingEditors => _loadingOtherType = changingEditors);
+            _aggregator.GetEvent<LabelTypeChangedEvent>().Subscribe(type =>
+            {
+                if (_loadingOtherType)
+                {
+                    _loadingOtherType = false;
+                    Host.ShowEditor(type);
+                }
+                ReadPrintersAndCassettes();
+            });
+            _aggregator.GetEvent<JobFileLoadedEvent>().Subscribe(changingEditors =>
+            {
+                _loadingOtherType = false;
+                if (changingEditors)
+                {
+                    SetHomePage(false);
+                }
+            });
+
+            // The services replace their printer and cassette lists without telling.
+            _aggregator.GetEvent<PrinterChangedEvent>().Subscribe(printer => ReadPrintersAndCassettes());
+            _aggregator.GetEvent<PrinterAddedEvent>().Subscribe(printer => ReadPrintersAndCassettes());
+            _aggregator.GetEvent<PrinterDeletedEvent>().Subscribe(printer => ReadPrintersAndCassettes());
+            _aggregator.GetEvent<ConsumableChangedEvent>().Subscribe(cassette => ReadPrintersAndCassettes());
 
             InitializeComponent();
             DataContext = this;
@@ -64,6 +112,8 @@ namespace DYMOID
         public ISKUService SKUService { get; }
 
         public ILabelTypeService LabelTypeService { get; }
+
+        public IDataService DataService { get; }
 
         public EditorHost Host { get; }
 
@@ -80,6 +130,16 @@ namespace DYMOID
         public ICommand TemplateCreatorCommand { get; }
 
         public ICommand ChangeEditorCommand { get; }
+
+        public ICommand PasteCommand { get; }
+
+        public ICommand RecallCommand { get; }
+
+        public ICommand ChangeDataLayoutCommand { get; }
+
+        public ICommand ClearAllMappingCommand { get; }
+
+        public ICommand AddRowsCommand { get; }
 
         public Visibility HomePageVisibility
         {
@@ -100,6 +160,17 @@ namespace DYMOID
             {
                 _aggregator.GetEvent<HomePageToggledEvent>().Publish(open);
             }
+        }
+
+        private void ReadPrintersAndCassettes()
+        {
+            Changed(nameof(PrinterService));
+            Changed(nameof(SKUService));
+        }
+
+        private void Changed(string property)
+        {
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(property));
         }
     }
 }

@@ -1,6 +1,10 @@
 using System;
+using System.ComponentModel.Composition;
 using System.Security.Principal;
 using System.Windows;
+using DYMO.Prism.Common.Interfaces;
+using DYMO.Prism.Common.Services;
+using Microsoft.Practices.Prism.Events;
 using TelnoTia.Resources;
 
 
@@ -14,6 +18,13 @@ namespace TelnoTia
         protected override void OnStartup(StartupEventArgs e)
         {
             base.OnStartup(e);
+
+            // The printer simulator behind the XTL library reads its events and settings from the
+            // service locator, so it is set before any printer's logs are gathered.
+            var locator = DYMO.CrossPlatform.Common.ServiceLocator.ServiceLocator.Instance;
+            locator.Container.ComposeExportedValue<IEventAggregator>(new EventAggregator());
+            locator.Container.ComposeExportedValue<IApplicationSettings>(new ApplicationSettings());
+            Microsoft.Practices.ServiceLocation.ServiceLocator.SetLocatorProvider(() => locator);
 
             // The shutdown is only requested here, after the message is dismissed, so startup
             // finishes before the application closes.

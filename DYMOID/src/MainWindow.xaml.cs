@@ -86,13 +86,11 @@ namespace DYMOID
                 }
                 ReadPrintersAndCassettes();
             });
+            // Every job that loads is shown, so the home page closes.
             _aggregator.GetEvent<JobFileLoadedEvent>().Subscribe(changingEditors =>
             {
                 _loadingOtherType = false;
-                if (changingEditors)
-                {
-                    SetHomePage(false);
-                }
+                SetHomePage(false);
             });
 
             // The services replace their printer and cassette lists without telling.

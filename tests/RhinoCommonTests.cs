@@ -3,6 +3,7 @@ using System.IO;
 using System.Xml;
 using DYMO.Common;
 using DYMO.Printer.Communication.Base.Enums;
+using DYMO.Printer.Communication.Base.FileSystem;
 using DYMO.Prism.Common.Interfaces;
 using DYMO.Rhino.Common.Data;
 using DYMO.Rhino.Common.EditorBaseClasses;
@@ -109,6 +110,12 @@ public class RhinoCommonTests
         state.CopyPropertiesToOther(other);
         Assert.Equal(10.0, other.GetValue<double>("FontSize"));
         Assert.True(other.SymmetricLabel);
+    }
+
+    [Fact]
+    public void PrinterFileTree_OfAMissingFolderIsEmpty()
+    {
+        Assert.Empty(new DirectoryType(Path.Combine(Composition.DataHome, "no such folder")).Children);
     }
 
     [Fact]

@@ -8,12 +8,20 @@ public static class DirectoryManager
 {
     public static IEnumerable<string> GetFiles(string path, string searchPattern)
     {
-        return GetEntries(Directory.EnumerateFiles(path, searchPattern));
+        return GetEntries(Defer(() => Directory.EnumerateFiles(path, searchPattern)));
     }
 
     public static IEnumerable<string> GetDirectories(string path, string searchPattern)
     {
-        return GetEntries(Directory.EnumerateDirectories(path, searchPattern));
+        return GetEntries(Defer(() => Directory.EnumerateDirectories(path, searchPattern)));
+    }
+
+    private static IEnumerable<string> Defer(Func<IEnumerable<string>> factory)
+    {
+        foreach (var entry in factory())
+        {
+            yield return entry;
+        }
     }
 
     private static IEnumerable<string> GetEntries(IEnumerable<string> entries)
@@ -70,9 +78,8 @@ public static class DirectoryManager
                 continue;
             }
 
-            // The enumerated entries already include the parent path, so combining with it again
-            // leaves the full path unchanged.
-            var rDirectory = Path.Combine(path, directory);
+            // The enumerated entries already include the parent path, so they are used as they are.
+            var rDirectory = directory;
             yield return rDirectory;
 
             foreach (var inner in GetAllDirectories(rDirectory))

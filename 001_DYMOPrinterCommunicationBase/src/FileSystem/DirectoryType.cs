@@ -118,6 +118,10 @@ public class DirectoryType : FileComponent
                          * or the file has been added as a shortcut in the directory.
                          */
                 }
+                catch (System.IO.FileNotFoundException)
+                {
+                    // The file disappeared while the folder was being listed; skip it.
+                }
             }
         }
         catch (UnauthorizedAccessException)

@@ -141,6 +141,6 @@ public class RhinoCommonTests
         Assert.NotSame(table, clone.DataTable);
         clone.DataTable.Rows[0][0] = "y";
         Assert.NotEqual(aggregator, clone);
-        Assert.NotEqual(new DataAggregator(null, null), new DataAggregator(null, null));
+        Assert.Equal(new DataAggregator(null, null), new DataAggregator(null, null));
     }
 }

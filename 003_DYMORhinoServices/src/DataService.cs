@@ -836,8 +836,7 @@ namespace DYMO.Rhino.Services
 
         private static bool SameData(DataAggregator first, DataAggregator second)
         {
-            return first == null ? second == null : first.Equals(second) || (first.DataTable == null && second != null
-                && second.DataTable == null && Equals(first.LinkSource, second.LinkSource));
+            return first == null ? second == null : first.Equals(second);
         }
 
         private DataRow RowAt(int index)

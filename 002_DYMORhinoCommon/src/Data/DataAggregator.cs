@@ -43,8 +43,7 @@ namespace DYMO.Rhino.Common.Data
             {
                 return false;
             }
-            // Two aggregators that both have a null table and a null source compare unequal,
-            // because result stays false.
+            // Two aggregators that both have a null table and a null source compare equal.
             bool result = false;
             if (LinkSource != null && DataTable != null)
             {
@@ -76,6 +75,10 @@ namespace DYMO.Rhino.Common.Data
                 {
                     result = LinkSource.Equals(da.LinkSource);
                 }
+            }
+            else
+            {
+                result = da.LinkSource == null && da.DataTable == null;
             }
             return result;
         }

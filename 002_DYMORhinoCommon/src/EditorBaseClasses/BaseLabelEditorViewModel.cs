@@ -92,6 +92,16 @@ namespace DYMO.Rhino.Common.EditorBaseClasses
         /// </summary>
         bool IsBeginChangeProperty = false;
 
+        /// <summary>
+        /// live view models that receive Esc through the single class command binding
+        /// </summary>
+        private static readonly List<WeakReference> _escTargets = new List<WeakReference>();
+
+        /// <summary>
+        /// true once the class command binding for Esc has been registered for this type
+        /// </summary>
+        private static bool _escBindingRegistered = false;
+
         #endregion
 
         #region Command Handlers
@@ -217,8 +227,13 @@ namespace DYMO.Rhino.Common.EditorBaseClasses
             this.InteractionService = ServiceLocator.Current.GetInstance<IUserInteractionService>();
 
             // A class command binding applies to every Window, so Esc pressed in any window
-            // reaches EscPressed. That handler acts only when this instance's popup is open.
-            CommandManager.RegisterClassCommandBinding(typeof(Window), new CommandBinding(AppCommands.ESCCommand, new ExecutedRoutedEventHandler(EscPressed)));
+            // reaches EscPressed of each live instance. That handler acts only when this instance's popup is open.
+            if (!_escBindingRegistered)
+            {
+                _escBindingRegistered = true;
+                CommandManager.RegisterClassCommandBinding(typeof(Window), new CommandBinding(AppCommands.ESCCommand, new ExecutedRoutedEventHandler(EscPressedForAll)));
+            }
+            _escTargets.Add(new WeakReference(this));
         }
 
         /// <summary>
@@ -347,6 +362,7 @@ namespace DYMO.Rhino.Common.EditorBaseClasses
             // afterwards _model is null, and members that dereference it throw.
             OnDisposing();
             UnsubscribeToEvents();
+            _escTargets.RemoveAll(r => !r.IsAlive || r.Target == this);
             this._model.Dispose();
             this._model = null;
             OnDisposed();
@@ -1715,6 +1731,19 @@ namespace DYMO.Rhino.Common.EditorBaseClasses
                 // Closing raises Closed, so the toggle is reset the same way as on any other
                 // close.
                 this._currentPopup.IsOpen = false;
+            }
+        }
+
+        private static void EscPressedForAll(object sender, ExecutedRoutedEventArgs args)
+        {
+            _escTargets.RemoveAll(r => !r.IsAlive);
+            foreach (WeakReference r in _escTargets.ToList())
+            {
+                BaseLabelEditorViewModel<T, U> vm = r.Target as BaseLabelEditorViewModel<T, U>;
+                if (vm != null)
+                {
+                    vm.EscPressed(sender, args);
+                }
             }
         }
 

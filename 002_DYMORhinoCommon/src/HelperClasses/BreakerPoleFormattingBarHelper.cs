@@ -288,10 +288,10 @@ namespace DYMO.Rhino.Common.HelperClasses
             {
                 poleEditorWindowLocation.X = targetRectInAncestorBounds.Left - popupDesiredSize.Width;
             }
-            else if (targetRectInAncestorBounds.Right >= popupDesiredSize.Width)
+            else if (ancestorMainWindowSize.Width - targetRectInAncestorBounds.Right >= popupDesiredSize.Width)
             {
-                // Otherwise the bar is pinned to the left edge of the main grid.
-                poleEditorWindowLocation.X = 0;
+                // Otherwise, with enough room on the right, the bar's left edge touches the target's right edge.
+                poleEditorWindowLocation.X = targetRectInAncestorBounds.Right;
             }
             else
             {

@@ -50,7 +50,7 @@ namespace DYMO.Rhino.Common.HelperClasses
                         itemContainer.SetValue(ListViewProperties.IsItemSelectedProperty, true);
                 }
             }
-            else if (!selectedItems.Contains(currentItem.Content) || !lstControl.SelectedItems.Contains(currentItem.Content))
+            else if (selectedItems == null || !selectedItems.Contains(currentItem.Content) || !lstControl.SelectedItems.Contains(currentItem.Content))
             {
                 foreach (var listViewItem in lstControl.Items)
                 {

@@ -214,17 +214,28 @@ namespace DYMO.Rhino.Common.HelperClasses
         }
 
         /// <summary>
-        /// Runs on a pool thread. The named mutex is requested as owner at creation, and
-        /// ReleaseMutex in finally assumes this thread owns it.
+        /// Runs on a pool thread. The named mutex is awaited before the sync, and ReleaseMutex in
+        /// finally runs only when this thread holds it.
         /// </summary>
         private void bgWorker_DoWork(object sender, DoWorkEventArgs e)
         {
             if (commLibrary != null)
             {
-                using (var m = new Mutex(true, "DYMOIDMutex"))
+                using (var m = new Mutex(false, "DYMOIDMutex"))
                 {
+                    bool ownsMutex = false;
                     try
                     {
+                        try
+                        {
+                            m.WaitOne();
+                        }
+                        catch (AbandonedMutexException)
+                        {
+                            ownsMutex = true;
+                            throw;
+                        }
+                        ownsMutex = true;
                         // Local listings are taken before stale files are deleted, so the lists
                         // can still name files removed in the next step.
                         SyncedTemplateList = Directory.GetFiles(TempPath);
@@ -243,12 +254,13 @@ namespace DYMO.Rhino.Common.HelperClasses
                     }
                     catch (AbandonedMutexException exAbandoned)
                     {
-                        // An abandoned named mutex is logged and released here, and the finally
-                        // block then releases it again.
+                        // An abandoned named mutex is logged and released once, here or in the
+                        // finally block.
                         Logger.Exception(exAbandoned);
                         if (exAbandoned.Mutex != null)
                         {
                             exAbandoned.Mutex.ReleaseMutex();
+                            ownsMutex = false;
                         }
                     }
                     catch (Exception exception)
@@ -257,7 +269,10 @@ namespace DYMO.Rhino.Common.HelperClasses
                     }
                     finally
                     {
-                        m.ReleaseMutex();
+                        if (ownsMutex)
+                        {
+                            m.ReleaseMutex();
+                        }
                         if (EventAggregator != null)
                         {
                             // Subscribers receive true after every run, whether the copy succeeded

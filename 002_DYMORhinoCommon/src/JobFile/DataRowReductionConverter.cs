@@ -15,8 +15,8 @@ namespace DYMO.Rhino.Common.JobFile
 
         public void Transform(JobFile jobFile, EJobFileConversionType parameters)
         {
-            // Returns without trimming when the DataRowReduction flag is set.
-            if (parameters.HasFlag(EJobFileConversionType.DataRowReduction)) return;
+            // Returns without trimming when the DataRowReduction flag is not set.
+            if (!parameters.HasFlag(EJobFileConversionType.DataRowReduction)) return;
             if (jobFile.DataTable.Rows.Count > MAX_ROWS)
             {
                 jobFile.DataTable.Rows.RemoveRange(MAX_ROWS, jobFile.DataTable.Rows.Count - MAX_ROWS);

@@ -149,12 +149,12 @@ namespace DYMO.Rhino.Common.Labels.LabelFactories
 
             if (bounds.Top < printableArea.Top)
             {
-                result = new Rect(bounds.Left, printableArea.Top, bounds.Width, bounds.Height);
+                result = new Rect(result.Left, printableArea.Top, bounds.Width, bounds.Height);
             }
 
             if (bounds.Bottom > printableArea.Bottom)
             {
-                result = new Rect(bounds.Left, printableArea.Bottom - bounds.Height, bounds.Width, bounds.Height);
+                result = new Rect(result.Left, printableArea.Bottom - bounds.Height, bounds.Width, bounds.Height);
             }
 
             return result;

@@ -106,12 +106,13 @@ namespace DYMO.Rhino.Common.Labels
             }
             else
             {
-                // With no custom paper info, auto-resize adds a default object instead of
-                // rescaling existing ones.
+                // With no custom paper info, auto-resize refreshes the label info and adds a
+                // default object only when the label has none, instead of rescaling existing ones.
                 if (diceCutLabel.LabelInfo.CustomPaperInfo == null)
                 {
-
-                    AddDefaultObjects(diceCutLabel);
+                    diceCutLabel.LabelInfo = LabelInfo as DYMO.DLS.Runtime.DieCutLabelInfo;
+                    if (!label.LabelObjects.Cast<LabelObject>().Any())
+                        AddDefaultObjects(diceCutLabel);
                     return;
                 }
                 else

@@ -64,21 +64,7 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
         {
             // Turns model property changes into this link's events. The checks run in order, so
             // "CassetteIdentifier" and "BatteryChargedPercentage" never reach the status branch.
-            Model.PropertyChanged += (obj, args) =>
-            {
-                if (args.PropertyName == "CassetteIdentifier")
-                {
-                    FireCassetteChanged();
-                }
-                else if (Regex.Match(args.PropertyName, "Status$").Success)
-                {
-                    FirePrinterStatusChanged(args.PropertyName);
-                }
-                else if (args.PropertyName == "BatteryChargedPercentage")
-                {
-                    FireBatterChargedPercentageChanged();
-                }
-            };
+            Model.PropertyChanged += Model_PropertyChanged;
 
             // Keeps Model.Cassettes in step with the printer selected in the application, through
             // the Prism event aggregator. A ServiceLocator must already be configured when this
@@ -173,6 +159,22 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
         #endregion
 
         #region Private Methods
+
+        private void Model_PropertyChanged(object obj, System.ComponentModel.PropertyChangedEventArgs args)
+        {
+            if (args.PropertyName == "CassetteIdentifier")
+            {
+                FireCassetteChanged();
+            }
+            else if (Regex.Match(args.PropertyName, "Status$").Success)
+            {
+                FirePrinterStatusChanged(args.PropertyName);
+            }
+            else if (args.PropertyName == "BatteryChargedPercentage")
+            {
+                FireBatterChargedPercentageChanged();
+            }
+        }
 
         private void Model_CreatePrintInterrupt(Object sender, EventArgs e)
         {
@@ -500,12 +502,21 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
 
         public void Open(string PrinterName, bool lockDevice)
         {
-            //do nothing, this is a fake printer
+            //fake printer: only (re)attaches to the shared model
+            Model.PropertyChanged -= Model_PropertyChanged;
+            Model.CreatePrinterStatusChanged -= Model_CreatePrinterStatusChanged;
+            Model.CreatePrintInterrupt -= Model_CreatePrintInterrupt;
+            Model.PropertyChanged += Model_PropertyChanged;
+            Model.CreatePrinterStatusChanged += Model_CreatePrinterStatusChanged;
+            Model.CreatePrintInterrupt += Model_CreatePrintInterrupt;
         }
 
         public void Close()
         {
-            //do nothing, this is a fake printer
+            //fake printer: only detaches from the shared model
+            Model.PropertyChanged -= Model_PropertyChanged;
+            Model.CreatePrinterStatusChanged -= Model_CreatePrinterStatusChanged;
+            Model.CreatePrintInterrupt -= Model_CreatePrintInterrupt;
         }
 
         #endregion IPrinterCommunication Members

@@ -200,7 +200,7 @@ namespace DYMO.Rhino.Common.Printers.Rhino6000ComConverters
             switch (deviceFontSize)
             {
                 case Tags.SFontSizeBIG:
-                    fsize = 41.4f;
+                    fsize = 52f;
                     break;
                 case Tags.SFontSizeXXS:
                     fsize = 7.5f;

@@ -10,6 +10,7 @@ using DYMO.Rhino.Common.EditorBaseClasses;
 using DYMO.Rhino.Common.Events;
 using DYMO.Rhino.Common.HelperClasses;
 using DYMO.Rhino.Common.Printers.PrinterCommunication;
+using DYMO.Rhino.Common.Templates;
 using Microsoft.Practices.Prism.Events;
 using Xunit;
 
@@ -110,6 +111,18 @@ public class RhinoCommonTests
         state.CopyPropertiesToOther(other);
         Assert.Equal(10.0, other.GetValue<double>("FontSize"));
         Assert.True(other.SymmetricLabel);
+    }
+
+    [Fact]
+    public void TemplatePack_ReadsBackATemplateWithNoProperties()
+    {
+        var pack = new TemplatePack { Version = "1", LabelType = "QuickLabelEditor" };
+        pack.Templates.Add(new LabelTemplate { LabelType = "QuickLabelEditor", Version = "1", EditorState = new EditorState("QuickLabelEditor") });
+        string xml = XMLSerializationHelpers.SerializeToString(pack);
+
+        var reading = Task.Run(() => XMLSerializationHelpers.DeserializeFromString<TemplatePack>(xml));
+        Assert.True(reading.Wait(TimeSpan.FromSeconds(10)));
+        Assert.Equal("QuickLabelEditor", Assert.Single(reading.Result.Templates).EditorState.EditorName);
     }
 
     [Fact]

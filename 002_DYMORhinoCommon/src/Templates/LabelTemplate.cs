@@ -298,11 +298,14 @@ namespace DYMO.Rhino.Common.Templates
                 else if (reader.Name == "TemplateLabels")
                 {
                     reader.Read(); // move over to wrapping element
-                    // Only DieCutLabel elements are read back, even though WriteXml can also write
-                    // ContinuousLabel elements.
-                    while (reader.Name == "DieCutLabel")
+                    // DieCutLabel and ContinuousLabel elements are read back, as WriteXml can
+                    // write both.
+                    while (reader.Name == "DieCutLabel" || reader.Name == "ContinuousLabel")
                     {
-                        Labels.Add(XMLSerializationHelpers.Deserialize<DieCutLabel>(reader));
+                        if (reader.Name == "DieCutLabel")
+                            Labels.Add(XMLSerializationHelpers.Deserialize<DieCutLabel>(reader));
+                        else
+                            Labels.Add(XMLSerializationHelpers.Deserialize<ContinuousLabel>(reader));
                     }
                     // Skips the TemplateLabels end tag so the outer loop sees the next sibling.
                     reader.Read(); // get out of this element.
@@ -388,6 +391,11 @@ namespace DYMO.Rhino.Common.Templates
 
         private void ParseTemplateProperties(XmlReader reader)
         {
+            if (reader.IsEmptyElement)
+            {
+                reader.Read(); // move past the empty TemplateProperties element
+                return;
+            }
             reader.Read(); // get inside TemplateProperties element
             // Expects TemplateProperty elements with no whitespace nodes between them, since only
             // a single Read separates one from the next.

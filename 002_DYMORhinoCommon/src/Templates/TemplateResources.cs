@@ -92,6 +92,12 @@ namespace DYMO.Rhino.Common.Templates
         public void ReadXml(XmlReader reader)
         {
             // Resources element
+            reader.MoveToContent();
+            if (reader.IsEmptyElement)
+            {
+                reader.ReadStartElement("Resources");
+                return;
+            }
             reader.ReadStartElement("Resources");
             // Language elements
             while (reader.Name == "Language")

@@ -326,10 +326,8 @@ namespace DYMO.Rhino.Services
 					// this happens when the user pages forward and back, usually happens with PageShortcuts
 					// in our virtual collections.
 					UnRegisterShortcut(controlShortcut as IKeyboardShortcut);
-					// This sets the entry directly instead of calling AddShortcut, so the new
-					// control gets no Unloaded, IsVisibleChanged or IsEnabledChanged handlers and
-					// no dispose tracking.
-					Shortcuts[shortcut.Content] = shortcut;
+					// The new control is hooked up through AddShortcut like any other registration.
+					AddShortcut(shortcut);
 				}
 				else
 				{
@@ -424,9 +422,16 @@ namespace DYMO.Rhino.Services
 			cut.Control.IsEnabledChanged -= Control_IsEnabledChanged;
 
 			// when an owner view model is disposed, we need to be aware so we can unregister those shortcuts.
-			if (cut.UnRegisterOnDispose != null)
+			IEventedDisposable clean = cut.UnRegisterOnDispose;
+			if (clean != null && DisposableList.ContainsKey(clean))
 			{
-				cut.UnRegisterOnDispose.Disposing -= UnRegisterOnDispose_Disposing;
+				List<IKeyboardShortcut> owned = DisposableList[clean];
+				owned.Remove(cut);
+				if (owned.Count == 0)
+				{
+					DisposableList.Remove(clean);
+					clean.Disposing -= UnRegisterOnDispose_Disposing;
+				}
 			}
 		}
 
@@ -441,9 +446,9 @@ namespace DYMO.Rhino.Services
 			List<IKeyboardShortcut> shortcuts = DisposableList[disposable];
 			KeyboardShortcutsProperties.GetInfo(sender as FrameworkElement);
 			
-			// UnRegisterShortcut removes the Disposing handler for each shortcut too, and the
+			// UnRegisterShortcut removes the Disposing handler once the last shortcut goes, and the
 			// final removal below repeats that harmlessly.
-			foreach (IKeyboardShortcut shortcut in shortcuts)
+			foreach (IKeyboardShortcut shortcut in shortcuts.ToArray())
 			{
 				// Unregister the shortcuts
 				UnRegisterShortcut(shortcut);

@@ -117,7 +117,7 @@ namespace DYMO.Rhino.Services.PrinterServiceStrategies
             {
                 var currentCartridge = CommEnabledPrinter.CommunicationLibrary.InsertedCassette;
 
-                if (PrintJobCacheQueue.First() != null && currentCartridge != null)
+                if (PrintJobCacheQueue.FirstOrDefault() != null && currentCartridge != null)
                 {
                     var requestedLabelType = PrintJobCacheQueue.First().LabelType;
                     IGenericPrinter<IConsumable> cachedPrinter = null;

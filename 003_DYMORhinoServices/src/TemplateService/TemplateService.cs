@@ -573,8 +573,10 @@ namespace DYMO.Rhino.Services.TemplateService
 					{
 						// Empty template text falls back to an 11-point style in the object's own
 						// font family.
-						int hueScale = templateText.Elements.First().Attributes.HueScale;
-						TextStyle newTextStyle = new TextStyle(new FontInfo(textObject.DefaultTextStyle.FontInfo.FontFamily, 11, textObject.DefaultTextStyle.FontInfo.CompositStyle, true), newTextForegroundColor, hueScale);
+						FontInfo fallbackFont = new FontInfo(textObject.DefaultTextStyle.FontInfo.FontFamily, 11, textObject.DefaultTextStyle.FontInfo.CompositStyle, true);
+						TextStyle newTextStyle = templateText.Elements.Any()
+							? new TextStyle(fallbackFont, newTextForegroundColor, templateText.Elements.First().Attributes.HueScale)
+							: new TextStyle(fallbackFont, newTextForegroundColor);
 						textObject.DefaultTextStyleOverride = newTextStyle;
 						textObject.ForegroundColor = newTextForegroundColor;
 					}

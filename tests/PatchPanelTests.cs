@@ -120,7 +120,6 @@ public class PatchPanelTests
         var state = new PatchPanelEditorState { NumberOfPorts = 26, NumberOfPortsPerGroup = 6 };
 
         Assert.Equal(4, state.NumberOfGroups);
-        // The remainder is taken by the group count (26 % 4), as the state documents.
         Assert.Equal(2, state.NumberOfExcessPorts);
         Assert.Equal(877.5 * 6, state.GroupDistance, 6);
         Assert.Equal(6 * PatchPanelEditorState.MIN_C2C_DISTANCE, state.MinGroupDistance, 6);

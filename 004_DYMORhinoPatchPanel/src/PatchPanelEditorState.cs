@@ -125,8 +125,7 @@ namespace DYMO.Rhino.PatchPanel
         }
 
         /// <summary>
-        /// This takes the remainder by the group count, not by the ports per group, e.g. 26 ports
-        /// and 4 groups gives 2.
+        /// This takes the remainder by the ports per group, e.g. 26 ports in groups of 6 gives 2.
         /// </summary>
         public int NumberOfExcessPorts
         {
@@ -137,7 +136,7 @@ namespace DYMO.Rhino.PatchPanel
                     return 0;
                 }
 
-                return NumberOfPorts % NumberOfGroups;
+                return NumberOfPorts % NumberOfPortsPerGroup;
             }
         }
 

@@ -95,7 +95,7 @@ namespace DYMO.Rhino.PatchPanel
             var objects = label.ObjectInfos.OrderBy(p => p.Bounds.X).ToList();
             var gaps = GetGaps(objects);
 
-            if (gaps.Count != 0)
+            if (gaps.Count != 0 && gaps.First() + 1 < objects.Count)
             {
                 gapDistamce = (objects[gaps.First() + 1].Bounds.X -
                                          objects[gaps.First()].Bounds.X) - ((label.LabelInfo.CustomPaperInfo.Size.Height - objects.Last().Bounds.X)+1) - objects.First().Bounds.X +1;

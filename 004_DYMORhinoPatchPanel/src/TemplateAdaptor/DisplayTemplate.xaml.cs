@@ -76,6 +76,10 @@ namespace DYMO.Rhino.PatchPanel.TemplateAdaptor
             {
                 _selectedTemplates = new ObservableCollection<LabelTemplate>();
             }
+            foreach (var item in e.RemovedItems)
+            {
+                _selectedTemplates.Remove(item as LabelTemplate);
+            }
             foreach (var item in e.AddedItems)
             {
                 _selectedTemplates.Add(item as LabelTemplate);

@@ -139,10 +139,10 @@ namespace DYMO.Rhino.HeatShrink.Models
                         break;
                     case "LabelLength":
                         // Die-cut labels have a fixed length, so any edited length is reset to the
-                        // SKU height.
+                        // SKU width.
                         if (ConsumableService.CurrentSKU.IsDieCut)
                         {
-                            EditorState.LabelLength = ConsumableService.CurrentSKU.Dimensions.Height;
+                            EditorState.LabelLength = ConsumableService.CurrentSKU.Dimensions.Width;
                         }
                         break;
                 }

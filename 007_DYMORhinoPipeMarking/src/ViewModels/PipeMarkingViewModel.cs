@@ -197,6 +197,7 @@ namespace DYMO.Rhino.PipeMarking.ViewModels
                 if (!String.IsNullOrEmpty(message))
                 {
                     FontSizeMessage = message;
+                    ShowFontSizeBalloon = true;
                 }
             }
             catch (InvalidOperationException)

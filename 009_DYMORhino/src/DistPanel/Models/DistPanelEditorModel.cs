@@ -115,9 +115,9 @@ namespace DYMO.Rhino.DistPanel.Models
                         // remapping data, so existing port-to-column mapping is kept.
                         UpdateLabelLayoutNoAutoMap();
                         OnPropertyChanged("CurrentLabel");
-                        // This return leaves the loop, so any later changed properties in the same
-                        // batch are not handled.
-                        return;
+                        // This moves on to the next changed property in the same batch, skipping
+                        // the full auto-layout update below.
+                        continue;
                     }
 
                     // Other core properties fall through to a full auto-layout update; a connector

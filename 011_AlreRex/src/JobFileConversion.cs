@@ -129,9 +129,9 @@ namespace AlreRex
             {
                 Console.WriteLine("OpenAndReadJobFile() : Please select valid jobfile and try again, " + ex.Message);
                 Console.ReadLine();
+                jobFile = null;
             }
-            // Conversion runs whenever deserialization produced a job. A validation exception
-            // after that point is only reported, and files are still written.
+            // Conversion runs only when the job was read and validated without an exception.
             if (jobFile != null)
                 SaveLabelFiles(filePath, jobFile,commandArg);
         }

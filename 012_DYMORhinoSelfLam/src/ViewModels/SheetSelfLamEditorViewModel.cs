@@ -76,8 +76,8 @@ namespace DYMO.Rhino.SelfLam.ViewModels
             // Each call adds another merged dictionary to the application resources; nothing here
             // removes it again.
             Application.Current.Resources.MergedDictionaries.Add(mergedDictionary);
-            // The edit frame starts visible because this editor always shows the sheet viewer.
-            _showLabelEditFrameProperty = ShowSheetViewer;
+            // The edit frame starts hidden until a sticker on the sheet viewer is clicked.
+            _showLabelEditFrameProperty = false;
         }
 
         public KeyValuePair<int,int> StartCell

@@ -94,10 +94,14 @@ namespace DYMO.Rhino.ArcFlash.Templates
         
         private void TemplateListView_SelectionChanged(object sender, SelectionChangedEventArgs e)
         {
-            // Without Ctrl or Shift the click starts a new selection. With either key held, added
-            // items are appended to the current one.
-            if (((Keyboard.Modifiers & (ModifierKeys.Control | ModifierKeys.Shift)) == 0))
+            // Without Ctrl or Shift, outside Multiple mode, the click starts a new selection. With
+            // either key held, or in Multiple mode, added items are appended to the current one.
+            if (((Keyboard.Modifiers & (ModifierKeys.Control | ModifierKeys.Shift)) == 0)
+                && TemplateListView.SelectionMode != SelectionMode.Multiple)
                 _selectedArcTemplates = new ObservableCollection<ArcFlashTemplate>();
+
+            foreach (var item in e.RemovedItems)
+                _selectedArcTemplates.Remove(item as ArcFlashTemplate);
 
             foreach (var item in e.AddedItems)
                 _selectedArcTemplates.Add(item as ArcFlashTemplate);

@@ -419,7 +419,7 @@ namespace DYMO.Rhino.AssetTracking.Templates
             // does not.
             if (e.PropertyName != nameof(IscheckMoreFilter))
             {
-                Templates.Refresh();
+                Templates?.Refresh();
             }
         }
         #endregion

@@ -237,14 +237,23 @@ namespace DYMO.Rhino.ArcFlash.Templates
                 return;
             }
 
+            JobFile jobFile;
+            try
+            {
+                jobFile = XMLSerializationHelpers.Deserialize<JobFile>(SelectedFile);
+            }
+            catch (Exception)
+            {
+                MessageBox.Show("There was an error loading the file");
+                return;
+            }
+
             // TransformLabel fills only previews that are null. Clearing them first makes every
             // cassette rebuild its preview from the new file.
             foreach (var dieCut in DieCuts)
             {
                 dieCut.PreviewLabel = null;
             }
-
-            var jobFile = XMLSerializationHelpers.Deserialize<JobFile>(SelectedFile);
 
             TransformLabel(jobFile.LabelLayout.DieCutLabel);
             previewCmb.SelectedIndex = 5;

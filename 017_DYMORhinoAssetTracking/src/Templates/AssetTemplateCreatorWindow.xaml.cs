@@ -345,9 +345,18 @@ namespace DYMO.Rhino.AssetTracking.Templates
                 MessageBox.Show("There was an error loading the file");
                 return;
             }
+            JobFile temp;
+            try
+            {
+                temp = XMLSerializationHelpers.Deserialize<JobFile>(SelectedFile);
+            }
+            catch (Exception)
+            {
+                MessageBox.Show("There was an error loading the file");
+                return;
+            }
             // All previews are cleared first because TransformLabel fills only null previews;
             // without this, a second file would keep the first file's previews.
-            JobFile temp;
             foreach (TapeWidthWrapper tapeWidth in TapeWidths)
             {
                 tapeWidth.PreviewLabel = null;
@@ -357,7 +366,6 @@ namespace DYMO.Rhino.AssetTracking.Templates
             {
                 dieCut.PreviewLabel = null;
             }
-            temp = XMLSerializationHelpers.Deserialize<JobFile>(SelectedFile);
             // The untransformed label is kept because SaveTemplate stores it, not any of the
             // width-specific previews.
             _seedLabel = temp.LabelLayout.DieCutLabel;

@@ -221,6 +221,18 @@ namespace DYMO.Rhino.RightToKnow.Templates
                 return;
             }
 
+            // deserialize the file
+            JobFile jobFile;
+            try
+            {
+                jobFile = XMLSerializationHelpers.Deserialize<JobFile>(SelectedFile);
+            }
+            catch (Exception)
+            {
+                MessageBox.Show("There was an error loading the file");
+                return;
+            }
+
             // Clearing every preview is required, because TransformLabel only fills wrappers whose
             // PreviewLabel is null. Without this, loading a second file would keep the first
             // file's previews.
@@ -230,9 +242,6 @@ namespace DYMO.Rhino.RightToKnow.Templates
                 diec.PreviewLabel = null;
             }
 
-            // deserialize the file
-            var jobFile = XMLSerializationHelpers.Deserialize<JobFile>(SelectedFile);
-            
             TransformLabel(jobFile.LabelLayout.DieCutLabel);
             previewCmb.SelectedIndex = 5;
 

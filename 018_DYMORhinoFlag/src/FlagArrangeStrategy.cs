@@ -54,10 +54,13 @@ namespace DYMO.Rhino.Flag
             List<LabelObject> leftList = lblObj.GetRange(leftRange.Location, leftRange.Length);
             List<LabelObject> rigthList = lblObj.GetRange(rightRange.Location, rightRange.Length);
 
-            int leftIndex = leftList.IndexOf(toArrange);
+            LabelObject leftObject = string.IsNullOrEmpty(toArrange.LinkedObjectName) ? toArrange : leftList.FirstOrDefault(obj => obj.Name == toArrange.LinkedObjectName);
+            int leftIndex = leftList.IndexOf(leftObject);
             // The right-side partner is found by link name rather than index, because the two
             // sides are matched by name.
-            int rigthIndex = rigthList.FindIndex(obj => obj.LinkedObjectName == toArrange.Name);
+            int rigthIndex = rigthList.FindIndex(obj => leftObject != null && obj.LinkedObjectName == leftObject.Name);
+            if (leftIndex < 0 || rigthIndex < 0)
+                return;
 
             switch (type)
             {

@@ -128,10 +128,10 @@ namespace DYMO.Rhino.Flag
             // Both sizes exclude the cable gap. Rescaling is skipped and the gap is reset when
             // either is negative.
             var existingHeight = dcl.LabelInfo.CustomPaperInfo.PrintableSize.Height - _previousCenterGap;
-            if ((printHeight < 0) || (existingHeight < 0))
+            var rescaleAllowed = (printHeight >= 0) && (existingHeight >= 0);
+            if (!rescaleAllowed)
             {
                 _previousCenterGap = 0;
-                return;
             }
             
             // Resize
@@ -152,7 +152,7 @@ namespace DYMO.Rhino.Flag
 
             // Rescaling happens when a flag grows, when the objects extend past the new per-flag
             // height, or when the width changes.
-            if ((newHeightPerRow > existingHeightPerRow) || (newHeightPerRow < maxX) || (newWidth != existingWidth))
+            if (rescaleAllowed && ((newHeightPerRow > existingHeightPerRow) || (newHeightPerRow < maxX) || (newWidth != existingWidth)))
             {
                 // Change events are suppressed while the collection is rebuilt so observers do not
                 // see a half-cleared label.

@@ -72,9 +72,9 @@ namespace DYMO.Rhino.CableWrap.Models
                         if (property == "TextRepeats" && EditorState.IsTextRepeatsAutoValue)
                         {
                             // While repeats are automatic, a TextRepeats change does not rebuild
-                            // the layout, and the break also skips any later properties in this
+                            // the layout, and the loop goes on to any later properties in this
                             // batch.
-                            break;
+                            continue;
                         }
 
                         // update label layout and data mapping

@@ -83,9 +83,10 @@ namespace DYMO.Rhino.RightToKnow.Templates
         }
 
         private void TemplateListView_SelectionChanged(object sender, SelectionChangedEventArgs e) {
-            // With Ctrl or Shift held the selection accumulates; otherwise it restarts with just
-            // the newly added items.
-            bool flag = (Keyboard.Modifiers & (ModifierKeys.Control | ModifierKeys.Shift)) != 0;
+            // With Ctrl or Shift held, or in Multiple mode, the selection accumulates; otherwise it
+            // restarts with just the newly added items.
+            bool flag = (Keyboard.Modifiers & (ModifierKeys.Control | ModifierKeys.Shift)) != 0
+                || this.TemplateListView.SelectionMode == SelectionMode.Multiple;
 
             if (_selectedRtkTemplates == null)
                 _selectedRtkTemplates = new ObservableCollection<RTKTemplate>();
@@ -93,8 +94,10 @@ namespace DYMO.Rhino.RightToKnow.Templates
             if (!flag)
                 _selectedRtkTemplates = new ObservableCollection<RTKTemplate>();
 
-            // Removed items are never taken out, so with a modifier held a deselected template
-            // stays in the list.
+            // Removed items are taken out, so a deselected template leaves the list.
+            foreach (object removedItem in e.RemovedItems)
+                _selectedRtkTemplates.Remove(removedItem as RTKTemplate);
+
             foreach (object addedItem in e.AddedItems)
                 _selectedRtkTemplates.Add(addedItem as RTKTemplate);
 

@@ -102,6 +102,11 @@ namespace TelnoTia
         private void bw_RunWorkerCompleted(object sender, RunWorkerCompletedEventArgs e)
         {
             progressBar.IsIndeterminate = false;
+            if (e.Error != null)
+            {
+                Console.WriteLine("Log gathering failed: " + e.Error.Message);
+                return;
+            }
             txtComplete.Visibility = Visibility.Visible;
             txtSaveLoc.Visibility = Visibility.Visible;
             tBoxSaveLoc.Visibility = Visibility.Visible;

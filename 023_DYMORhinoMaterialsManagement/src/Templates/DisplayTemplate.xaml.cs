@@ -87,6 +87,10 @@ namespace DYMO.Rhino.MaterialsManagement.Templates
             {
                 _selectedMatTemplates = new ObservableCollection<MaterialsManagementTemplate>();
             }
+            foreach (var lbi in e.RemovedItems)
+            {
+                _selectedMatTemplates.Remove(lbi as MaterialsManagementTemplate);
+            }
             foreach (var lbi in e.AddedItems)
             {
                 // Non-template items are added as null.

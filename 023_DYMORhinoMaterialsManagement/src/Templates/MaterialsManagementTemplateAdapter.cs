@@ -231,14 +231,13 @@ namespace DYMO.Rhino.MaterialsManagement.Templates
         }
 
         /// <summary>
-        /// Builds a fresh, unfiltered view over the pack; it uses this adapter's cassette, not the
-        /// currentCassette argument.
+        /// Builds a fresh, unfiltered view over the pack; it uses the currentCassette argument.
         /// </summary>
         public ICollectionView getITemplateAdapter(ITemplatePack templatePack, IDZConsumable currentCassette) {
             List<ITemplate> items = new List<ITemplate>();
 
             foreach (LabelTemplate template in templatePack.Templates) {
-                MaterialsManagementTemplate t = new MaterialsManagementTemplate(template, _currentCassette);
+                MaterialsManagementTemplate t = new MaterialsManagementTemplate(template, currentCassette);
                 items.Add(t);
             }
 

@@ -3,12 +3,14 @@ using System.IO;
 using System.Xml;
 using DYMO.Common;
 using DYMO.Printer.Communication.Base.Enums;
+using DYMO.Printer.Communication.Base.FileSystem;
 using DYMO.Prism.Common.Interfaces;
 using DYMO.Rhino.Common.Data;
 using DYMO.Rhino.Common.EditorBaseClasses;
 using DYMO.Rhino.Common.Events;
 using DYMO.Rhino.Common.HelperClasses;
 using DYMO.Rhino.Common.Printers.PrinterCommunication;
+using DYMO.Rhino.Common.Templates;
 using Microsoft.Practices.Prism.Events;
 using Xunit;
 
@@ -112,6 +114,24 @@ public class RhinoCommonTests
     }
 
     [Fact]
+    public void TemplatePack_ReadsBackATemplateWithNoProperties()
+    {
+        var pack = new TemplatePack { Version = "1", LabelType = "QuickLabelEditor" };
+        pack.Templates.Add(new LabelTemplate { LabelType = "QuickLabelEditor", Version = "1", EditorState = new EditorState("QuickLabelEditor") });
+        string xml = XMLSerializationHelpers.SerializeToString(pack);
+
+        var reading = Task.Run(() => XMLSerializationHelpers.DeserializeFromString<TemplatePack>(xml));
+        Assert.True(reading.Wait(TimeSpan.FromSeconds(10)));
+        Assert.Equal("QuickLabelEditor", Assert.Single(reading.Result.Templates).EditorState.EditorName);
+    }
+
+    [Fact]
+    public void PrinterFileTree_OfAMissingFolderIsEmpty()
+    {
+        Assert.Empty(new DirectoryType(Path.Combine(Composition.DataHome, "no such folder")).Children);
+    }
+
+    [Fact]
     public void LabelRangeHelper_TurnsOneBasedRangesIntoIndexes()
     {
         Assert.Matches(LabelRangeHelper.LabelRangeRegex, "1-3,5");
@@ -134,6 +154,6 @@ public class RhinoCommonTests
         Assert.NotSame(table, clone.DataTable);
         clone.DataTable.Rows[0][0] = "y";
         Assert.NotEqual(aggregator, clone);
-        Assert.NotEqual(new DataAggregator(null, null), new DataAggregator(null, null));
+        Assert.Equal(new DataAggregator(null, null), new DataAggregator(null, null));
     }
 }

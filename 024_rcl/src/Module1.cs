@@ -9,7 +9,7 @@ using System.Security;
 /// DLL. Their signatures must match those bodies exactly, because a wrong parameter width shifts
 /// every later argument.
 /// </summary>
-internal class Module1
+internal partial class Module1
 {
     /// <summary>
     /// Every static below carries FixedAddressValueType, so its storage keeps one address for the

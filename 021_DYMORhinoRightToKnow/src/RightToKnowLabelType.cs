@@ -47,7 +47,7 @@ namespace DYMO.Rhino.RightToKnow
         /// <summary>
         /// A null message means templates are available; otherwise the no-templates text is shown.
         /// </summary>
-        public override string ErrorMessage => TemplateService.AreTemplatesAvailable(this) ? (string) null : RTKLoc.NoTemplates;
+        public override string ErrorMessage => TemplateService.AreTemplatesAvailable(this) ? null : RTKLoc.NoTemplates;
 
         /// <summary>
         /// Die-cut stock gets a fixed-length label; continuous stock gets an object-layout label

@@ -56,10 +56,10 @@ namespace DYMO.Rhino.RightToKnow.Templates
         }
 
         private void BuildTemplates(ITemplatePack templatePack) {
-            List<RTKTemplate> list = templatePack.Templates.Select<LabelTemplate, RTKTemplate>((System.Func<LabelTemplate, RTKTemplate>) (lt => new RTKTemplate(lt, this._currentCassette))).ToList<RTKTemplate>();
+            List<RTKTemplate> list = templatePack.Templates.Select(lt => new RTKTemplate(lt, this._currentCassette)).ToList();
             // Each call wraps a new list, so every adapter gets its own view and filter rather
             // than a shared one.
-            this.Templates = CollectionViewSource.GetDefaultView((object) list);
+            this.Templates = CollectionViewSource.GetDefaultView(list);
         }
 
         private void RTKTemplateAdapter_PropertyChanged(object sender, PropertyChangedEventArgs e) => this.Templates.Refresh();
@@ -68,7 +68,7 @@ namespace DYMO.Rhino.RightToKnow.Templates
         /// Builds an unfiltered view from the pack; the adapter's own Templates is left unchanged.
         /// </summary>
         public ICollectionView getITemplateAdapter(ITemplatePack templatePack, IDZConsumable currentCassette) {
-            return CollectionViewSource.GetDefaultView((object) templatePack.Templates.Select<LabelTemplate, RTKTemplate>((System.Func<LabelTemplate, RTKTemplate>) (lt => new RTKTemplate(lt, currentCassette))).Cast<ITemplate>().ToList<ITemplate>());
+            return CollectionViewSource.GetDefaultView(templatePack.Templates.Select(lt => new RTKTemplate(lt, currentCassette)).Cast<ITemplate>().ToList());
         }
     }
 }

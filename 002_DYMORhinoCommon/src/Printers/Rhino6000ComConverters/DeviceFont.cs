@@ -476,7 +476,7 @@ namespace DYMO.Rhino.Common.Printers.Rhino6000ComConverters
                     case FontSize.S:
                         // NOTE: this size is too large for Arial Narrow font - its divided into two lines there.
                         // This size is not chosen for any printer devices, but is defined here instead of 9 just to keep
-                        // some minimum buffer in case StarterV2 continues to grow: #417;
+                        // some minimum buffer in case StarterV2 continues to grow;
                         return 13.1f;
                     case FontSize.M:
                         // NOTE: this is the only single line size value found

@@ -8,7 +8,7 @@ using Xunit;
 namespace DYMO.Tests;
 
 /// <summary>
-/// The Arc Flash plug-in (015). Its label type loads its icon in its constructor, its editor state,
+/// The Arc Flash plug-in. Its label type loads its icon in its constructor, its editor state,
 /// model and view-model work on WPF values, its template adapter is a WPF collection view, and its
 /// templates (like the template service applying them) read the engine's label objects, which hold
 /// WPF values; the template creator (ArcFlashTemplateCreatorWindow) is a WPF window. None of them

@@ -11,7 +11,7 @@ using Xunit;
 namespace DYMO.Tests;
 
 /// <summary>
-/// The cable wrap plug-in (019). Its label type loads its icon in its constructor, and its factory
+/// The cable wrap plug-in. Its label type loads its icon in its constructor, and its factory
 /// (which works out how many times the text repeats round the cable), model and view-model work on
 /// WPF values, so none of them runs here: these tests cover the exports MEF finds the plug-in by
 /// and the editor state's cable and text-repeat rules, which read the composed printer service.

@@ -8,7 +8,7 @@ using Xunit;
 namespace DYMO.Tests;
 
 /// <summary>
-/// The distribution panel plug-in (009). Its label type loads its icon in its constructor and its
+/// The distribution panel plug-in. Its label type loads its icon in its constructor and its
 /// factory, model and view-model work on WPF values, so none of them runs here: these tests cover
 /// the exports MEF finds the plug-in by and the editor state the factory lays the connectors out
 /// from.

@@ -6,7 +6,7 @@ using Xunit;
 namespace DYMO.Tests;
 
 /// <summary>
-/// The Materials Management plug-in (023). Its label type loads its icon in its constructor, its
+/// The Materials Management plug-in. Its label type loads its icon in its constructor, its
 /// editor state, model and view-model work on WPF values, its template adapter is a WPF collection
 /// view, and its templates (like the template service applying them) read the engine's label
 /// objects, which hold WPF values; the template creator (MaterialsManagementCreatorWindow) is a WPF

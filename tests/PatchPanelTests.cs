@@ -13,7 +13,7 @@ using Xunit;
 namespace DYMO.Tests;
 
 /// <summary>
-/// The patch panel plug-in (004). Its label type loads its icon in its constructor and its
+/// The patch panel plug-in. Its label type loads its icon in its constructor and its
 /// factory, splitter, model and view-model work on WPF values (bounds, colours, a
 /// DependencyObject), so none of them runs here: these tests cover the exports MEF finds the
 /// plug-in by and the editor state the factory and the splitter lay the ports and groups out from.

@@ -9,7 +9,7 @@ using Xunit;
 namespace DYMO.Tests;
 
 /// <summary>
-/// The vertical breaker plug-in (010). Its label type loads its icon in its constructor and its
+/// The vertical breaker plug-in. Its label type loads its icon in its constructor and its
 /// factory, model and view-model work on WPF values (the view-model also needs the main window's
 /// "mainGrid" and "poleEditorCanvas"), so none of them runs here: these tests cover the exports
 /// MEF finds the plug-in by and the breakers and poles of the editor state the factory lays the

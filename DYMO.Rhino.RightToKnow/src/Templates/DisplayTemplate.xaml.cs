@@ -55,7 +55,7 @@ namespace DYMO.Rhino.RightToKnow.Templates
         /// </summary>
         public DisplayTemplate(ImageSource editorIcon) : this() => _editorIcon = editorIcon;
 
-        public ListView _TemplateListView => (ListView) this.TemplateListView;
+        public ListView _TemplateListView => this.TemplateListView;
 
         /// <summary>
         /// A fresh collection on every read; null entries from items that were not RTKTemplate are
@@ -85,13 +85,13 @@ namespace DYMO.Rhino.RightToKnow.Templates
         private void TemplateListView_SelectionChanged(object sender, SelectionChangedEventArgs e) {
             // With Ctrl or Shift held, or in Multiple mode, the selection accumulates; otherwise it
             // restarts with just the newly added items.
-            bool flag = (Keyboard.Modifiers & (ModifierKeys.Control | ModifierKeys.Shift)) != 0
+            bool keepSelection = (Keyboard.Modifiers & (ModifierKeys.Control | ModifierKeys.Shift)) != 0
                 || this.TemplateListView.SelectionMode == SelectionMode.Multiple;
 
             if (_selectedRtkTemplates == null)
                 _selectedRtkTemplates = new ObservableCollection<RTKTemplate>();
 
-            if (!flag)
+            if (!keepSelection)
                 _selectedRtkTemplates = new ObservableCollection<RTKTemplate>();
 
             // Removed items are taken out, so a deselected template leaves the list.

@@ -299,7 +299,7 @@ namespace DYMO.Rhino.Services
         {
             if (suppressEvents && _suppressDepth > 0 && --_suppressDepth == 0)
             {
-                if (!SameData(_cachedAggregator, _aggregator))
+                if (!Equals(_cachedAggregator, _aggregator))
                 {
                     // A row that left the table gives way to the row now at its place.
                     if (_currentRow == null || CurrentRowIndex < 0)
@@ -788,7 +788,7 @@ namespace DYMO.Rhino.Services
             }
             DataTable table = aggregator == null ? null : aggregator.DataTable;
             bool sameTable = DataTableComparer.Compare(CurrentDataTable, table);
-            bool changed = !SameData(_aggregator, aggregator);
+            bool changed = !Equals(_aggregator, aggregator);
             int rowIndex = CurrentRowIndex;
             BeginBulkChange(false);
             try
@@ -832,11 +832,6 @@ namespace DYMO.Rhino.Services
                 _labelType = labelType;
                 ReplaceDataTable(CreateDefaultDataTable());
             }
-        }
-
-        private static bool SameData(DataAggregator first, DataAggregator second)
-        {
-            return first == null ? second == null : first.Equals(second);
         }
 
         private DataRow RowAt(int index)

@@ -97,11 +97,6 @@ namespace DYMO.Rhino.Common.EditorBaseClasses
         /// </summary>
         private static readonly List<WeakReference> _escTargets = new List<WeakReference>();
 
-        /// <summary>
-        /// true once the class command binding for Esc has been registered for this type
-        /// </summary>
-        private static bool _escBindingRegistered = false;
-
         #endregion
 
         #region Command Handlers
@@ -226,14 +221,14 @@ namespace DYMO.Rhino.Common.EditorBaseClasses
             this.EventAggregator = ServiceLocator.Current.GetInstance<IEventAggregator>();
             this.InteractionService = ServiceLocator.Current.GetInstance<IUserInteractionService>();
 
+            _escTargets.Add(new WeakReference(this));
+        }
+
+        static BaseLabelEditorViewModel()
+        {
             // A class command binding applies to every Window, so Esc pressed in any window
             // reaches EscPressed of each live instance. That handler acts only when this instance's popup is open.
-            if (!_escBindingRegistered)
-            {
-                _escBindingRegistered = true;
-                CommandManager.RegisterClassCommandBinding(typeof(Window), new CommandBinding(AppCommands.ESCCommand, new ExecutedRoutedEventHandler(EscPressedForAll)));
-            }
-            _escTargets.Add(new WeakReference(this));
+            CommandManager.RegisterClassCommandBinding(typeof(Window), new CommandBinding(AppCommands.ESCCommand, new ExecutedRoutedEventHandler(EscPressedForAll)));
         }
 
         /// <summary>

@@ -226,15 +226,7 @@ namespace DYMO.Rhino.Common.HelperClasses
                     bool ownsMutex = false;
                     try
                     {
-                        try
-                        {
-                            m.WaitOne();
-                        }
-                        catch (AbandonedMutexException)
-                        {
-                            ownsMutex = true;
-                            throw;
-                        }
+                        m.WaitOne();
                         ownsMutex = true;
                         // Local listings are taken before stale files are deleted, so the lists
                         // can still name files removed in the next step.
@@ -257,6 +249,8 @@ namespace DYMO.Rhino.Common.HelperClasses
                         // An abandoned named mutex is logged and released once, here or in the
                         // finally block.
                         Logger.Exception(exAbandoned);
+                        // Only the wait throws this, and an abandoned wait still grants the mutex.
+                        ownsMutex = true;
                         if (exAbandoned.Mutex != null)
                         {
                             exAbandoned.Mutex.ReleaseMutex();

@@ -503,9 +503,7 @@ namespace DYMO.Rhino.Common.Printers.PrinterCommunication
         public void Open(string PrinterName, bool lockDevice)
         {
             //fake printer: only (re)attaches to the shared model
-            Model.PropertyChanged -= Model_PropertyChanged;
-            Model.CreatePrinterStatusChanged -= Model_CreatePrinterStatusChanged;
-            Model.CreatePrintInterrupt -= Model_CreatePrintInterrupt;
+            Close();
             Model.PropertyChanged += Model_PropertyChanged;
             Model.CreatePrinterStatusChanged += Model_CreatePrinterStatusChanged;
             Model.CreatePrintInterrupt += Model_CreatePrintInterrupt;

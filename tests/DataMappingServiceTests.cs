@@ -1,8 +1,10 @@
 using System.Data;
+using System.ComponentModel.Composition;
 using DYMO.Common;
 using DYMO.Rhino.Common.Events;
 using DYMO.Rhino.Common.Interfaces.Services;
 using DYMO.Rhino.Common.Misc;
+using DYMO.Rhino.Services;
 using DYMO.WPFCommon.DataSourceClasses;
 using Microsoft.Practices.Prism.Events;
 using Xunit;
@@ -109,6 +111,13 @@ public class DataMappingServiceTests
 
         Assert.Throws<ArgumentException>(() => Mapping.CurrentDataMapping = null);
         Assert.Same(mappings, Mapping.CurrentDataMapping);
+
+        // A service whose mappings were never read takes new ones too.
+        var unread = (DataMappingService)Activator.CreateInstance(typeof(DataMappingService), nonPublic: true);
+        Composition.Services.Container.SatisfyImportsOnce(unread);
+        DataMappingListCollection first = Targets(true, "TEXT_1");
+        unread.CurrentDataMapping = first;
+        Assert.Same(first, unread.CurrentDataMapping);
     }
 
     [Fact]

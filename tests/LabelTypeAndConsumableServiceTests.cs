@@ -88,6 +88,11 @@ public class LabelTypeAndConsumableServiceTests
             Cassettes.CurrentSKU = Cassette("RhinoNylonBlkOnWht24mm");
             Assert.Empty(LabelTypes.AvailableLabelTypes);
         }
+
+        // Built by its own constructor, with a printer and a cassette chosen, before any label type is imported.
+        var built = new LabelTypeService(Composition.Get<IDYMOLogging>(), new EventAggregator(), Composition.Get<IJobFileService>(),
+            Composition.Get<IApplicationSettings>(), Printers, Cassettes);
+        Assert.Empty(built.AvailableLabelTypes);
     }
 
     [Fact]
@@ -209,6 +214,12 @@ public class LabelTypeAndConsumableServiceTests
         Assert.Equal(expected, Ids(Cassettes.RecentSKUs));
         var saved = Composition.Get<IApplicationSettings>().GetValue<StringCollection>(SettingsKeys.RECENTLY_USED_CASSETTES);
         Assert.Equal(expected.Select(id => Cassette(id).SKU), saved.Cast<string>());
+
+        // A label printed while no cassette is chosen leaves the list as it is.
+        var aggregator = new EventAggregator();
+        var noCassette = new ConsumableService(Composition.Get<IDYMOLogging>(), aggregator);
+        aggregator.GetEvent<LabelPrintedEvent>().Publish(simulator);
+        Assert.Empty(noCassette.RecentSKUs);
     }
 
     [Fact]

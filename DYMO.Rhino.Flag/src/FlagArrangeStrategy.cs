@@ -70,9 +70,9 @@ namespace DYMO.Rhino.Flag
                     label.MoveObjectIndex(leftRange.Location + leftIndex, leftRange.Location);
                     label.MoveObjectIndex(rightRange.Location + rigthIndex, rightRange.Location);
 					break;
-                case ELabelObjectArrangeType.Backward:
-                    // Backward moves one step toward the range start and is clamped at the first
-                    // slot of the range, so it never crosses into the other side.
+                case ELabelObjectArrangeType.Forward:
+                    // Forward moves one step toward the range start (the front) and is clamped at
+                    // the first slot of the range, so it never crosses into the other side.
                     label.MoveObjectIndex(leftRange.Location + leftIndex, System.Math.Max(leftRange.Location + leftIndex - 1, leftRange.Location));
                     label.MoveObjectIndex(rightRange.Location + rigthIndex, System.Math.Max(rightRange.Location + rigthIndex - 1, rightRange.Location));
                     break;
@@ -81,8 +81,8 @@ namespace DYMO.Rhino.Flag
                     label.MoveObjectIndex(leftRange.Location + leftIndex, leftRange.NextIndex - 1);
                     label.MoveObjectIndex(rightRange.Location + rigthIndex, rightRange.NextIndex - 1);
                     break;
-                case ELabelObjectArrangeType.Forward:
-                    // Forward moves one step toward the back and is clamped to the last slot of
+                case ELabelObjectArrangeType.Backward:
+                    // Backward moves one step toward the back and is clamped to the last slot of
                     // the range.
                     label.MoveObjectIndex(leftRange.Location + leftIndex, System.Math.Min(leftRange.Location + leftIndex + 1, leftRange.NextIndex - 1));
                     label.MoveObjectIndex(rightRange.Location + rigthIndex, System.Math.Min(rightRange.Location + rigthIndex + 1, rightRange.NextIndex - 1));
@@ -121,7 +121,7 @@ namespace DYMO.Rhino.Flag
                 // front-ward moves but not the back-ward ones.
                 List<LabelObject> leftList = lblObjs.GetRange(leftRange.Location, leftRange.Length);
 
-                if (param == ELabelObjectArrangeType.BringToFront || param == ELabelObjectArrangeType.Backward)
+                if (param == ELabelObjectArrangeType.BringToFront || param == ELabelObjectArrangeType.Forward)
                 {
                     // Front-ward moves need the object to sit below the first slot of its range.
                     canArrange = leftList.IndexOf(oToArrange) > 0;

@@ -59,7 +59,8 @@ namespace DYMO.Rhino.PatchPanel
 
             int lastStart = 0;
 
-            foreach (var end in gaps)
+            // The ports after the last delimiter (a partial group) make the last label.
+            foreach (var end in gaps.Union(new[] { objects.Count - 1 }))
             {
                 var paperInfo = new DieCutPaperInfo(paperName, size, printableSize, label.LabelInfo.CustomPaperInfo.PrintableOrigin, label.LabelInfo.CustomPaperInfo.Offset , false);
                 //We assume that the paper orientation is landscape because we have to parse it from left to right.
@@ -77,7 +78,6 @@ namespace DYMO.Rhino.PatchPanel
                         new DieCutLabel.ObjectInfo(objects[i].LabelObject.Clone() as LabelObject, objects[i - lastStart].Bounds));
                 }
 
-                // Objects after the last delimiter are never copied.
                 lastStart = end + 1;
 
                 labels.Add(newLabel);

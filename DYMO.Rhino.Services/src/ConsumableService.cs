@@ -191,6 +191,9 @@ namespace DYMO.Rhino.Services
 
 		private void UpdateRecentCassettes()
 		{
+			// With no cassette chosen there is nothing to remember.
+			if (CurrentSKU == null)
+				return;
 			// Removing the entry first moves a reused cassette to the newest position instead of
 			// listing it twice. For example, with six entries where the current cassette is among
 			// them, the list goes to 5 and then back to 6, and nothing older is evicted.

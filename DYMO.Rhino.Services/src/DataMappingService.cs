@@ -121,14 +121,13 @@ namespace DYMO.Rhino.Services
                 {
                     throw new ArgumentException("Do not set the datamappings to null!");
                 }
-                // When _mappings is still null no comparison is made, so changes stays null and
-                // the changes.AutoMappingChanged read below needs _mappings to have been created
-                // first.
+                // Reading CurrentDataMapping creates _mappings on first use, so the new value is
+                // always compared and changes is always set.
                 bool isDifferent = true;
                 MappingChanges changes = null;
-                if (value != null && _mappings != null)
+                if (value != null)
                 {
-                    if (_mappings.EqualWithDetails(value, out changes))
+                    if (CurrentDataMapping.EqualWithDetails(value, out changes))
                     {
                         isDifferent = false;
                     }
@@ -588,14 +587,19 @@ namespace DYMO.Rhino.Services
                     }
                     //this index uses a 1-based indexing system
                     int index = Int32.Parse(o.Name.Split('_')[1]) - 1;
+                    if (index > currentDataTable.Columns.Count - 1)
+                    {
+                        //mapped to a column that hasn't been imported, as in step 1
+                        break;
+                    }
                     DataMapping mapping = this.CurrentDataMapping.Mapping(o.Name);
                     if (mapping == null)
                     {
                         mapping = new DataMapping(o.Name);
                         this.CurrentDataMapping.Add(mapping);
                     }
-                    // The column is chosen by the name's suffix, not by j, so a gap in numbering
-                    // such as _1 and _5 against three columns looks up index 4 and throws.
+                    // The column is chosen by the name's suffix, not by j; a suffix past the
+                    // imported columns stopped the loop above.
                     var item = new DataMappingFieldItem(currentDataTable.Columns[index].ColumnName, style);
                     mapping.Items.Add(item);
                     j++;   // next column in the data table           

@@ -41,7 +41,7 @@ namespace DYMO.Rhino.Services
 		private IDYMOLogging Logger { get; set; }
 
 		[ImportMany]
-		public System.Collections.ObjectModel.ObservableCollection<ILabelType> AllLabelTypes { get; private set; }
+		public System.Collections.ObjectModel.ObservableCollection<ILabelType> AllLabelTypes { get; private set; } = new System.Collections.ObjectModel.ObservableCollection<ILabelType>();
 
 		[Import]
 		private IPrinterService PrinterService

@@ -5,11 +5,11 @@ internal partial class Module1 {
     }
     
     /// <summary>
-    /// Clears the byte at offset 72. The Strict argument is never read.
+    /// Stores Strict in the byte at offset 72.
     /// </summary>
     internal static unsafe void ccv(CXMLIntData* c,
                                     [System.Runtime.InteropServices.MarshalAsAttribute(System.Runtime.InteropServices.UnmanagedType.U1)] bool Strict) {
-        *(sbyte*)(((uint)(c) + 72)) = (sbyte)(0);
+        *(bool*)(((uint)(c) + 72)) = Strict;
     }
     
     internal static unsafe void ccw(CXMLIntData* c,

@@ -75,7 +75,7 @@ namespace DYMO.Rhino.Common.Printers
     {
       get
       {
-            return 2;
+            return 0;
       }
     }
 

@@ -42,7 +42,7 @@ namespace DYMO.Rhino.SelfLam.Models
             _cableName = string.Empty;
             // Runs in the constructor, so the current SKU's label ID must already be a key in the
             // table, or the lookup throws.
-            UpdateCabelType(ConsumableService.CurrentSKU.LabelID, ConsumableService.RelatedDZSKU.LabelImageSource);
+            UpdateCabelType(ConsumableService.CurrentSKU.LabelID, ConsumableService.RelatedDZSKU?.LabelImageSource);
         }
 
         protected override void SubscribeToEvents()
@@ -62,7 +62,7 @@ namespace DYMO.Rhino.SelfLam.Models
         protected virtual void HandleStatePropertyChanged(EditorStateChanges changes)
         {
             setSelfLamCableDictionary();
-            UpdateCabelType(ConsumableService.CurrentSKU.LabelID, ConsumableService.RelatedDZSKU.LabelImageSource);
+            UpdateCabelType(ConsumableService.CurrentSKU.LabelID, ConsumableService.RelatedDZSKU?.LabelImageSource);
             OnPropertyChanged(nameof(CableSize));
             OnPropertyChanged(nameof(CableName));
             OnPropertyChanged(nameof(LabelImageSource));
@@ -77,15 +77,14 @@ namespace DYMO.Rhino.SelfLam.Models
             if (!cassette.LabelLayoutType.ValueInCommon(LabelType.LabelLayout))
                 return;
 
-            // The cast assumes the current label is die-cut; any other info type throws here, even
-            // before the IsDieCut check.
-            DieCutLabelInfo dieCutLabel = (DieCutLabelInfo)LabelService.CurrentLabel.Info;
+            // Null when the current label is not die-cut, e.g. in the sheet editor.
+            DieCutLabelInfo dieCutLabel = LabelService.CurrentLabel.Info as DieCutLabelInfo;
 
             if (ConsumableService.CurrentSKU.IsDieCut)
             {
                 IDZConsumable dzConsumable = ConsumableService.RelatedDZSKU;
 
-                if (dieCutLabel.CustomPaperInfo != null)
+                if (dieCutLabel?.CustomPaperInfo != null)
                 {
                     // A label carrying custom paper info is reinitialised before it is updated for
                     // the new cassette.
